@@ -1,0 +1,7 @@
+using CyveVel;
+using System.Net.Http;
+using Xamarin.Forms;
+
+namespace CyveVel
+{
+}

@@ -8,7 +8,6 @@ using CyveVel.ViewModels;
 using GalaSoft.MvvmLight.Command;
 using System.Collections.ObjectModel;
 using CyveVel.Helpers;
-using CyveVel.Models;
 using CyveVel.Resx;
 
 namespace CyveVel

@@ -10,9 +10,9 @@ namespace CyveVel
 {
     public partial class App : Application
     {
-        public static ViewModels.MainViewModel Locator;
+        public static CyveVel.Locator Locator;
         public static Current CurrentDetail = new Current();
-        public static MasterDetailView myMatserDetailPage;
+        public static RootPage myMatserDetailPage;
 
         public static Boolean IsLogShowed = false;
 		public static double screenHeight, screenWidth;
@@ -20,6 +20,9 @@ namespace CyveVel
 		public static VerifyUserModel userReponseData;
         public static Boolean Islandingpush = false;
 		public static bool SearchOpen = false;
+		public static string current_latitude, current_longitude;
+		public static string CurrentDeviceId;
+		public static bool IsOpenUaePassWebPage = false;
         public App()
         {
             InitializeComponent();
@@ -41,9 +44,37 @@ namespace CyveVel
             GotoPageMethod(path);
         }
 
+        /// <summary>
+        /// Prepares what the pages read (the locator, the saved language and login, the menu's
+        /// login label), then shows the menu with the page at its root.
+        /// </summary>
+        public void GotoPageMethod(string path)
+        {
+            if (Locator == null)
+            {
+                SelectLanguage(Settings.DefaultLanguage);
+            }
+            AppResources.Culture = new System.Globalization.CultureInfo(ClsCommon.Language);
+            ClsCommon.CurrentPage = path;
+
+            ClsCommon.PersonId = Settings.PersonId;
+            ClsCommon.LoginUser = Settings.LoginUser;
+            ClsCommon.LoginUserPassword = Settings.LoginUserPassword;
+            ClsCommon.isReportPage = "0";
+            ClsCommon.loginLabel = new Label
+            {
+                TextColor = Color.FromHex("#F5874A"),
+                FontSize = 20,
+                VerticalOptions = LayoutOptions.CenterAndExpand,
+            };
+
+            myMatserDetailPage = new RootPage();
+            MainPage = myMatserDetailPage;
+        }
+
         public App SelectLanguage(string userCulture)
         {
-            Locator = new ViewModels.MainViewModel();
+            Locator = new CyveVel.Locator();
             ClsCommon.CurrentLanguage = userCulture;
             ClsCommon.MenuEventValue = "Home";
             ClsCommon.CurrentPage = "HomeView";

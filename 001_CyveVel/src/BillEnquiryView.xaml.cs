@@ -1,7 +1,6 @@
 using System;
 
 using CyveVel.Helpers;
-using CyveVel.Interfaces;
 using CyveVel.Services;
 using CyveVel.ViewModels;
 using Xamarin.Forms;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
-using Plugin.Badge;
 using System.Net.Http;
 
 namespace CyveVel

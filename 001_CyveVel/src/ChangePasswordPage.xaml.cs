@@ -4,11 +4,9 @@ using Xamarin.Forms.Xaml;
 
 using CyveVel.Resx;
 
-using CyveVel.Models;
 
 using CyveVel.Services;
 using CyveVel.Helpers;
-using CyveVel.AppStyles;
 
 namespace CyveVel
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CyveVel.Entities;
 using Xamarin.Forms;
 using CyveVel.Helpers;
 using System.Linq;

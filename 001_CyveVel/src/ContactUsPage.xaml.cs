@@ -1,5 +1,4 @@
 using CyveVel.Helpers;
-using CyveVel.Models;
 using CyveVel.Resx;
 using System;
 using System.Net.Http;

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using CyveVel.Resx;
 using CyveVel.CustomControls;
 using CyveVel.Helpers;
-using CyveVel.View_Models;
 
 namespace CyveVel
 {

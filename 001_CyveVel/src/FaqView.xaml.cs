@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CyveVel.Helpers;
-using CyveVel.Model;
 using CyveVel.Resx;
 using CyveVel.Services;
 using Xamarin.Forms;

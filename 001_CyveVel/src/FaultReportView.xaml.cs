@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CyveVel.Resx;
 using Xamarin.Essentials;
-using CyveVel.ModelClass;
 using CyveVel.CustomControls;
 using CyveVel.Helpers;
 

@@ -1,6 +1,5 @@
 using Plugin.Media.Abstractions;
 using CyveVel.Helpers;
-using CyveVel.Models;
 using CyveVel.ViewModels;
 using System;
 using Xamarin.Forms;

@@ -1,8 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using OxyPlot;
-using OxyPlot.Series;
 using GalaSoft.MvvmLight.Messaging;
 using CyveVel.Helpers;
 using CyveVel.Resx;

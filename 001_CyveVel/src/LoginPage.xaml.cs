@@ -2,8 +2,6 @@ using Plugin.Connectivity;
 using CyveVel.CustomControls;
 using CyveVel.Helpers;
 using CyveVel.Resx;
-using CyveVel.ViewModel;
-using CyveVel.WebService;
 using System;
 using System.Linq;
 using Xamarin.Forms;

@@ -1,5 +1,4 @@
 using Plugin.Settings;
-using CyveVel.Entities;
 using CyveVel.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using CyveVel.Helpers;
 using CyveVel.Resx;
-using CyveVel.Web_Services.Common;
-using CyveVel.Web_Services.Content_WS;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,3 @@
-using CyveVel.AppResources;
 using CyveVel.Helpers;
 using CyveVel.ViewModels;
 using System;

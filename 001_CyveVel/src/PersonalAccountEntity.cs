@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight;
-using SQLite;
 
 namespace CyveVel
 {

@@ -1,9 +1,6 @@
 using System;
 using Xamarin.Forms;
 using CyveVel.Helpers;
-using CyveVel.otherFile;
-using CyveVel.ViewModel;
-using CyveVel.Popups;
 using CyveVel.Resx;
 using Syncfusion.SfChart.XForms;
 

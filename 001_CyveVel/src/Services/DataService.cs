@@ -1,6 +1,5 @@
 using System.Net.Http;
 using Newtonsoft.Json;
-using CyveVel.Models;
 using CyveVel.ViewModels;
 using System.Net.Http.Headers;
 

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
 using CyveVel.Helpers;
-using CyveVel.Model;
 using CyveVel.Resx;
 using System;
 using System.Collections.ObjectModel;

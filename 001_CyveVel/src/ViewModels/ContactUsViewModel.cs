@@ -16,7 +16,6 @@ using CyveVel.Resx;
 using Plugin.Connectivity;
 using CyveVel.Entity;
 using Newtonsoft.Json;
-using ChartExample;
 
 namespace CyveVel.ViewModels
 {

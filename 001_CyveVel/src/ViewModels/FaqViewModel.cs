@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using CyveVel.Helpers;
-using CyveVel.Model;
 using CyveVel.Resx;
 using System;
 using System.Collections.ObjectModel;

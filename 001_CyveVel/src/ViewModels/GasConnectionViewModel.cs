@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
 using CyveVel.Helpers;
-using CyveVel.Models;
 using CyveVel.Resx;
 using System;
 using System.Collections.ObjectModel;

@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
 using CyveVel.Helpers;
-using CyveVel.Models;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

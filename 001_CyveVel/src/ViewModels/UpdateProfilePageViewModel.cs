@@ -10,7 +10,6 @@ using Plugin.Settings.Abstractions;
 using GalaSoft.MvvmLight.Command;
 using CyveVel.Resx;
 using CyveVel.Views;
-using CyveVel.Utility;
 using System.Collections.ObjectModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

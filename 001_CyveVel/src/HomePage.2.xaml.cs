@@ -240,5 +240,58 @@ namespace CyveVel
             // right-to-left badge views have been shown or hidden.
             SetBadgeNumber();
         }
+        /// <summary>
+        /// Shows the stored unread count on both footer badges, which stay hidden while it is 0.
+        /// The constructor's first ChangeDesign runs before the badges exist, so nothing is set
+        /// then.
+        /// </summary>
+        public void SetBadgeNumber()
+        {
+            if (roundLabel == null)
+            {
+                return;
+            }
+            roundLabel.Text = Settings.BadgeNumber.ToString();
+            roundLabelAr.Text = Settings.BadgeNumber.ToString();
+            roundbtn.IsVisible = Settings.BadgeNumber > 0;
+            roundLabel.IsVisible = Settings.BadgeNumber > 0;
+            roundbtnAr.IsVisible = Settings.BadgeNumber > 0;
+            roundLabelAr.IsVisible = Settings.BadgeNumber > 0;
+        }
+        /// <summary>
+        /// Puts the badge into the English and Arabic badge views: the red round button with the
+        /// count label over it. The button takes no input, so a tap reaches the view's recognizer.
+        /// </summary>
+        public void CreatNotificationIcon()
+        {
+            foreach (Button button in new[] { roundbtn, roundbtnAr })
+            {
+                button.BackgroundColor = Color.Red;
+                button.CornerRadius = 20;
+                button.InputTransparent = true;
+            }
+            BadgeViewEn.Children.Add(new Grid { Children = { roundbtn, roundLabel } });
+            BadgeViewAr.Children.Add(new Grid { Children = { roundbtnAr, roundLabelAr } });
+            SetBadgeNumber();
+        }
+        /// <summary>
+        /// First launch, once the splash has closed up: the header grows to the height that later
+        /// launches set at once, and the splash is not shown again.
+        /// </summary>
+        public void HeaderAnimation()
+        {
+            ClsCommon.firstlanch = false;
+            absoluteLayout.Animate("HeaderAnimation", height => absoluteLayout.HeightRequest = height, 0, Device.Idiom == TargetIdiom.Tablet ? 80 : 70, length: 500);
+        }
+        /// <summary>
+        /// First launch, once Top2Layout has closed: the splash shrinks from its first height to 0,
+        /// which starts HeaderAnimation, while the tiles fade in.
+        /// </summary>
+        public void BodyAnimation()
+        {
+            AnimationStack.Animate("BodyAnimation", height => AnimationStack.HeightRequest = height, calculatedHeight3, 0, length: 1000);
+            bodyLayout.Opacity = 0;
+            bodyLayout.FadeTo(1, 1000);
+        }
     }
 }

@@ -5,6 +5,92 @@ namespace CyveVel
 {
 	public partial class HomePage : ContentPage
 	{
+		// The named controls that InitializeComponent below creates, in the order it creates them.
+		private RelativeLayout MyRelativeLayout;
+		private Grid myGrid;
+		private StackLayout mainLayout;
+		private StackLayout AnimationStack;
+		private Image splash1;
+		private AbsoluteLayout splash2stack;
+		private Image splash2;
+		private StackLayout Top1Layout;
+		private StackLayout Top2Layout;
+		private StackLayout Top3Layout;
+		private Image Top3Sublayout1;
+		private Image splash3;
+		private Image splash4;
+		private StackLayout spaceLayout;
+		private AbsoluteLayout absoluteLayout;
+		private StackLayout headerWhiteBackground;
+		private Image titleLable;
+		private StackLayout bodyLayout;
+		private ScrollView MyScrollView;
+		private StackLayout billAndPaymentHistoryLayout;
+		private StackLayout billHistoryViewEn;
+		private Image payBillIcon;
+		private Label payBillLabel;
+		private Label myIxrinexLabel;
+		private StackLayout paymentHistoryView;
+		private Image enauireImage;
+		private Label enquireLabel;
+		private StackLayout billEnquiryView;
+		private Image billEnquiryIcon;
+		private Label billHistoryLable;
+		private StackLayout updateProfileView;
+		private Image PeymentHistoryIcon;
+		private Label paymentHistoryLabel;
+		private StackLayout accountView;
+		private Image accountIcon;
+		private Label updateProfileLabel;
+		private StackLayout payBillView;
+		private Image payBillsIcon;
+		private Label payBillsLabel;
+		private StackLayout sustainabilityView;
+		private Image sustainabilityIcon;
+		private Label sustainabilityLable;
+		private StackLayout smartServicesView;
+		private Image smartServicesNewIcon;
+		private Image smartServicesIcon;
+		private Image smartServicesNewIconAr;
+		private Label smartServicesLabel;
+		private StackLayout fourthLayout;
+		private StackLayout faultReportView;
+		private Image faultReportingIcon;
+		private Label faultReportingLable;
+		private StackLayout alertNotificationView;
+		private Image alertNotificationIcon;
+		private Label alertNotificationLabel;
+		private StackLayout contactView;
+		private Image contactUsIcon;
+		private Label contactUsLabel;
+		private StackLayout logoLayout;
+		private Image yearlogo1;
+		private Image yearlogo2;
+		private StackLayout footerLayout;
+		private StackLayout BadgeViewEn;
+		private Image notificationIconEn;
+		private Image facebookIcon;
+		private Image instagramIcon;
+		private Image youtubeIcon;
+		private Image linkedInIcon;
+		private Image ixrinexIcon;
+		private StackLayout BadgeViewAr;
+		private Image notificationIconAr;
+		private StackLayout ActivityView;
+		private Frame SurveyFrame;
+		private Image popupcloseButton;
+		private Label SurveyHeaderLabel;
+		private StackLayout HappyImageLayout;
+		private Image HappyImage;
+		private StackLayout NeutralImageLayout;
+		private Image NeutralImage;
+		private StackLayout SadImageLayout;
+		private Image SadImage;
+		private Label SurveyCommentLabel;
+		private Editor SurveyCommentBox;
+		private Button SurveyButton;
+		private Frame ActivityFrame;
+
 		/// <summary>
 		/// Builds the page by hand; named controls are registered so partial-class code can find
 		/// them.

@@ -12,6 +12,12 @@ namespace CyveVel
 {
     public partial class HomePage : ContentPage
     {
+        // The footer's unread badges, English and Arabic: a round button under the count label.
+        Button roundbtn, roundbtnAr;
+        Label roundLabel, roundLabelAr;
+        // The first heights that Top1Layout, Top2Layout and AnimationStack report.
+        double calculatedHeight, calculatedHeight2, calculatedHeight3;
+
         public HomePage(int indicate)
         {
             InitializeComponent();

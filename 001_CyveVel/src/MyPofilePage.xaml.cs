@@ -12,6 +12,9 @@ namespace CyveVel
     {
 
         bool IsModified = true;
+        int Isindicate;
+        // This month's bill split, loaded in OnAppearing; null until it has loaded.
+        AccountEntity billDetails;
 
         public MyPofilePage(int indicate)
         {

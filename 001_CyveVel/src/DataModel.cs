@@ -16,8 +16,8 @@ namespace CyveVel
     public class DataModel
     {
         private HttpClient client;
-        private string Severurl = "https://eservices.utility.example/IXRINEXAppWebApis";
-        private string UaePassSeverurl = "https://eservices.utility.example/UAEPASSAUTHLIVE";
+        private string Severurl = ServerUrl("https://eservices.utility.example/IXRINEXAppWebApis");
+        private string UaePassSeverurl = ServerUrl("https://eservices.utility.example/UAEPASSAUTHLIVE");
 
         public DataModel()
         {
@@ -799,6 +799,13 @@ namespace CyveVel
         private static string EncodeQueryValue(string value)
         {
             return value == null ? string.Empty : Uri.EscapeDataString(value);
+        }
+
+        // The origin in CYVEVEL_SERVER, when set, takes the place of the address's scheme and host.
+        public static string ServerUrl(string url)
+        {
+            var origin = Environment.GetEnvironmentVariable("CYVEVEL_SERVER");
+            return string.IsNullOrEmpty(origin) ? url : origin.TrimEnd('/') + new Uri(url).PathAndQuery;
         }
 
         public async Task<string> GetUaepassDetails(string url)

@@ -394,7 +394,7 @@ namespace CyveVel
 			mpfd.Add(new StreamContent(file.GetStream()),
 					 "\"file\"", "\"" + file.Path + "\"");
 			client = new HttpClient();
-			var url = "https://eservices.example/AppWebApis/Common/PostFile?IsFaultImage=true";
+			var url = DataModel.ServerUrl("https://eservices.example/AppWebApis/Common/PostFile?IsFaultImage=true");
 			HttpResponseMessage response = new HttpResponseMessage();
 			response = await client.PostAsync(url, mpfd);
 			// The server-side file name comes back in the reason phrase of a 201 Created response.

@@ -3,16 +3,12 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Runtime;
-using Android.Systems;
-using Android.Text;
 using Android.Text.Method;
 using Android.Views;
 using Android.Widget;
-using Android.Views.InputMethods;
 using CyveVel.Droid.CustomRenderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using static Java.Util.Jar.Attributes;
 
 [assembly: ExportRenderer(typeof(Entry), typeof(CustomEntryRenderer))]
 namespace CyveVel.Droid.CustomRenderers

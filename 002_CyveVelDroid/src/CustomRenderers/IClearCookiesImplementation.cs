@@ -11,12 +11,8 @@ using CyveVel.Droid.CustomRenderers;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Environment = Android.OS.Environment;
 using Xamarin.Forms.Platform.Android;
-using Android.Graphics.Pdf;
 using Java.Lang;
-using Java.IO;
-using Uri = Android.Net.Uri;
 using Android.Webkit;
 
 [assembly: Dependency(typeof(IClearCookiesImplementation))]

@@ -28,6 +28,7 @@ namespace CyveVel.Pages
         {
             ItemsSource = new List<MenuItem>
             {
+                new MenuItem { Title = AppResources.Home, IconSource = "logo.png", TargetType = typeof(HomePage) },
                 new MenuItem { Title = AppResources.bill_enquiry, IconSource = "Bill_Inquiry_Icon.png", TargetType = typeof(BillEnquiryView) },
                 new MenuItem { Title = AppResources.bill_history, IconSource = "bills.png", TargetType = typeof(BillHistory) },
                 new MenuItem { Title = AppResources.payment_history, IconSource = "history.png", TargetType = typeof(PaymentHistoryPage) },

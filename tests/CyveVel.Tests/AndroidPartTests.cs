@@ -1,0 +1,109 @@
+using System.Linq;
+using Android.Content.PM;
+using Android.Graphics;
+using Color = Android.Graphics.Color;
+using Android.Graphics.Drawables;
+using Android.Text.Method;
+using Android.Webkit;
+using CyveVel.Helpers;
+using CyveVel.Stubs;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace CyveVel.Tests
+{
+    /// <summary>
+    /// The renderers and the cookie service reach the app only through Forms.Init's registration;
+    /// the renderers are made as the Android platform makes them, for the login page's views.
+    /// </summary>
+    public class AndroidPartTests : AppTest
+    {
+        static LoginPage OpenLogin()
+        {
+            Start();
+            Phone.Tap("billHistoryViewEn");
+            return Assert.IsType<LoginPage>(Current);
+        }
+
+        static T Render<T>(VisualElement element, string renderer)
+        {
+            var made = Phone.Run(() => Platform.CreateRendererWithContext(element, Android.App.Application.Context));
+            Assert.Equal("CyveVel.Droid.CustomRenderers." + renderer, made.GetType().FullName);
+            return (T)made;
+        }
+
+        [Fact]
+        public void EntryRendererGivesASingleLineBorderedEditTextThatTurnsOrangeOnFocusAndMasksPasswords()
+        {
+            var login = OpenLogin();
+            var user = Render<EntryRenderer>(login.FindByName<Entry>("userNameEntry"), "CustomEntryRenderer").Control;
+            var password = Render<EntryRenderer>(login.FindByName<Entry>("passwordEntry"), "CustomEntryRenderer").Control;
+            var border = (GradientDrawable)password.Background;
+
+            Assert.True(password.SingleLine);
+            Assert.Equal(Color.Black, password.TextColor);
+            Assert.Equal((Color.Transparent, 3f, 2, Color.LightGray), (border.Color, border.CornerRadius, border.StrokeWidth, border.StrokeColor));
+            Assert.IsType<PasswordTransformationMethod>(password.TransformationMethod);
+            Assert.Null(user.TransformationMethod);
+
+            Phone.Run(() => password.RequestFocus());
+            Assert.Equal(Color.ParseColor("#F5874A"), border.StrokeColor);
+            Phone.Run(() => password.ClearFocus());
+            Assert.Equal(Color.Gray, border.StrokeColor);
+        }
+
+        [Fact]
+        public void FrameRendererDrawsTheFrameThenARoundedOutlineOfTheCanvas()
+        {
+            var frame = OpenLogin().FindByName<Frame>("ActivityFrame");
+            var renderer = Render<FrameRenderer>(frame, "CustomFrameRenderer");
+            var canvas = new Canvas(Bitmap.CreateBitmap(300, 240, Bitmap.Config.Argb8888));
+
+            Phone.Run(() => renderer.Draw(canvas));
+
+            Assert.Equal(2, canvas.Drawn.Count);
+            Assert.Equal(Color.Black, Assert.IsType<GradientDrawable>(canvas.Drawn[0]).Color);
+            var (path, paint) = ((Path, Paint))canvas.Drawn[1];
+            var (rect, radiusX, radiusY, _) = Assert.Single(path.RoundRects);
+            Assert.Equal((0f, 0f, 300f, 240f), (rect.Left, rect.Top, rect.Right, rect.Bottom));
+            Assert.Equal((12f, 12f), (radiusX, radiusY));
+            Assert.Equal((2f, Color.ParseColor("#A7AE22")), (paint.StrokeWidth, paint.Color));
+            Assert.Same(Paint.Style.Stroke, paint.GetStyle());
+        }
+
+        [Fact]
+        public void CookieServiceClearsTheCookiesForAnFaqAnswerAndSendsUaePassSignInToTheWebUnlessItsAppIsInstalled()
+        {
+            Start();
+            var cookies = CookieManager.Instance;
+            cookies.SetCookie("https://eservices.utility.example/", "ASP.NET_SessionId=s1");
+            cookies.SetCookie("https://id.uaepass.ae/", "lang=en; Max-Age=3600");
+            Phone.PickMenu(Phone.Menu().ToList().IndexOf("FAQ"));
+            Phone.Tap("How can I pay my bill?");
+
+            Assert.IsType<FaqDeatilsPage>(Current);
+            Assert.Null(cookies.GetCookie("https://eservices.utility.example/"));
+            Assert.Null(cookies.GetCookie("https://id.uaepass.ae/"));
+            Assert.True(cookies.Flushed);
+
+            OpenLogin();
+            Phone.Tap("uaepassLogin");
+            Assert.IsType<UAEPassWebview>(Current);
+            Assert.Equal("Website", ClsCommon.Uaepass_Mode);
+
+            var installed = Android.App.Application.Context.PackageManager.Installed;
+            installed.Add("ae.uaepass.mainapp");
+            try
+            {
+                Phone.Back();
+                Phone.Tap("uaepassLogin");
+                Assert.Equal("Mobile", ClsCommon.Uaepass_Mode);
+            }
+            finally
+            {
+                installed.Remove("ae.uaepass.mainapp");
+            }
+        }
+    }
+}

@@ -1,5 +1,4 @@
 using System.Linq;
-using Android.Content.PM;
 using Android.Graphics;
 using Color = Android.Graphics.Color;
 using Android.Graphics.Drawables;

@@ -54,6 +54,7 @@ namespace CyveVel
             {
                 SelectLanguage(Settings.DefaultLanguage);
             }
+            ClsCommon.Language = Settings.DefaultLanguage;
             AppResources.Culture = new System.Globalization.CultureInfo(ClsCommon.Language);
             ClsCommon.CurrentPage = path;
 

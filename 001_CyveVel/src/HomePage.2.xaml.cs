@@ -14,6 +14,16 @@ namespace CyveVel
         {
             ChangeDesign();
         }
+
+        protected override void OnAppearing()
+        {
+            // The menu's language bar re-texts Home while it shows; a switch made on another
+            // page shows here when Home comes back.
+            ClsCommon.CurrentPage = "HomeView";
+            ClsCommon.CurrentObject = this;
+            ChangeDesign();
+            base.OnAppearing();
+        }
         /// <summary>
         /// Shows both spinner views while news page 1 loads and hides them once the await returns;
         /// if LoadNews throws, the exception escapes this async void method and the spinners stay

@@ -91,9 +91,6 @@ namespace CyveVel.ViewModels
                     await UserDialog.ShowMessageBox(AppResources.no_matching_account_person_was_found, "");
                     return null;
                 }
-                // Raises PropertyChanged for the name of the local "data", which is not a property
-                // of this view model.
-                RaisePropertyChanged(() => data);
                 IsLoading = false;
                 return data;
             }
@@ -140,7 +137,6 @@ namespace CyveVel.ViewModels
                 }
                 else
                 {
-                    RaisePropertyChanged(() => data);
                     this.IsLoading = false;
                     return data;
                 }

@@ -22,6 +22,6 @@ namespace CyveVel
 		public string DESCRIPTION { get { return _DESCRIPTION; } set { _DESCRIPTION = value; RaisePropertyChanged("DESCRIPTION"); } }
 
 		private string _DESCRIPTION_ARABIC = null;
-		public string DeDESCRIPTION_ARABICtail { get { return _DESCRIPTION_ARABIC; } set { _DESCRIPTION_ARABIC = value; RaisePropertyChanged("DESCRIPTION_ARABIC"); } }
+		public string DESCRIPTION_ARABIC { get { return _DESCRIPTION_ARABIC; } set { _DESCRIPTION_ARABIC = value; RaisePropertyChanged("DESCRIPTION_ARABIC"); } }
 	}
 }

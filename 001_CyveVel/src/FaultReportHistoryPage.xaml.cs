@@ -232,7 +232,7 @@ namespace CyveVel
 				date.FontSize = 12;
 
 				//Listview description design
-				Label activityTitileEn = new Label { Text = ClsCommon.Language.Equals("en") ? faults.DESCRIPTION : faults.DeDESCRIPTION_ARABICtail };
+				Label activityTitileEn = new Label { Text = ClsCommon.Language.Equals("en") ? faults.DESCRIPTION : faults.DESCRIPTION_ARABIC };
                 activityTitileEn.VerticalOptions = LayoutOptions.CenterAndExpand;
 				activityTitileEn.HorizontalOptions = LayoutOptions.FillAndExpand; 
 				activityTitileEn.VerticalTextAlignment = activityTitileEn.HorizontalTextAlignment = TextAlignment.Center;

@@ -33,7 +33,7 @@ namespace CyveVel
                 personNameValueLabel.Text = App.Locator.MyProfilePage.personDetails.EnName;
                 emailValueLabel.Text = App.Locator.MyProfilePage.personDetails.Email;
                 mobileValueLabel.Text = App.Locator.MyProfilePage.personDetails.Mobile;
-                personNameValueLabelAr.Text = App.Locator.MyProfilePage.personDetails.EnName;
+                personNameValueLabelAr.Text = App.Locator.MyProfilePage.personDetails.ArName;
                 emailValueLabelAr.Text = App.Locator.MyProfilePage.personDetails.Email;
                 mobileValueLabelAr.Text = App.Locator.MyProfilePage.personDetails.Mobile;
                 IsModified = false;

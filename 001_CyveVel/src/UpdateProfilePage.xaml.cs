@@ -4,6 +4,8 @@ using Plugin.Media;
 using Plugin.Media.Abstractions;
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -14,7 +16,7 @@ namespace CyveVel
     {
         int Isindicate;
         // Kept from the steps: the person found by account number, the table id that the mobile
-        // verification returns, whether its SMS code was confirmed, and the picked photo's name.
+        // verification returns, whether its SMS code was confirmed, and the uploaded photo's name.
         string personId;
         string tableId;
         bool isMobileVerified;
@@ -165,7 +167,8 @@ namespace CyveVel
         }
 
         /// <summary>
-        /// The photo is picked from the gallery; its file name goes with the final update.
+        /// The photo is picked from the gallery and uploaded as the fault report's photo is; the
+        /// name the server gives it (the reason phrase of 201 Created) goes with the final update.
         /// </summary>
         protected async void UploadEmiratesId(object sender, EventArgs e)
         {
@@ -173,8 +176,13 @@ namespace CyveVel
             MediaFile file = await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions { PhotoSize = PhotoSize.Medium });
             if (file != null)
             {
-                fileName = Path.GetFileName(file.Path);
-                fileNameLabel.Text = fileName;
+                var content = new MultipartFormDataContent { { new StreamContent(file.GetStream()), "\"file\"", "\"" + file.Path + "\"" } };
+                var response = await new HttpClient().PostAsync(DataModel.ServerUrl("https://eservices.example/AppWebApis/Common/PostFile?IsFaultImage=false"), content);
+                if (response.StatusCode == HttpStatusCode.Created)
+                {
+                    fileName = response.ReasonPhrase;
+                    fileNameLabel.Text = Path.GetFileName(file.Path);
+                }
                 file.Dispose();
             }
         }

@@ -1,9 +1,7 @@
 // Stand-in for the utility's web API: the paths under /IXRINEXAppWebApis that DataModel calls, the
 // UAE Pass code exchange under /UAEPASSAUTHLIVE and the photo upload under /AppWebApis, answered
-// from Store.Current. Query values are read as ASP.NET reads them (decoded once); the login
-// password, which the app escapes twice, is decoded once more.
+// from Store.Current. Query values are read as ASP.NET reads them (decoded once).
 using System.Globalization;
-using System.Net;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -33,7 +31,7 @@ public static class Program
         api.MapGet("/LoginCredentials/ValidateLogin", (HttpRequest r) =>
         {
             var user = s.User(r.Q("UserName"));
-            return user != null && user.Password == WebUtility.UrlDecode(r.Q("Password"))
+            return user != null && user.Password == r.Q("Password")
                 ? J(new { Status = true, PersonId = user.PersonID, user.UserName, user.Password })
                 : J(new { Status = false });
         });

@@ -83,9 +83,7 @@ namespace CyveVel.ViewModels
                     return;
                 }
                 IsLoading = true;
-                // Only the password is URL-encoded before being passed to the data model. The user
-                // name goes through as typed.
-                loginDetails = JsonConvert.DeserializeObject<LoginEntity>(await loginDatamodel.UserLogin(UserName, WebUtility.UrlEncode(Password)));
+                loginDetails = JsonConvert.DeserializeObject<LoginEntity>(await loginDatamodel.UserLogin(UserName, Password));
 
                 IsLoading = false;
                 // A null deserialization result would throw here and is reported by the catch as

@@ -1,0 +1,270 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using CyveVel.Helpers;
+using CyveVel.Resx;
+using CyveVel.Server;
+using CyveVel.Stubs;
+using Xamarin.Forms;
+using Xunit;
+
+namespace CyveVel.Tests
+{
+    /// <summary>Log in and out, registration, forgotten details, the profile and its edits, and the profile update.</summary>
+    public class AccountTests : AppTest
+    {
+        const string Omar = "2000000103";
+
+        static string Text(string name) => Phone.Find<Label>(name).Text;
+
+        static string Resource(string key) => AppResources.ResourceManager.GetString(key, AppResources.Culture);
+
+        /// <summary>From the login page, UAE Pass hands back to the sign-in's redirect address with the code.</summary>
+        static void UaePass(string code)
+        {
+            Phone.Tap("billHistoryViewEn");
+            Phone.Tap("uaepassLogin");
+            var authorize = ((UrlWebViewSource)Phone.Find<WebView>("MyWebview").Source).Url;
+            Phone.Go(Regex.Match(authorize, "redirect_uri=([^&]*)").Groups[1].Value + "?code=" + code + "&state=ShNP22hyl1jUU2RGjTRkpg==");
+        }
+
+        /// <summary>The update page as far as the Emirates ID search, for account 1000000021 (Fatima's).</summary>
+        static void SearchEmiratesId(string emiratesId)
+        {
+            Phone.Tap("accountView");
+            Phone.Type("accountNumberEntry", "1000000021");
+            Phone.Tap("searchAccountButton");
+            Phone.Type("emiratesIdEntry", emiratesId);
+            Phone.Tap("searchEmiratesIdButton");
+        }
+
+        [Fact]
+        public void LogInWithPasswordShowsTheProfileAndThisMonthsBill()
+        {
+            Start();
+            LogIn("omar.n", "Om@r 2026+");
+
+            Assert.IsType<MyPofilePage>(Current);
+            Assert.Equal(Omar, Settings.PersonId);
+            Assert.Equal("Omar Hassan Al Naqbi", Text("personNameValueLabel"));
+            Assert.Equal("عمر حسن النقبي", Current.FindByName<Label>("personNameValueLabelAr").Text);
+            Assert.Equal("052-3456789", Text("mobileValueLabel"));
+            Assert.Equal("230.00 AED", Text("billValueLabel"));
+            Assert.Equal(AppResources.electricity_bill, Text("electricityLabel"));
+            Assert.Equal("60.9%", Text("electricityValueLabel"));
+        }
+
+        [Theory]
+        [InlineData("", "Om@r 2026+", nameof(AppResources.please_enter_your_username))]
+        [InlineData("omar.n", "", nameof(AppResources.please_enter_the_password))]
+        [InlineData("omar.n", "Om@r 2026", nameof(AppResources.incorrect_login_details_please_try_again))]
+        public void LogInRefusesAnEmptyFieldOrAWrongPassword(string userName, string password, string message)
+        {
+            Start();
+            LogIn(userName, password);
+
+            Assert.Equal(Resource(message), LastAlert);
+            Assert.IsType<LoginPage>(Current);
+            Assert.Null(Settings.PersonId);
+        }
+
+        [Fact]
+        public void UaePassCodeLogsInTheHolderOfTheEmiratesId()
+        {
+            Start();
+            UaePass("7f3a9c2e41b84d0e");
+
+            Assert.IsType<MyPofilePage>(Current);
+            Assert.Equal(Omar, Settings.PersonId);
+            Assert.Equal("Omar Hassan Al Naqbi", Text("personNameValueLabel"));
+        }
+
+        [Theory]
+        [InlineData("e92b5a7c13d06f48", nameof(AppResources.user_not_have_account))]
+        [InlineData("0b6e1f9d27c4a835", nameof(AppResources.unverified_user_restriction))]
+        public void UaePassUserWithoutAnAccountOrVerifiedIdIsRefused(string code, string message)
+        {
+            Start();
+            UaePass(code);
+
+            Assert.Equal(Resource(message), LastAlert);
+            Assert.IsType<UAEPassWebview>(Current);
+            Assert.Null(Settings.PersonId);
+            Assert.StartsWith("https://id.uaepass.ae/idshub/logout", ((UrlWebViewSource)Phone.Find<WebView>("MyWebview2").Source).Url);
+        }
+
+        [Fact]
+        public void LogOutFromTheProfileIconOrTheMenu()
+        {
+            Start();
+            LogIn("omar.n", "Om@r 2026+");
+            Phone.Tap("logoutIconEn");
+
+            Assert.Equal(AppResources.do_you_want_logout, Phone.Dialogs.Last().Title);
+            Assert.IsType<HomePage>(Current);
+            Assert.Null(Settings.PersonId);
+            Assert.Equal(AppResources.Login, ClsCommon.loginLabel.Text);
+
+            LogIn("omar.n", "Om@r 2026+");
+            Phone.Tap("menuIconEn");
+            Phone.Tap(AppResources.logout);
+
+            Assert.Null(Settings.PersonId);
+            Assert.Equal(AppResources.Login, ClsCommon.loginLabel.Text);
+            Assert.IsType<UAEPassWebview>(Current);
+        }
+
+        [Fact]
+        public void RegisterWithTheSmsCodeThenLogIn()
+        {
+            Start();
+            Phone.Tap("billHistoryViewEn");
+            Phone.Tap("registerButtonEn");
+            Phone.Tap("dropDownLayout");
+            Phone.Type("identityNuberEntry", "784199023456782");
+            Phone.Tap("searchButton");
+            Assert.Equal("055-2345678", Text("mobileValueLabel"));
+            Phone.Type("userNameEntry", "fatima.s");
+            Phone.Type("passwordEntry", "F@tima 26&x");
+            Phone.Type("confirmPasswordEntry", "F@tima 26&x");
+            Phone.Tap("checkBoxImg_En");
+            Phone.Tap("popupCheckBoxImg_En");
+            Phone.Tap("popupcloseButton");
+            Phone.Tap("registerButton");
+            Phone.Type("smsEntry", "000000");
+            Phone.Tap("popupSubmitButton");
+
+            Assert.Equal("The verification code is not correct.", LastAlert);
+            Assert.IsType<RegistrationPage>(Current);
+
+            Phone.Type("smsEntry", SmsGateway.LastCode("055-2345678"));
+            Phone.Tap("popupSubmitButton");
+            Assert.Equal(AppResources.successfully_registered, LastAlert);
+            Phone.Type("userNameEntry", "fatima.s");
+            Phone.Type("passwordEntry", "F@tima 26&x");
+            Phone.Tap("loginButtonEn");
+
+            Assert.IsType<MyPofilePage>(Current);
+            Assert.Equal("2000000102", Settings.PersonId);
+        }
+
+        [Fact]
+        public void ForgottenPasswordIsReplacedByOneSentBySms()
+        {
+            Start();
+            Phone.Tap("billHistoryViewEn");
+            Phone.Tap("forgotLayout");
+            Phone.Type("userNameEntry", "ahmed.k");
+            Phone.Type("emailEntry", "ahmed.mansoori@example.ae");
+            Phone.Tap("submitForgotPasswordButton");
+            Assert.Equal(AppResources.success, Phone.Dialogs.Last().Title);
+
+            Phone.Back();
+            Phone.Type("userNameEntry", "ahmed.k");
+            Phone.Type("passwordEntry", SmsGateway.LastCode("050-1234567"));
+            Phone.Tap("loginButtonEn");
+            Assert.IsType<MyPofilePage>(Current);
+        }
+
+        [Fact]
+        public void ForgottenUserNameIsSentBySms()
+        {
+            Start();
+            Phone.Tap("billHistoryViewEn");
+            Phone.Tap("forgotLayout");
+            Phone.Type("customerEntry", Omar);
+            Phone.Type("userEmailEntry", "omar.naqbi@example.ae");
+            Phone.Tap("submitForgotUserNameButton");
+
+            Assert.Equal(AppResources.success, Phone.Dialogs.Last().Title);
+            Assert.Equal("omar.n", SmsGateway.LastCode("052-3456789"));
+        }
+
+        [Fact]
+        public void EditProfileSavesAddressEmailAndMobile()
+        {
+            Start();
+            LogIn("omar.n", "Om@r 2026+");
+            Phone.Tap("editProfileLayout");
+            Phone.Tap("addressButton");
+            Phone.Type("addressEntry", "Villa 31");
+            Phone.Type("poBoxEntry", "11078");
+            Phone.Tap("addressButton");
+            Assert.Equal(AppResources.successfully_updated, LastAlert);
+            Phone.Tap("emailButton");
+            Phone.Type("emailIdEntry", "omar.n@example.ae");
+            Phone.Tap("emailButton");
+            Phone.Tap("mobileButton");
+            Phone.Tap("mobileCodeEntry");
+            Phone.Type("mobileNumberEntry", "7654321");
+            Phone.Tap("mobileButton");
+            Phone.Type("mySmsEntry", SmsGateway.LastCode("050-7654321"));
+            Phone.Tap("popupSubmitButton");
+            Phone.Tap("backIconEn");
+
+            var omar = Data.Person(Omar);
+            Assert.Equal(("Villa 31", "11078"), (omar.Address1, omar.PoBox));
+            Assert.Equal("omar.n@example.ae", Text("emailValueLabel"));
+            Assert.Equal("050-7654321", Text("mobileValueLabel"));
+        }
+
+        [Fact]
+        public void ChangedPasswordRetiresTheOldOne()
+        {
+            Start();
+            LogIn("omar.n", "Om@r 2026+");
+            Phone.Tap("changePasswordLayout");
+            Phone.Type("oldPasswordEntry", "Om@r 2026+");
+            Phone.Type("newPasswordEntry", "N3w&pass word+");
+            Phone.Type("confirmPasswordEntry", "N3w&pass word+");
+            Phone.Tap("submitButton");
+            Assert.Equal(AppResources.password_changed_successfully, LastAlert);
+
+            Phone.Tap("backIconEn");
+            Phone.Tap("logoutIconEn");
+            LogIn("omar.n", "Om@r 2026+");
+            Assert.Equal(AppResources.incorrect_login_details_please_try_again, LastAlert);
+            Phone.Type("passwordEntry", "N3w&pass word+");
+            Phone.Tap("loginButtonEn");
+            Assert.IsType<MyPofilePage>(Current);
+        }
+
+        [Fact]
+        public void UpdateProfileSendsTheEmiratesIdPhotoForApproval()
+        {
+            var photo = Path.GetTempFileName();
+            File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+            Environment.SetEnvironmentVariable("CYVEVEL_PHOTO", photo);
+            Start();
+            SearchEmiratesId("784199023456782");
+            Phone.Type("mobileEntry", "055-2345678");
+            Phone.Tap("verifyMobileButton");
+            Phone.Type("smsEntry", SmsGateway.LastCode("055-2345678"));
+            Phone.Tap("popupSubmitButton");
+            Phone.Type("emailEntry", "fatima.new@example.ae");
+            Phone.Tap("uploadButton");
+            Phone.Tap("updateButton");
+            File.Delete(photo);
+
+            Assert.Equal(AppResources.successfully_updated + AppResources.data_will_update_with_administrator_approval, LastAlert);
+            Assert.IsType<HomePage>(Current);
+            var update = Data.EmiratesIdUpdates.Single();
+            Assert.True(update.Submitted);
+            Assert.Equal(("784199023456782", "fatima.new@example.ae"), (update.EmiratesId, update.Email));
+            Assert.Equal(new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }, Data.Files[update.FileName]);
+        }
+
+        [Theory]
+        [InlineData("78419902345678", nameof(AppResources.Emirates_id_should_be_15_digits))]
+        [InlineData("784198012345671", nameof(AppResources.please_enter_valid_emirates_id))]
+        public void UpdateProfileRefusesAnInvalidEmiratesId(string emiratesId, string message)
+        {
+            Start();
+            SearchEmiratesId(emiratesId);
+
+            Assert.Equal(Resource(message), LastAlert);
+            Assert.DoesNotContain("verifyMobileButton", Phone.Describe());
+        }
+    }
+}

@@ -10,7 +10,7 @@ using CyveVel.Stubs;
 
 const string Help = @"Commands:
   show                    the page in front
-  menu                    the side menu; menu N picks item N of its list
+  menu                    opens the side menu (the hamburger); menu N picks item N of its list
   tap NAME-OR-TEXT        a button or a tappable element (#N: line N of show)
   type NAME TEXT          types TEXT into an entry
   pick NAME INDEX         picker item INDEX
@@ -63,8 +63,8 @@ while ((line = Console.ReadLine()) != null)
         {
             case "show": break;
             case "menu" when words.Length == 1:
-                Console.WriteLine(Phone.Describe(menu: true));
-                continue;
+                Phone.Run(() => ((Xamarin.Forms.MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).IsPresented = true);
+                break;
             case "menu": Phone.PickMenu(int.Parse(words[1])); break;
             case "tap": Phone.Tap(string.Join(" ", words.Skip(1))); break;
             case "type": Phone.Type(words[1], words.Length > 2 ? words[2] : ""); break;

@@ -260,12 +260,13 @@ namespace CyveVel
             {
                 return;
             }
-            roundLabel.Text = Settings.BadgeNumber.ToString();
-            roundLabelAr.Text = Settings.BadgeNumber.ToString();
-            roundbtn.IsVisible = Settings.BadgeNumber > 0;
-            roundLabel.IsVisible = Settings.BadgeNumber > 0;
-            roundbtnAr.IsVisible = Settings.BadgeNumber > 0;
-            roundLabelAr.IsVisible = Settings.BadgeNumber > 0;
+            var badgeNumber = Settings.BadgeNumber;
+            roundLabel.Text = badgeNumber.ToString();
+            roundLabelAr.Text = badgeNumber.ToString();
+            roundbtn.IsVisible = badgeNumber > 0;
+            roundLabel.IsVisible = badgeNumber > 0;
+            roundbtnAr.IsVisible = badgeNumber > 0;
+            roundLabelAr.IsVisible = badgeNumber > 0;
         }
         /// <summary>
         /// Puts the badge into the English and Arabic badge views: the red round button with the

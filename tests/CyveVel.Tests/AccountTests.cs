@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using CyveVel.Helpers;
@@ -15,8 +14,6 @@ namespace CyveVel.Tests
     public class AccountTests : AppTest
     {
         const string Omar = "2000000103";
-
-        static string Text(string name) => Phone.Find<Label>(name).Text;
 
         static string Resource(string key) => AppResources.ResourceManager.GetString(key, AppResources.Culture);
 
@@ -233,9 +230,7 @@ namespace CyveVel.Tests
         [Fact]
         public void UpdateProfileSendsTheEmiratesIdPhotoForApproval()
         {
-            var photo = Path.GetTempFileName();
-            File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
-            Environment.SetEnvironmentVariable("CYVEVEL_PHOTO", photo);
+            GalleryPhoto(new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
             Start();
             SearchEmiratesId("784199023456782");
             Phone.Type("mobileEntry", "055-2345678");
@@ -245,7 +240,6 @@ namespace CyveVel.Tests
             Phone.Type("emailEntry", "fatima.new@example.ae");
             Phone.Tap("uploadButton");
             Phone.Tap("updateButton");
-            File.Delete(photo);
 
             Assert.Equal(AppResources.successfully_updated + AppResources.data_will_update_with_administrator_approval, LastAlert);
             Assert.IsType<HomePage>(Current);

@@ -1,4 +1,3 @@
-using System.Linq;
 using Android.Graphics;
 using Color = Android.Graphics.Color;
 using Android.Graphics.Drawables;
@@ -78,7 +77,7 @@ namespace CyveVel.Tests
             var cookies = CookieManager.Instance;
             cookies.SetCookie("https://eservices.utility.example/", "ASP.NET_SessionId=s1");
             cookies.SetCookie("https://id.uaepass.ae/", "lang=en; Max-Age=3600");
-            Phone.PickMenu(Phone.Menu().ToList().IndexOf("FAQ"));
+            PickMenu("FAQ");
             Phone.Tap("How can I pay my bill?");
 
             Assert.IsType<FaqDeatilsPage>(Current);

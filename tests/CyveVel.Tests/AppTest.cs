@@ -25,6 +25,7 @@ namespace CyveVel.Tests
         static readonly int port = FreePort();
         readonly WebApplication server;
         readonly string settingsFile = Path.Combine(Path.GetTempPath(), "cyvevel-" + Guid.NewGuid() + ".json");
+        readonly string photoFile = Path.Combine(Path.GetTempPath(), "cyvevel-" + Guid.NewGuid() + ".jpg");
 
         protected AppTest()
         {
@@ -54,6 +55,21 @@ namespace CyveVel.Tests
             Phone.Start(typeof(MainActivity).Assembly);
         }
 
+        /// <summary>Picks the side menu's item with this title.</summary>
+        protected static void PickMenu(string title)
+        {
+            Phone.PickMenu(Phone.Menu().ToList().IndexOf(title));
+        }
+
+        protected static string Text(string label) => Phone.Find<Label>(label).Text;
+
+        /// <summary>The picture that the gallery gives: a file with these bytes.</summary>
+        protected void GalleryPhoto(byte[] bytes)
+        {
+            File.WriteAllBytes(photoFile, bytes);
+            Environment.SetEnvironmentVariable("CYVEVEL_PHOTO", photoFile);
+        }
+
         /// <summary>Logs in from Home's profile tile with the login page's fields.</summary>
         protected static void LogIn(string userName, string password)
         {
@@ -77,6 +93,7 @@ namespace CyveVel.Tests
         {
             server.StopAsync().Wait();
             File.Delete(settingsFile);
+            File.Delete(photoFile);
             Assert.Empty(Phone.Crashes);
         }
 

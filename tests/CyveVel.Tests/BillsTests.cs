@@ -16,8 +16,6 @@ namespace CyveVel.Tests
     {
         const string Ahmed = "ahmed.k", AhmedPassword = "Ahm@d#2026";
 
-        static string Text(string name) => Phone.Find<Label>(name).Text;
-
         static string Entry(string name) => Phone.Find<Entry>(name).Text;
 
         static int ChartItems => Phone.Run(() => ((IList)Phone.Find<SfChart>("Chart").Series[0].ItemsSource).Count);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using CyveVel.Server;
@@ -11,10 +10,6 @@ namespace CyveVel.Tests
 {
     public class FaultOutletInfoTests : AppTest
     {
-        static void PickMenu(string item) => Phone.PickMenu(Phone.Menu().ToList().IndexOf(item));
-
-        static string Text(string label) => Phone.Find<Label>(label).Text;
-
         static int Rows(string pattern) => Regex.Matches(Phone.Describe(), pattern).Count;
 
         /// <summary>Fault history from Home as a guest: the login it asks for, then the list.</summary>
@@ -46,9 +41,7 @@ namespace CyveVel.Tests
         [Fact]
         public void ReportAFaultWithAPhotoGivesATicket()
         {
-            var photo = Path.Combine(Path.GetTempPath(), "cyvevel-fault.png");
-            File.WriteAllBytes(photo, new byte[] { 0x89, 0x50, 0x4E, 0x47 });
-            Environment.SetEnvironmentVariable("CYVEVEL_PHOTO", photo);
+            GalleryPhoto(new byte[] { 0x89, 0x50, 0x4E, 0x47 });
             Start();
             LogIn("ahmed.k", "Ahm@d#2026");
             PickMenu("Fault Reporting");
@@ -65,7 +58,7 @@ namespace CyveVel.Tests
             var fault = Data.Faults.Last();
             Assert.Equal(("2000000101", "1000000011", "1", "11", "1", "ahmed.mansoori@example.ae"),
                 (fault.PersonID, fault.AccountID, fault.LocationId, fault.AreaId, fault.DepartmentId, fault.Email));
-            Assert.Equal(File.ReadAllBytes(photo), Data.Files[fault.Image]);
+            Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, Data.Files[fault.Image]);
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using CyveVel.Stubs;
 using Xamarin.Forms;
 using Xunit;
@@ -22,7 +21,7 @@ namespace CyveVel.Tests
 
             Start();
             Assert.Equal("الاستعلام عن الفاتورة", Phone.Find<Label>("enquireLabel").Text);
-            Phone.PickMenu(Phone.Menu().ToList().IndexOf("منافذ الدفع"));
+            PickMenu("منافذ الدفع");
             Assert.NotNull(Phone.Find("مراكز إسعاد المتعاملين  (3)"));
 
             Phone.Language("en");

@@ -1,4 +1,3 @@
-using System.Linq;
 using CyveVel.Helpers;
 using CyveVel.Pages;
 using CyveVel.Stubs;
@@ -32,7 +31,7 @@ namespace CyveVel.Tests
             Start();
             var home = Root.Detail;
 
-            Phone.PickMenu(Phone.Menu().ToList().IndexOf("News"));
+            PickMenu("News");
 
             Assert.NotSame(home, Root.Detail);
             var news = Assert.IsType<News>(Current);

@@ -52,7 +52,7 @@ namespace CyveVel
                 ClsCommon.isReportPage = "1";
                 e.Cancel = true;
                 UaePassEntity uaepassdetails = await App.Locator.LoginScreen.GetEmiratesIDByCode(str1[0]);
-                if (string.IsNullOrEmpty(uaepassdetails.idn))
+                if (string.IsNullOrEmpty(uaepassdetails?.idn))
                 {
                     await DisplayAlert(AppResources.login_failed, AppResources.unverified_user_restriction, AppResources.OK);
                     MyWebview.IsVisible = false;

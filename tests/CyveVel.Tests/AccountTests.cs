@@ -36,6 +36,16 @@ namespace CyveVel.Tests
             Phone.Tap("searchEmiratesIdButton");
         }
 
+        /// <summary>From the profile, changes the password with the change password page.</summary>
+        static void ChangePassword(string oldPassword, string newPassword)
+        {
+            Phone.Tap("changePasswordLayout");
+            Phone.Type("oldPasswordEntry", oldPassword);
+            Phone.Type("newPasswordEntry", newPassword);
+            Phone.Type("confirmPasswordEntry", newPassword);
+            Phone.Tap("submitButton");
+        }
+
         [Fact]
         public void LogInWithPasswordShowsTheProfileAndThisMonthsBill()
         {
@@ -80,12 +90,14 @@ namespace CyveVel.Tests
         [Theory]
         [InlineData("e92b5a7c13d06f48", nameof(AppResources.user_not_have_account))]
         [InlineData("0b6e1f9d27c4a835", nameof(AppResources.unverified_user_restriction))]
-        public void UaePassUserWithoutAnAccountOrVerifiedIdIsRefused(string code, string message)
+        [InlineData("5d0c8b3e96a2f714", "The authorization code is not valid.", nameof(AppResources.unverified_user_restriction))]
+        public void UaePassUserWithoutAnAccountOrVerifiedIdIsRefused(string code, params string[] messages)
         {
             Start();
             UaePass(code);
 
-            Assert.Equal(Resource(message), LastAlert);
+            // After the profile tile's notice that it is for logged-in users.
+            Assert.Equal(messages.Select(m => Resource(m) ?? m), Phone.Dialogs.Skip(1).Select(d => d.Message));
             Assert.IsType<UAEPassWebview>(Current);
             Assert.Null(Settings.PersonId);
             Assert.StartsWith("https://id.uaepass.ae/idshub/logout", ((UrlWebViewSource)Phone.Find<WebView>("MyWebview2").Source).Url);
@@ -211,18 +223,20 @@ namespace CyveVel.Tests
         {
             Start();
             LogIn("omar.n", "Om@r 2026+");
-            Phone.Tap("changePasswordLayout");
-            Phone.Type("oldPasswordEntry", "Om@r 2026+");
-            Phone.Type("newPasswordEntry", "N3w&pass word+");
-            Phone.Type("confirmPasswordEntry", "N3w&pass word+");
-            Phone.Tap("submitButton");
+            ChangePassword("Om@r 2026+", "N3w&pass word+");
+            Assert.Equal(AppResources.password_changed_successfully, LastAlert);
+
+            // After a restart the app still knows the password last set.
+            Start();
+            Phone.Tap("billHistoryViewEn");
+            ChangePassword("N3w&pass word+", "Th1rd pass!");
             Assert.Equal(AppResources.password_changed_successfully, LastAlert);
 
             Phone.Tap("backIconEn");
             Phone.Tap("logoutIconEn");
-            LogIn("omar.n", "Om@r 2026+");
+            LogIn("omar.n", "N3w&pass word+");
             Assert.Equal(AppResources.incorrect_login_details_please_try_again, LastAlert);
-            Phone.Type("passwordEntry", "N3w&pass word+");
+            Phone.Type("passwordEntry", "Th1rd pass!");
             Phone.Tap("loginButtonEn");
             Assert.IsType<MyPofilePage>(Current);
         }

@@ -347,8 +347,9 @@ namespace CyveVel.ViewModels
       if (response.Status)
       {
         // Keeps the locally stored password in step with the server so later use of
-        // ClsCommon.LoginUserPassword sends the new one.
+        // ClsCommon.LoginUserPassword sends the new one, after a restart too.
         ClsCommon.LoginUserPassword = newPassword;
+        Settings.LoginUserPassword = newPassword;
         await dialog.ShowMessageBox("", AppResources.password_changed_successfully);
       }
 

@@ -1,5 +1,6 @@
 using Android.App;
 using Android.OS;
+using CyveVel.Helpers;
 
 namespace CyveVel.Droid
 {
@@ -14,6 +15,8 @@ namespace CyveVel.Droid
             // The pages size themselves from the screen in device-independent units.
             App.screenWidth = Resources.DisplayMetrics.WidthPixels / Resources.DisplayMetrics.Density;
             App.screenHeight = Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density;
+            // The device's Android id is the registration id that the app sends for its notifications.
+            App.CurrentDeviceId = ClsCommon.Devicetoken = Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId);
             LoadApplication(new App());
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for Mono.Android: the Android and Java types that 002 and MainActivity call. Nothing is
 // drawn; each object keeps what the code sets on it so that it can be read back. The screen is a
-// 1080 x 1920 pixel phone at density 3 (360 x 640 device-independent units).
+// 1080 x 1920 pixel phone at density 3 (360 x 640 device-independent units). The device's Android
+// id is made once and kept in the app's data folder.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -69,9 +70,44 @@ namespace Android.Content
     {
         static readonly Resources resources = new Resources();
         static readonly PackageManager packageManager = new PackageManager();
+        static readonly ContentResolver contentResolver = new ContentResolver();
 
         public Resources Resources => resources;
         public PackageManager PackageManager => packageManager;
+        public ContentResolver ContentResolver => contentResolver;
+    }
+
+    public class ContentResolver : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.Provider
+{
+    using System.IO;
+    using System.Security.Cryptography;
+    using Android.Content;
+
+    public static class Settings
+    {
+        public static class Secure
+        {
+            public const string AndroidId = "android_id";
+
+            /// <summary>The device's setting; android_id is 64 random bits in hex, made at the first call and kept.</summary>
+            public static string GetString(ContentResolver resolver, string name)
+            {
+                if (name != AndroidId)
+                    return null;
+                var file = System.IO.Path.Combine(CyveVel.Stubs.AppStorage.DataFolder, AndroidId);
+                if (!File.Exists(file))
+                {
+                    Directory.CreateDirectory(CyveVel.Stubs.AppStorage.DataFolder);
+                    File.WriteAllText(file, Convert.ToHexString(RandomNumberGenerator.GetBytes(8)).ToLowerInvariant());
+                }
+                return File.ReadAllText(file);
+            }
+        }
     }
 }
 
@@ -150,6 +186,9 @@ namespace Android.Webkit
         public static CookieManager Instance { get; } = new CookieManager();
 
         public bool Flushed { get; private set; } = true;
+
+        /// <summary>The hosts that hold cookies.</summary>
+        internal IEnumerable<string> Hosts => hosts.Where(h => h.Value.Count > 0).Select(h => h.Key);
 
         public void SetCookie(string url, string value)
         {
@@ -344,6 +383,9 @@ namespace Android.Views
 
     public class View : Java.Lang.Object
     {
+        // The window's one focused view.
+        static View focused;
+
         public View(Context context)
         {
             Context = context;
@@ -362,12 +404,16 @@ namespace Android.Views
         public bool RequestFocus() => ChangeFocus(true);
         public void ClearFocus() => ChangeFocus(false);
 
-        bool ChangeFocus(bool focused)
+        /// <summary>A view that takes the focus takes it from the view that had it.</summary>
+        bool ChangeFocus(bool focus)
         {
-            if (IsFocused != focused)
+            if (IsFocused != focus)
             {
-                IsFocused = focused;
-                FocusChange?.Invoke(this, new FocusChangeEventArgs(focused));
+                if (focus && focused != null)
+                    focused.ChangeFocus(false);
+                focused = focus ? this : null;
+                IsFocused = focus;
+                FocusChange?.Invoke(this, new FocusChangeEventArgs(focus));
             }
             return true;
         }
@@ -396,7 +442,8 @@ namespace Android.Widget
         {
         }
 
-        public Color TextColor { get; private set; } = Color.Black;
+        /// <summary>Null until set: the theme's colour.</summary>
+        public Color? TextColor { get; private set; }
         public bool SingleLine { get; private set; }
         public bool CursorVisible { get; private set; } = true;
         public ITransformationMethod TransformationMethod { get; set; }

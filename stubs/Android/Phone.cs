@@ -1,10 +1,12 @@
 // Stand-in for the phone around the app (Android's activity manager, window and touch screen):
 // it starts the activity marked MainLauncher and keeps the loaded application's pages live
-// (IsPlatformEnabled, Appearing and Disappearing as pages come and go, alerts, action sheets and
-// prompts shown and answered). A person (the launcher) or a test uses the page that shows through
-// it: find, tap, type, pick, select, go back, and wait until the app is idle.
+// (IsPlatformEnabled, renderers made for the views of the pages that show, Appearing and
+// Disappearing as pages come and go, alerts, action sheets and prompts shown and answered). A
+// person (the launcher) or a test uses the page that shows through it: find, tap, type, enter,
+// pick, select, go back, and wait until the app is idle.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -12,8 +14,16 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
 using Activity = Android.App.Activity;
 using ActivityAttribute = Android.App.ActivityAttribute;
+using Bitmap = Android.Graphics.Bitmap;
+using Canvas = Android.Graphics.Canvas;
+using CookieManager = Android.Webkit.CookieManager;
+using GradientDrawable = Android.Graphics.Drawables.GradientDrawable;
+using Paint = Android.Graphics.Paint;
+using Path = Android.Graphics.Path;
+using PasswordTransformationMethod = Android.Text.Method.PasswordTransformationMethod;
 
 namespace CyveVel.Stubs
 {
@@ -72,7 +82,13 @@ namespace CyveVel.Stubs
                 Show(new Dialog("prompt", a.Title, a.Message, new[] { a.Accept, a.Cancel }, true, reply => a.SetResult(reply == a.Cancel ? null : reply))));
 
             showing = new List<Page>();
-            application.DescendantAdded += (sender, e) => Enable(e.Element);
+            application.DescendantAdded += (sender, e) =>
+            {
+                Enable(e.Element);
+                // A view added to a page that shows gets its renderer in the next pass.
+                if (!(e.Element is Page) && showing.Contains(Ancestors(e.Element).OfType<Page>().FirstOrDefault()))
+                    Device.BeginInvokeOnMainThread(() => Platform.Render(e.Element));
+            };
             foreach (var element in application.Descendants())
                 Enable(element);
             application.PropertyChanged += (sender, e) => RefreshLater(e.PropertyName == nameof(Application.MainPage));
@@ -108,19 +124,21 @@ namespace CyveVel.Stubs
                 Device.BeginInvokeOnMainThread(Refresh);
         }
 
-        /// <summary>Pages that stopped showing disappear, pages that now show appear.</summary>
+        /// <summary>Pages that stopped showing disappear, pages that now show get their views' renderers and appear.</summary>
         static void Refresh()
         {
             var now = new List<Page>();
             Collect(Top(), now);
-            foreach (var page in showing.Except(now).Reverse())
+            var before = showing;
+            showing = now;
+            foreach (var page in before.Except(now).Reverse())
                 page.SendDisappearing();
-            foreach (var page in now.Except(showing))
+            foreach (var page in now.Except(before))
             {
                 page.IsPlatformEnabled = true;
+                Platform.Render(page);
                 page.SendAppearing();
             }
-            showing = now;
         }
 
         static void Collect(Page page, List<Page> pages)
@@ -243,17 +261,41 @@ namespace CyveVel.Stubs
         /// <summary>Taps a button, focuses an entry, or taps the nearest element with a TapGestureRecognizer at or around the element.</summary>
         public static void Tap(string nameOrText) => Run(() => Tap(Find(ShowingPage(), nameOrText)));
 
-        /// <summary>Types into an Entry or Editor: it gets the focus, the text, then loses the focus.</summary>
+        /// <summary>
+        /// Types into an Entry or Editor: it gets the focus, the text, then loses the focus. A
+        /// DatePicker takes its date as yyyy-mm-dd.
+        /// </summary>
         public static void Type(string nameOrText, string text) => Run(() =>
         {
-            var input = Find<InputView>(ShowingPage(), nameOrText);
-            SetFocus(input, true);
+            var element = Find(ShowingPage(), nameOrText);
+            if (element is DatePicker picker)
+            {
+                picker.Date = DateTime.ParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                return;
+            }
+            var input = element as InputView ?? throw new InvalidOperationException($"\"{nameOrText}\" is a {element.GetType().Name}, not an entry, editor or date picker");
+            Focus(input, true);
             input.Text = text;
-            SetFocus(input, false);
+            Focus(input, false);
         });
+
+        /// <summary>The keyboard's done key on an Entry: Completed.</summary>
+        public static void Enter(string nameOrText) => Run(() => Find<Entry>(ShowingPage(), nameOrText).SendCompleted());
 
         /// <summary>What the platform does when a native view gains or loses the focus.</summary>
         internal static void SetFocus(VisualElement element, bool focused) => element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
+
+        /// <summary>A touch gives the input's native view the focus (or takes it away); an input without one gets it from the platform.</summary>
+        static void Focus(InputView input, bool focused)
+        {
+            var native = (Platform.GetRenderer(input) as EntryRenderer)?.Control;
+            if (native == null)
+                SetFocus(input, focused);
+            else if (focused)
+                native.RequestFocus();
+            else
+                native.ClearFocus();
+        }
 
         public static void Pick(string nameOrText, int index) => Run(() => Find<Picker>(ShowingPage(), nameOrText).SelectedIndex = index);
 
@@ -277,8 +319,10 @@ namespace CyveVel.Stubs
             url = url ?? (web.Source as UrlWebViewSource)?.Url ?? "about:blank";
             var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url);
             web.SendNavigating(navigating);
-            if (!navigating.Cancel)
-                web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url, WebNavigationResult.Success));
+            if (navigating.Cancel)
+                return;
+            (Platform.GetRenderer(web) as WebViewRenderer)?.Load(url);
+            web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url, WebNavigationResult.Success));
         });
 
         /// <summary>Scrolls a ScrollView (the first on the page in front, else the named one) to its end.</summary>
@@ -298,7 +342,7 @@ namespace CyveVel.Stubs
             }
             if (element is InputView input)
             {
-                SetFocus(input, true);
+                Focus(input, true);
                 return;
             }
             for (var e = element; e != null && !(e is Page); e = e.Parent)
@@ -384,15 +428,45 @@ namespace CyveVel.Stubs
                 else if (e is ListView list)
                     line = $"list {name}" + string.Concat(Rows(list).Select((row, i) => $"\n     [{i}] {row}"));
                 else if (e is WebView web)
-                    line = $"web {name}{(web.Source as UrlWebViewSource)?.Url ?? Regex.Replace((web.Source as HtmlWebViewSource)?.Html ?? "", "(<[^>]*>|\\s)+", " ").Trim()}";
+                {
+                    var html = (web.Source as HtmlWebViewSource)?.Html ?? "";
+                    var frames = Regex.Matches(html, "<iframe[^>]*\\ssrc\\s*=\\s*['\"]([^'\"]*)", RegexOptions.IgnoreCase).Select(m => "iframe " + m.Groups[1].Value);
+                    var shown = new[] { (web.Source as UrlWebViewSource)?.Url ?? Regex.Replace(html, "(<[^>]*>|\\s)+", " ").Trim() }.Concat(frames).Where(t => t != "");
+                    var hosts = string.Join(", ", CookieManager.Instance.Hosts);
+                    line = $"web {name}{string.Join(" ", shown)}".TrimEnd() + $" (cookies: {(hosts == "" ? "none" : hosts)})";
+                }
+                else if (e is DatePicker date)
+                    line = $"date {name}\"{date.Date.ToString(date.Format)}\"";
+                else if (e is Frame)
+                    line = $"frame {name}".TrimEnd();
                 else if (e is ActivityIndicator indicator && indicator.IsRunning)
                     line = $"busy {name}".TrimEnd();
                 else if (e is Label && !underTap && !string.IsNullOrEmpty(Text(e)))
                     line = $"label {name}\"{Text(e)}\"";
                 if (line != null)
-                    lines.Add((e, line));
+                    lines.Add((e, line + Rendered(e)));
             }
             return lines;
+        }
+
+        /// <summary>What the element's renderer set on its native view, or drew: nothing where it has none.</summary>
+        static string Rendered(Element element)
+        {
+            switch (element is VisualElement visual ? Platform.GetRenderer(visual) : null)
+            {
+                case EntryRenderer entry:
+                    var edit = entry.Control;
+                    var border = edit.Background as GradientDrawable;
+                    return $" [{(edit.SingleLine ? "single line" : "multi-line")}, text {edit.TextColor?.ToString() ?? "not set"}, "
+                        + (border?.StrokeWidth > 0 ? $"border {border.StrokeWidth} px {border.StrokeColor}" : "no border")
+                        + (edit.TransformationMethod is PasswordTransformationMethod ? ", masked]" : ", not masked]");
+                case FrameRenderer frame:
+                    var canvas = new Canvas(Bitmap.CreateBitmap((int)frame.Context.ToPixels(Math.Max(0, frame.Element.Width)), (int)frame.Context.ToPixels(Math.Max(0, frame.Element.Height)), Bitmap.Config.Argb8888));
+                    frame.Draw(canvas);
+                    return string.Concat(canvas.Drawn.OfType<(Path Path, Paint Paint)>().SelectMany(d => d.Path.RoundRects.Select(r => $" [outline {d.Paint.StrokeWidth} px {d.Paint.Color} radius {r.RadiusX} px]")));
+                default:
+                    return "";
+            }
         }
 
         static IEnumerable<Element> Ancestors(Element element)

@@ -1,16 +1,23 @@
 // Stand-in for Xamarin.Forms' Android platform (Xamarin.Forms.Platform.Android): Forms.Init, the
-// activity that loads the application, the renderer base classes that 002 derives from and the
-// lookup of renderers. No renderer is made for the running app: nothing is drawn. A renderer is
-// made on request (Platform.CreateRendererWithContext) and keeps its native view.
+// activity that loads the application, the renderer base classes that 002 derives from, the web
+// view's renderer and the lookup of renderers. As on a phone, each view of a page that shows gets
+// the renderer registered for it (ExportRenderer), once, kept with the view; the renderer keeps
+// its native view. Nothing is drawn on a screen: a renderer draws on a canvas that keeps what it
+// is given.
 using System;
+using System.Linq;
+using System.Security.Cryptography;
 using CyveVel.Stubs;
 using Xamarin.Forms.Internals;
 using AColor = Android.Graphics.Color;
 using AView = Android.Views.View;
 using Bundle = Android.OS.Bundle;
 using Context = Android.Content.Context;
+using CookieManager = Android.Webkit.CookieManager;
 using EditText = Android.Widget.EditText;
 using GradientDrawable = Android.Graphics.Drawables.GradientDrawable;
+
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.WebView), typeof(Xamarin.Forms.Platform.Android.WebViewRenderer))]
 
 namespace Xamarin.Forms
 {
@@ -120,7 +127,7 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
-    /// <summary>The frame's background is its colour with its corner radius, drawn first.</summary>
+    /// <summary>The frame's background is its colour with its corner radius (5 unless set), drawn first.</summary>
     public class FrameRenderer : VisualElementRenderer<Frame>
     {
         public FrameRenderer() : this(Forms.Context)
@@ -137,8 +144,36 @@ namespace Xamarin.Forms.Platform.Android
             var color = e.NewElement.BackgroundColor;
             var background = new GradientDrawable();
             background.SetColor(color.IsDefault ? AColor.Transparent : AColor.ParseColor(color.ToHex()));
-            background.SetCornerRadius(Context.ToPixels(e.NewElement.CornerRadius));
+            background.SetCornerRadius(Context.ToPixels(e.NewElement.CornerRadius == -1 ? 5 : e.NewElement.CornerRadius));
             SetBackground(background);
+        }
+    }
+
+    /// <summary>
+    /// The web view loads its source, and each address it moves to: a page of a host that holds no
+    /// cookie starts a session there, so the host gets a session cookie, as a browser keeps it.
+    /// </summary>
+    public class WebViewRenderer : VisualElementRenderer<WebView>
+    {
+        public WebViewRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
+        {
+            base.OnElementChanged(e);
+            Load((e.NewElement.Source as UrlWebViewSource)?.Url);
+            e.NewElement.PropertyChanged += (sender, args) =>
+            {
+                if (args.PropertyName == WebView.SourceProperty.PropertyName)
+                    Load((Element.Source as UrlWebViewSource)?.Url);
+            };
+        }
+
+        internal void Load(string url)
+        {
+            if (Uri.TryCreate(url, UriKind.Absolute, out var uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps) && CookieManager.Instance.GetCookie(url) == null)
+                CookieManager.Instance.SetCookie(url, "session=" + Convert.ToHexString(RandomNumberGenerator.GetBytes(8)));
         }
     }
 
@@ -149,6 +184,22 @@ namespace Xamarin.Forms.Platform.Android
 
     public static class Platform
     {
+        static readonly BindableProperty RendererProperty = BindableProperty.CreateAttached("Renderer", typeof(IVisualElementRenderer), typeof(Platform), null);
+
+        public static IVisualElementRenderer GetRenderer(VisualElement element) => (IVisualElementRenderer)element.GetValue(RendererProperty);
+
+        public static void SetRenderer(VisualElement element, IVisualElementRenderer renderer) => element.SetValue(RendererProperty, renderer);
+
+        /// <summary>Makes the registered renderer of the view and of each view under it that has none; views of other pages are left to their page.</summary>
+        internal static void Render(Element element)
+        {
+            if (element is VisualElement visual && GetRenderer(visual) == null
+                && typeof(IVisualElementRenderer).IsAssignableFrom(Registrar.Registered.GetHandlerTypeForObject(visual)))
+                SetRenderer(visual, CreateRendererWithContext(visual, Forms.Context));
+            foreach (var child in element.LogicalChildren.Where(c => !(c is Page)))
+                Render(child);
+        }
+
         /// <summary>The renderer registered for the element's type (ExportRenderer), given the element.</summary>
         public static IVisualElementRenderer CreateRendererWithContext(VisualElement element, Context context)
         {

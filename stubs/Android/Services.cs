@@ -139,17 +139,19 @@ namespace CyveVel.Stubs
     /// <summary>The application's private files, in the files folder of its data folder.</summary>
     sealed class AppStorage : IIsolatedStorageFile
     {
-        internal static string Folder
+        /// <summary>The app's data folder, where its settings are kept.</summary>
+        internal static string DataFolder
         {
             get
             {
                 var settings = Environment.GetEnvironmentVariable("CYVEVEL_SETTINGS");
-                var data = string.IsNullOrEmpty(settings)
+                return string.IsNullOrEmpty(settings)
                     ? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CyveVel")
                     : System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(settings));
-                return System.IO.Path.Combine(data, "files");
             }
         }
+
+        internal static string Folder => System.IO.Path.Combine(DataFolder, "files");
 
         static string Full(string path) => System.IO.Path.Combine(Folder, path);
 

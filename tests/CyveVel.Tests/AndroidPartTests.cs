@@ -13,7 +13,7 @@ namespace CyveVel.Tests
 {
     /// <summary>
     /// The renderers and the cookie service reach the app only through Forms.Init's registration;
-    /// the renderers are made as the Android platform makes them, for the login page's views.
+    /// the renderers are the ones the platform made for the views of the page that shows.
     /// </summary>
     public class AndroidPartTests : AppTest
     {
@@ -24,9 +24,9 @@ namespace CyveVel.Tests
             return Assert.IsType<LoginPage>(Current);
         }
 
-        static T Render<T>(VisualElement element, string renderer)
+        static T Rendered<T>(VisualElement element, string renderer)
         {
-            var made = Phone.Run(() => Platform.CreateRendererWithContext(element, Android.App.Application.Context));
+            var made = Platform.GetRenderer(element);
             Assert.Equal("CyveVel.Droid.CustomRenderers." + renderer, made.GetType().FullName);
             return (T)made;
         }
@@ -35,8 +35,8 @@ namespace CyveVel.Tests
         public void EntryRendererGivesASingleLineBorderedEditTextThatTurnsOrangeOnFocusAndMasksPasswords()
         {
             var login = OpenLogin();
-            var user = Render<EntryRenderer>(login.FindByName<Entry>("userNameEntry"), "CustomEntryRenderer").Control;
-            var password = Render<EntryRenderer>(login.FindByName<Entry>("passwordEntry"), "CustomEntryRenderer").Control;
+            var user = Rendered<EntryRenderer>(login.FindByName<Entry>("userNameEntry"), "CustomEntryRenderer").Control;
+            var password = Rendered<EntryRenderer>(login.FindByName<Entry>("passwordEntry"), "CustomEntryRenderer").Control;
             var border = (GradientDrawable)password.Background;
 
             Assert.True(password.SingleLine);
@@ -45,23 +45,24 @@ namespace CyveVel.Tests
             Assert.IsType<PasswordTransformationMethod>(password.TransformationMethod);
             Assert.Null(user.TransformationMethod);
 
-            Phone.Run(() => password.RequestFocus());
+            Phone.Tap("passwordEntry");
             Assert.Equal(Color.ParseColor("#F5874A"), border.StrokeColor);
-            Phone.Run(() => password.ClearFocus());
+            Phone.Tap("userNameEntry");
             Assert.Equal(Color.Gray, border.StrokeColor);
+            Assert.Equal(Color.ParseColor("#F5874A"), ((GradientDrawable)user.Background).StrokeColor);
         }
 
         [Fact]
         public void FrameRendererDrawsTheFrameThenARoundedOutlineOfTheCanvas()
         {
-            var frame = OpenLogin().FindByName<Frame>("ActivityFrame");
-            var renderer = Render<FrameRenderer>(frame, "CustomFrameRenderer");
+            var renderer = Rendered<FrameRenderer>(OpenLogin().FindByName<Frame>("ActivityFrame"), "CustomFrameRenderer");
             var canvas = new Canvas(Bitmap.CreateBitmap(300, 240, Bitmap.Config.Argb8888));
 
             Phone.Run(() => renderer.Draw(canvas));
 
             Assert.Equal(2, canvas.Drawn.Count);
-            Assert.Equal(Color.Black, Assert.IsType<GradientDrawable>(canvas.Drawn[0]).Color);
+            var background = Assert.IsType<GradientDrawable>(canvas.Drawn[0]);
+            Assert.Equal((Color.Black, 15f), (background.Color, background.CornerRadius));
             var (path, paint) = ((Path, Paint))canvas.Drawn[1];
             var (rect, radiusX, radiusY, _) = Assert.Single(path.RoundRects);
             Assert.Equal((0f, 0f, 300f, 240f), (rect.Left, rect.Top, rect.Right, rect.Bottom));
@@ -73,28 +74,24 @@ namespace CyveVel.Tests
         [Fact]
         public void CookieServiceClearsTheCookiesForAnFaqAnswerAndSendsUaePassSignInToTheWebUnlessItsAppIsInstalled()
         {
-            Start();
             var cookies = CookieManager.Instance;
-            cookies.SetCookie("https://eservices.utility.example/", "ASP.NET_SessionId=s1");
-            cookies.SetCookie("https://id.uaepass.ae/", "lang=en; Max-Age=3600");
-            PickMenu("FAQ");
-            Phone.Tap("How can I pay my bill?");
-
-            Assert.IsType<FaqDeatilsPage>(Current);
-            Assert.Null(cookies.GetCookie("https://eservices.utility.example/"));
-            Assert.Null(cookies.GetCookie("https://id.uaepass.ae/"));
-            Assert.True(cookies.Flushed);
-
             OpenLogin();
             Phone.Tap("uaepassLogin");
             Assert.IsType<UAEPassWebview>(Current);
             Assert.Equal("Website", ClsCommon.Uaepass_Mode);
+            Assert.NotNull(cookies.GetCookie("https://id.uaepass.ae/"));
+
+            PickMenu("FAQ");
+            Phone.Tap("How can I pay my bill?");
+            Assert.IsType<FaqDeatilsPage>(Current);
+            Assert.Null(cookies.GetCookie("https://id.uaepass.ae/"));
+            Assert.True(cookies.Flushed);
 
             var installed = Android.App.Application.Context.PackageManager.Installed;
             installed.Add("ae.uaepass.mainapp");
             try
             {
-                Phone.Back();
+                OpenLogin();
                 Phone.Tap("uaepassLogin");
                 Assert.Equal("Mobile", ClsCommon.Uaepass_Mode);
             }

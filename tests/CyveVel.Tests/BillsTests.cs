@@ -246,7 +246,7 @@ namespace CyveVel.Tests
             Phone.Tap("2");
             Assert.IsType<CRMWebPage>(Current);
             Phone.Go();
-            Assert.Contains("web myHybridWebview https://www.utility-portal.example/en/CRMV1/CRM/CRMCommenPage?Lan=0&FormID=2&Path=/en/crm.aspx\n", Phone.Describe());
+            Assert.Contains("web myHybridWebview https://www.utility-portal.example/en/CRMV1/CRM/CRMCommenPage?Lan=0&FormID=2&Path=/en/crm.aspx (cookies: ", Phone.Describe());
             Assert.DoesNotContain("busy", Phone.Describe());
         }
 

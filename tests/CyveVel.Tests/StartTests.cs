@@ -18,8 +18,11 @@ namespace CyveVel.Tests
 
             LogIn("ahmed.k", "Ahm@d#2026");
             Assert.IsType<MyPofilePage>(Current);
+            var device = App.CurrentDeviceId;
 
             Start();
+            Assert.Matches("^[0-9a-f]{16}$", device);
+            Assert.Equal((device, device), (App.CurrentDeviceId, ClsCommon.Devicetoken));
             Assert.IsType<HomePage>(Current);
             Assert.Equal("2000000101", ClsCommon.PersonId);
             Assert.Equal("Logout", ClsCommon.loginLabel.Text);

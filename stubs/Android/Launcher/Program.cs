@@ -12,7 +12,8 @@ const string Help = @"Commands:
   show                    the page in front
   menu                    opens the side menu (the hamburger); menu N picks item N of its list
   tap NAME-OR-TEXT        a button or a tappable element (#N: line N of show)
-  type NAME TEXT          types TEXT into an entry
+  type NAME TEXT          types TEXT into an entry, or sets a date picker to TEXT (yyyy-mm-dd)
+  enter NAME              the keyboard's done key on an entry
   pick NAME INDEX         picker item INDEX
   select LIST INDEX       list row INDEX
   go [[NAME] URL]         a web view moves to URL, or loads its page
@@ -68,6 +69,7 @@ while ((line = Console.ReadLine()) != null)
             case "menu": Phone.PickMenu(int.Parse(words[1])); break;
             case "tap": Phone.Tap(string.Join(" ", words.Skip(1))); break;
             case "type": Phone.Type(words[1], words.Length > 2 ? words[2] : ""); break;
+            case "enter": Phone.Enter(words[1]); break;
             case "pick": Phone.Pick(words[1], int.Parse(words[2])); break;
             case "select": Phone.Select(words[1], int.Parse(words[2])); break;
             case "go": Phone.Go(words.Length > 2 ? words[2] : words.ElementAtOrDefault(1), words.Length > 2 ? words[1] : null); break;

@@ -50,6 +50,10 @@ namespace CyveVel.Tests
             Phone.Tap("userNameEntry");
             Assert.Equal(Color.Gray, border.StrokeColor);
             Assert.Equal(Color.ParseColor("#F5874A"), ((GradientDrawable)user.Background).StrokeColor);
+
+            // The platform detaches a renderer with a null element.
+            var renderer = (IVisualElementRenderer)Platform.GetRenderer(login.FindByName<Entry>("passwordEntry"));
+            Phone.Run(() => renderer.SetElement(null));
         }
 
         [Fact]

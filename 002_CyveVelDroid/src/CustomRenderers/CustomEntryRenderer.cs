@@ -16,13 +16,25 @@ namespace CyveVel.Droid.CustomRenderers
     class CustomEntryRenderer : EntryRenderer
     {
         EditText nativeEditText;
+        System.EventHandler<FocusEventArgs> focused, unfocused;
         /// <summary>
-        /// Runs each time the renderer gets an Entry. It restyles the native EditText as a single
-        /// line with black text, a transparent fill and a 2-pixel border.
+        /// Runs each time the renderer gets an Entry, or loses it (a null new element). It restyles
+        /// the native EditText as a single line with black text, a transparent fill and a 2-pixel
+        /// border.
         /// </summary>
         protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
         {
             base.OnElementChanged(e);
+            // The focus handlers of the entry this renderer leaves go with it.
+            if (e.OldElement != null)
+            {
+                e.OldElement.Focused -= focused;
+                e.OldElement.Unfocused -= unfocused;
+            }
+            if (e.NewElement == null)
+            {
+                return;
+            }
             nativeEditText = (EditText)Control;
             nativeEditText.SetSingleLine();
             nativeEditText.SetTextColor(Android.Graphics.Color.Black);
@@ -42,11 +54,13 @@ namespace CyveVel.Droid.CustomRenderers
 
             // Focus turns the border orange. Losing focus sets plain gray, not the light gray used
             // at first, and restores black text.
-            Element.Focused += (object sender, Xamarin.Forms.FocusEventArgs args) => customBG.SetStroke(borderWidth, Android.Graphics.Color.ParseColor("#F5874A"));
-            Element.Unfocused += (object sender, FocusEventArgs args) => {
+            focused = (object sender, Xamarin.Forms.FocusEventArgs args) => customBG.SetStroke(borderWidth, Android.Graphics.Color.ParseColor("#F5874A"));
+            unfocused = (object sender, FocusEventArgs args) => {
                 customBG.SetStroke(borderWidth, Android.Graphics.Color.Gray);
                 nativeEditText.SetTextColor(Android.Graphics.Color.Black);
             };
+            Element.Focused += focused;
+            Element.Unfocused += unfocused;
             // Only password entries are masked; other entries keep their default transformation.
             if (e.NewElement.IsPassword)
             {

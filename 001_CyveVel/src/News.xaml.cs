@@ -111,8 +111,11 @@ namespace CyveVel
                     // start a second load. It is set true again only when CreatCustomListView adds
                     // at least one item, so an empty page stops further loading.
                     scrollEnd = false;
-                    await App.Locator.NewsScreen.ExecuteLoadNewsCommand(row);
-                    CreatCustomListView();
+                    // A failed load returns null and leaves no new list to add.
+                    if (await App.Locator.NewsScreen.ExecuteLoadNewsCommand(row) != null)
+                    {
+                        CreatCustomListView();
+                    }
                 }
 
             };
@@ -179,9 +182,13 @@ namespace CyveVel
 
             customListView.Children.Add(mainLayout);
 
-            await App.Locator.NewsScreen.ExecuteLoadNewsCommand(row);
-
-            CreatCustomListView();
+            // Cleared before the await, as the scroll handler does, so a Scrolled event during
+            // this fetch can't load the same first page a second time.
+            scrollEnd = false;
+            if (await App.Locator.NewsScreen.ExecuteLoadNewsCommand(row) != null)
+            {
+                CreatCustomListView();
+            }
         }
 
         protected override void OnAppearing()

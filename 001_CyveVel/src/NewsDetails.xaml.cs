@@ -10,6 +10,8 @@ namespace CyveVel
     public partial class NewsDetails : ContentPage
     {
         string itemId;
+        // The shown item's id in the other language, and the language it was shown in.
+        string otherLangID, currentLanguage;
         public NewsDetails(string value)
         {
             itemId = value;
@@ -162,17 +164,23 @@ namespace CyveVel
         {
             ChangeDesign();
 
+            // Only a switch of language since the item was shown asks for it by its id in the
+            // other language; any other call loads it again by its own id.
+            if (currentLanguage != null && !currentLanguage.Equals(ClsCommon.Language))
+            {
+                itemId = otherLangID;
+            }
+
             // This method is async void: callers cannot await it, and an exception thrown after
-            // the first await is not caught by the try in OnAppearing.
+            // the first await is not caught by the try in OnAppearing, so nothing after it may
+            // throw on an empty list.
             var NewAssest = await App.Locator.NewsDetailScreen.ExecuteLoadNewsDetailsCommand(itemId);
 
-            if (NewAssest != null)
+            if (NewAssest != null && NewAssest.Count > 0)
             {
                 bodyLabel.Text = NewAssest[0].Detail;
-                // itemId now holds the other-language id of the shown item, not its own id. The
-                // next call of ChangeLanguage therefore loads the same item in the other language,
-                // which is what a language switch relies on.
-                itemId = NewAssest[0].OtherLangID;
+                otherLangID = NewAssest[0].OtherLangID;
+                currentLanguage = ClsCommon.Language;
                 headerLabelAr.Text = NewAssest[0].Title;
                 headerLabelEn.Text = NewAssest[0].Title;
                 // An empty ImageFullPath falls back to the bundled placeholder picture; a null

@@ -182,6 +182,17 @@ namespace CyveVel.Tests
 
             Phone.Scroll();
             Assert.Contains("tap 111 \"Rooftop solar pilot begins", Phone.Describe());
+
+            // A scroll while the list reloads its first page does not load that page twice.
+            var news = (News)Current;
+            var scrollView = Phone.Find<ScrollView>("scrollView");
+            Phone.Run(() => { news.ChangeLanguage(); scrollView.SetScrolledPosition(0, 0); });
+            Assert.Equal(10, Rows("tap 1\\d\\d "));
+
+            // A page that the server fails to give adds nothing.
+            Data.News = null;
+            Phone.Scroll();
+            Assert.Equal(10, Rows("tap 1\\d\\d "));
         }
 
         [Fact]
@@ -233,6 +244,12 @@ namespace CyveVel.Tests
             Phone.Tap("How do I report a fault?");
             Assert.Equal("How do I report a fault?", Text("headerLabelEn"));
             Assert.Contains("<p>Use fault reporting in the app", ((HtmlWebViewSource)Phone.Find<WebView>("myWebview").Source).Html);
+
+            // Opened again, the list holds each question once, a new one included.
+            Data.Faqs.Add(new Faq { Question = "Can I get my bill by email?", QuestionAr = "هل يمكنني استلام فاتورتي بالبريد الإلكتروني؟", Answer = "<p>Yes.</p>", AnswerAr = "<p>نعم.</p>" });
+            PickMenu("FAQ");
+            Assert.Equal(5, Rows("tap \\d \""));
+            Assert.Contains("tap 4 \"Can I get my bill by email?\"", Phone.Describe());
         }
 
         [Fact]

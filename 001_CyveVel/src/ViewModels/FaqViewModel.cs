@@ -30,8 +30,7 @@ namespace CyveVel.ViewModels
                 throw new ArgumentNullException("navigationService");
 
             _navigationService = navigationService;
-            // Both language lists are created once here and only ever appended to, so calling the
-            // load again adds duplicate entries.
+            // Both language lists are created once here; each load clears them before filling.
             faqArabicList = new ObservableCollection<FaqDetailsEntity>();
             faqEnglishList = new ObservableCollection<FaqDetailsEntity>();
         }
@@ -67,6 +66,8 @@ namespace CyveVel.ViewModels
                         faqList = JsonConvert.DeserializeObject<ObservableCollection<FaqDetailsEntity>>(result);
                         if (faqList != null)
                         {
+                            faqEnglishList.Clear();
+                            faqArabicList.Clear();
                             for(int i=0;i<faqList.Count;i++)
                             {
                                 FaqDetailsEntity faq = faqList[i];

@@ -123,6 +123,7 @@ namespace CyveVel.ViewModels
                 if (data != null)
                 {
                     this.newsDetailsEntityList = data;
+                    RaisePropertyChanged(() => newsDetailsEntityList);
                 }
                 return data;
             }

@@ -22,9 +22,10 @@ namespace CyveVel
             ChangeDesign();
 
             // Every 25 seconds this shows or hides the survey popup and its dimming overlay by
-            // comparing the current local time with Settings.Currentdate. Returning true keeps the
-            // timer running for as long as the app runs, so the popup comes back on the next tick
-            // once that date has passed, even after being closed.
+            // comparing the current local time with Settings.Currentdate. The timer runs for as
+            // long as this page is in the detail's stack, so the popup comes back on the next tick
+            // once that date has passed, even after being closed; a Home that a menu pick or a
+            // restart has replaced stops its timer.
             Device.StartTimer(TimeSpan.FromSeconds(25), () =>
             {
                 if (DateTime.Now >= Settings.Currentdate)
@@ -38,7 +39,7 @@ namespace CyveVel
                     SurveyFrame.IsVisible = false;
                 }
 
-                return true; // runs again, or false to stop
+                return Parent == App.myMatserDetailPage.Detail; // runs again, or false to stop
             });
 
             roundbtnAr = new Button();
@@ -121,10 +122,9 @@ namespace CyveVel
 
             AnimationStack.SizeChanged += delegate
             {
-                // This tests calculatedHeight, the value Top1Layout records, not
-                // calculatedHeight3. So AnimationStack's height is only captured while Top1Layout
-                // has not yet reported a non-zero height.
-                if (Math.Abs(calculatedHeight) < 0.0001)
+                // The first non-zero height AnimationStack reports is kept, as for the two
+                // layouts below.
+                if (Math.Abs(calculatedHeight3) < 0.0001)
                 {
                     calculatedHeight3 = AnimationStack.Height;
                 }

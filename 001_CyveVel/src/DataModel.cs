@@ -40,8 +40,8 @@ namespace CyveVel
 
                 if (position != null)
                 {
-                    App.current_latitude = position.Latitude.ToString();
-                    App.current_longitude = position.Longitude.ToString();
+                    App.current_latitude = position.Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    App.current_longitude = position.Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     return true;
                 }
                 else
@@ -287,7 +287,7 @@ namespace CyveVel
             string description,string departmentId,string departmetName,string faultlacation,string faultaraea,
             string longitude,string latitude,string image)
         {
-            var Url = "/OldServices/RegisterFault?AccountID=" + EncodeQueryValue(accountnumber) + "&consumerName=" + EncodeQueryValue(name) + "&mail=" + EncodeQueryValue(email) + "&phone=" + EncodeQueryValue(phone) + "&description=" + EncodeQueryValue(description) + "&deptid=" + EncodeQueryValue(departmentId) + "&departmentName=" + EncodeQueryValue(departmetName) + "&faultLocation=" + EncodeQueryValue(faultlacation) + "&faultArea=" + EncodeQueryValue(faultaraea) + "&personId=" + ClsCommon.PersonId + "&longitude=" + EncodeQueryValue(longitude) + "&latitude=" + EncodeQueryValue(latitude) + "&image="+image+"&lang="+ClsCommon.Language+"&username="+EncodeQueryValue(ClsCommon.LoginUser)+"";
+            var Url = "/OldServices/RegisterFault?AccountID=" + EncodeQueryValue(accountnumber) + "&consumerName=" + EncodeQueryValue(name) + "&mail=" + EncodeQueryValue(email) + "&phone=" + EncodeQueryValue(phone) + "&description=" + EncodeQueryValue(description) + "&deptid=" + EncodeQueryValue(departmentId) + "&departmentName=" + EncodeQueryValue(departmetName) + "&faultLocation=" + EncodeQueryValue(faultlacation) + "&faultArea=" + EncodeQueryValue(faultaraea) + "&personId=" + ClsCommon.PersonId + "&longitude=" + EncodeQueryValue(longitude) + "&latitude=" + EncodeQueryValue(latitude) + "&image="+EncodeQueryValue(image)+"&lang="+ClsCommon.Language+"&username="+EncodeQueryValue(ClsCommon.LoginUser)+"";
 
             var result = await GetData(Url);
             return result;

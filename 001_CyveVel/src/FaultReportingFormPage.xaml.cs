@@ -166,7 +166,7 @@ namespace CyveVel
 		}
 		protected async void OpenAccounts(Array list) {
 			// Items of any type are shown through ToString. If the sheet is dismissed, the
-			// returned null becomes the entry's text.
+			// earlier account number is kept.
 			var stringArray = list.OfType<object>()
 				.Select(o => o.ToString())
 				.ToArray();
@@ -174,7 +174,8 @@ namespace CyveVel
 												  null,
 												  null,
 												  stringArray);
-			accountNumberEntry.Text = action;
+			if (!string.IsNullOrEmpty(action))
+				accountNumberEntry.Text = action;
 		}
 
 		public void ChangeDesign() {
@@ -201,9 +202,10 @@ namespace CyveVel
 				ClsCommon.Language.Equals("en") ? 
 				LayoutOptions.StartAndExpand : 
 				LayoutOptions.EndAndExpand;
-            // Picker labels go back to their placeholder text each time this runs, but the
-            // selected ids stay as they are.
-            faultLocationValueLabel.Text = AppResources.select_fault_location;
+            // Picker labels go back to their placeholder text each time this runs, unless their
+            // id has been picked.
+            if (string.IsNullOrEmpty(locationId))
+                faultLocationValueLabel.Text = AppResources.select_fault_location;
             areaDropDownImage_En.IsVisible = ClsCommon.Language.
 				Equals("en");
             areaDropDownImage_Ar.IsVisible = ClsCommon.Language.
@@ -215,7 +217,8 @@ namespace CyveVel
 				ClsCommon.Language.Equals("en") ? 
 				LayoutOptions.StartAndExpand : 
 				LayoutOptions.EndAndExpand;
-            areaValueLabel.Text = AppResources.area;
+            if (string.IsNullOrEmpty(areaId))
+                areaValueLabel.Text = AppResources.area;
             departmentDropDownImage_En.IsVisible = ClsCommon.Language.
 				Equals("en");
             departmentDropDownImage_Ar.IsVisible = ClsCommon.Language.
@@ -227,7 +230,8 @@ namespace CyveVel
 				ClsCommon.Language.Equals("en") ? 
 				LayoutOptions.StartAndExpand : 
 				LayoutOptions.EndAndExpand;
-			departmentValueLabel.Text = AppResources.area;
+			if (string.IsNullOrEmpty(departmentId))
+				departmentValueLabel.Text = AppResources.area;
             nameLable.HorizontalTextAlignment = ClsCommon.
 				Language.Equals("en") ? 
 				TextAlignment.Start : TextAlignment.End;
@@ -271,8 +275,10 @@ namespace CyveVel
             faultLocationLable.Text = AppResources.fault_location;
             areaLabel.Text = AppResources.area;
             departmentLable.Text = AppResources.department + " *";
-            departmentValueLabel.Text = AppResources.select_department;
-            areaValueLabel.Text = AppResources.select_area;
+            if (string.IsNullOrEmpty(departmentId))
+                departmentValueLabel.Text = AppResources.select_department;
+            if (string.IsNullOrEmpty(areaId))
+                areaValueLabel.Text = AppResources.select_area;
             uploadButton_En.Text = AppResources.upload_image;
             uploadButton_Ar.Text = AppResources.upload_image;
             complaintLable.Text = AppResources.complaint_fult_details + " *";
@@ -396,12 +402,30 @@ namespace CyveVel
 			client = new HttpClient();
 			var url = DataModel.ServerUrl("https://eservices.example/AppWebApis/Common/PostFile?IsFaultImage=true");
 			HttpResponseMessage response = new HttpResponseMessage();
-			response = await client.PostAsync(url, mpfd);
+			try
+			{
+				response = await client.PostAsync(url, mpfd);
+			}
+			catch (Exception)
+			{
+				await DisplayAlert(AppResources.connection_failure, AppResources.please_try_later, AppResources.OK);
+				return;
+			}
+			finally
+			{
+				mpfd.Dispose();
+				client.Dispose();
+			}
 			// The server-side file name comes back in the reason phrase of a 201 Created response.
-			// Any other status leaves uploadFileName unchanged, possibly from an earlier upload.
+			// Any other status, like a failed request, keeps the earlier upload and its preview.
 			if (response.StatusCode == System.Net.HttpStatusCode.Created)
 			{
 				uploadFileName = response.ReasonPhrase;
+			}
+			else
+			{
+				await DisplayAlert(AppResources.connection_failure, AppResources.please_try_later, AppResources.OK);
+				return;
 			}
             // The preview opens a fresh stream from the file, and the file is disposed after that
             // stream is taken.
@@ -438,7 +462,7 @@ namespace CyveVel
 			} else {
 				accountNumberEntry.IsEnabled = true;
 			}
-			// Runs after prefilling, so picker labels show their placeholders on every appearance.
+			// Runs after prefilling, so picker labels not yet picked show their placeholders.
 			ChangeLanguage();
 			base.OnAppearing();
 		}

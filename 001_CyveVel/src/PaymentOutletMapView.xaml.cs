@@ -139,13 +139,24 @@ namespace CyveVel
             ActivityFrame.IsVisible = true;
             // The overlay covers the page while the lookup runs so the button cannot be pressed
             // again.
-            ObservableCollection<PaymentOutletMapViewEntity> entity = await App.Locator.PaymentOutletScreen.GetConcernedSiteOffice(accountNumberEntry.Text);
+            ObservableCollection<PaymentOutletMapViewEntity> entity;
+            try
+            {
+                entity = await App.Locator.PaymentOutletScreen.GetConcernedSiteOffice(accountNumberEntry.Text);
+            }
+            catch (Exception)
+            {
+                ActivityView.IsVisible = false;
+                ActivityFrame.IsVisible = false;
+                await DisplayAlert(AppResources.connection_failure, AppResources.please_try_later, AppResources.OK);
+                return;
+            }
             ActivityView.IsVisible = false;
             ActivityFrame.IsVisible = false;
 
-            // A null result is read as a wrong account number; a non-null result is expected to
-            // hold at least one office, since only the first is shown.
-            if (entity != null)
+            // A null or empty result is read as a wrong account number; only the first office is
+            // shown.
+            if (entity != null && entity.Count > 0)
             { 
                     ShowMapViewToAccount(entity[0]);
             }
@@ -169,10 +180,24 @@ namespace CyveVel
                 ActivityView.IsVisible = true;
                 // This runs on every appearance, so coming back to the page fetches the outlet
                 // again; the first result is used.
-                ObservableCollection<PaymentOutletMapViewEntity> entity = await App.Locator.PaymentOutletScreen.GetLocationByPaymentId(OutletId);
+                ObservableCollection<PaymentOutletMapViewEntity> entity;
+                try
+                {
+                    entity = await App.Locator.PaymentOutletScreen.GetLocationByPaymentId(OutletId);
+                }
+                catch (Exception)
+                {
+                    ActivityFrame.IsVisible = false;
+                    ActivityView.IsVisible = false;
+                    await DisplayAlert(AppResources.connection_failure, AppResources.please_try_later, AppResources.OK);
+                    return;
+                }
                 ActivityFrame.IsVisible = false;
                 ActivityView.IsVisible = false;
-                ShowMapView(entity[0]);
+                if (entity != null && entity.Count > 0)
+                    ShowMapView(entity[0]);
+                else
+                    await DisplayAlert(AppResources.no_result_found, "", AppResources.OK);
             }
             // The base call comes after the await, so it runs only once the outlet has loaded.
             base.OnAppearing();

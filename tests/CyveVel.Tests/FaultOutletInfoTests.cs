@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using CyveVel.Server;
@@ -41,12 +42,18 @@ namespace CyveVel.Tests
         [Fact]
         public void ReportAFaultWithAPhotoGivesATicket()
         {
-            GalleryPhoto(new byte[] { 0x89, 0x50, 0x4E, 0x47 });
             Start();
             LogIn("ahmed.k", "Ahm@d#2026");
             PickMenu("Fault Reporting");
             Phone.Tap("reportButton");
             Assert.Equal("Ahmed Khalid Al Mansoori", Phone.Find<Entry>("nameEntry").Text);
+
+            // A photo over the server's 30 MB request limit is refused; the preview stays as it was.
+            GalleryPhoto(new byte[30000001]);
+            Phone.Tap("uploadButton_En");
+            Assert.Equal("Please try again later.", LastAlert);
+            Assert.IsType<FileImageSource>(Phone.Find<Image>("uploadImage").Source);
+            GalleryPhoto(new byte[] { 0x89, 0x50, 0x4E, 0x47 });
 
             // Each action sheet is answered with its first item.
             foreach (var picker in new[] { "accountNumberLayout", "faultLocationDropDown", "areaDropDown", "departmentDropDown", "uploadButton_En" })
@@ -148,15 +155,32 @@ namespace CyveVel.Tests
             Assert.Contains("tap 401 \"Gulf National Bank - Al Wahda Street", Phone.Describe());
         }
 
-        [Fact]
-        public void OneOutletWithItsRoute()
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("de-DE")]
+        public void OneOutletWithItsRoute(string culture)
         {
-            OpenOutlets();
-            Phone.Tap("Smart Payment Kiosks");
-            Phone.Tap("303");
+            // The phone's region settings: de-DE writes 25.33 as 25,33.
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(culture);
+            try
+            {
+                OpenOutlets();
+                Phone.Tap("Smart Payment Kiosks");
+                Phone.Tap("303");
 
-            Assert.Equal(("Kiosk - Mega Mall", "0.5 km"), (Text("NameLabel"), Text("Distancelabel")));
-            Assert.Contains("saddr=25.33,55.39&daddr=", ((HtmlWebViewSource)Phone.Find<WebView>("myWebview").Source).Html);
+                Assert.Equal(("Kiosk - Mega Mall", "0.5 km"), (Text("NameLabel"), Text("Distancelabel")));
+                Assert.Contains("saddr=25.33,55.39&daddr=", ((HtmlWebViewSource)Phone.Find<WebView>("myWebview").Source).Html);
+
+                // An outlet withdrawn since the list was loaded.
+                Phone.Back();
+                Data.Outlets.RemoveAll(o => o.Id == "304");
+                Phone.Tap("304");
+                Assert.Equal("No results found", LastAlert);
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = null;
+            }
         }
 
         [Fact]

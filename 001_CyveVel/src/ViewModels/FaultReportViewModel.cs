@@ -64,9 +64,9 @@ namespace CyveVel.ViewModels
             }
             catch (Exception ex)
             {
-                // Rethrowing leaves IsLoading true and passes the error to the caller, which must
-                // handle it.
-                throw ex;
+                // The error goes on to the caller, which must handle it.
+                IsLoading = false;
+                throw;
             }
         }
 

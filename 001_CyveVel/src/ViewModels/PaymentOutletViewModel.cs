@@ -73,6 +73,7 @@ namespace CyveVel.ViewModels
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 throw ex;
             }
         }
@@ -99,6 +100,7 @@ namespace CyveVel.ViewModels
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 throw ex;
             }
         }
@@ -122,6 +124,7 @@ namespace CyveVel.ViewModels
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 throw ex;
             }
         }
@@ -129,7 +132,7 @@ namespace CyveVel.ViewModels
         {
             try
             {
-                // No reachability check happens here; IsLoading stays true if the request or
+                // No reachability check happens here; IsLoading is cleared if the request or
                 // deserialization throws.
                 IsLoading = true;
               
@@ -140,7 +143,7 @@ namespace CyveVel.ViewModels
             }
             catch (Exception e)
             {
-
+                IsLoading = false;
                 throw e;
             }
               
@@ -178,6 +181,7 @@ namespace CyveVel.ViewModels
             }
             catch (Exception e)
             {
+                IsLoading = false;
                 throw e;
             }
 
@@ -206,6 +210,7 @@ namespace CyveVel.ViewModels
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 throw ex;
             }
         }
@@ -230,6 +235,7 @@ namespace CyveVel.ViewModels
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 throw ex;
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Xamarin.Forms;
@@ -54,7 +55,7 @@ namespace CyveVel.Views
             };
 
             // set a position for the pickup point
-            pickupPin.Position = new Position(Convert.ToDouble("25.348766"), Convert.ToDouble("55.405403"));
+            pickupPin.Position = new Position(Convert.ToDouble("25.348766", CultureInfo.InvariantCulture), Convert.ToDouble("55.405403", CultureInfo.InvariantCulture));
             pickupPin.IsDraggable = true;
             // add pin to map
             map.Pins.Add(pickupPin);

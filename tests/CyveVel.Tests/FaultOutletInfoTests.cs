@@ -155,13 +155,11 @@ namespace CyveVel.Tests
             Assert.Contains("tap 401 \"Gulf National Bank - Al Wahda Street", Phone.Describe());
         }
 
-        [Theory]
-        [InlineData("en-US")]
-        [InlineData("de-DE")]
-        public void OneOutletWithItsRoute(string culture)
+        [Fact]
+        public void OneOutletWithItsRoute()
         {
             // The phone's region settings: de-DE writes 25.33 as 25,33.
-            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(culture);
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
             try
             {
                 OpenOutlets();

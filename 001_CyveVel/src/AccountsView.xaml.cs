@@ -194,7 +194,7 @@ namespace CyveVel
                 if (!ViewBill.ClassId.Equals("0"))
                 {
                     // The account id is appended to the query string as it is.
-                    Device.OpenUri(new Uri("http://eservices.example/_layouts/15/Billing-eService-Portal/Pages/BillForAccount.aspx?ACCT_ID="+ViewBill.ClassId));
+                    Device.OpenUri(new Uri("https://eservices.example/_layouts/15/Billing-eService-Portal/Pages/BillForAccount.aspx?ACCT_ID="+ViewBill.ClassId));
                 }
             };
             View.GestureRecognizers.Add(tapGestureRecognizer);

@@ -126,7 +126,7 @@ namespace CyveVel
                 // successful lookup, and the download link sits inside the details panel, which
                 // stays hidden until then.
                 Device.OpenUri(
-             new Uri("http://eservices.utility.example/_layouts/15/eService-Portal/Pages/BillForAccount.aspx?ACCT_ID=" + accountIdValueLabel.Text));
+             new Uri("https://eservices.utility.example/_layouts/15/eService-Portal/Pages/BillForAccount.aspx?ACCT_ID=" + accountIdValueLabel.Text));
             };
 
             downloadButton.GestureRecognizers.Add(myDownloadTapGestureRecognizer);

@@ -152,7 +152,11 @@ namespace CyveVel
 
         protected void SelectAccount(object sender, EventArgs e)
         {
-            OpenAccounts(accountList);
+            // Until OnAppearing has loaded the account list there is nothing to pick from.
+            if (accountList != null)
+            {
+                OpenAccounts(accountList);
+            }
 
         }
 
@@ -191,7 +195,7 @@ namespace CyveVel
             if (billDetailsList != null)
             {
                 this.scrollView.IsVisible = true;
-                this.SfgraphLayout.IsVisible = true;
+                this.SfgraphLayout.IsVisible = billDetailsList.Count > 0;
                
 
 
@@ -200,16 +204,16 @@ namespace CyveVel
                 for (int i = 0; i < billDetailsList.Count; i++)
                 {
                     this.creatListView(billDetailsList[i], i);
-                    // Parses with the current culture; an amount that is not a number in that
-                    // culture throws here, inside an async void handler, after some rows have
-                    // already been added.
-                    list[i] = double.Parse(billDetailsList[i].endingBalanceField);
+                    // The service writes its amounts with a '.', whatever the device's culture.
+                    list[i] = double.Parse(billDetailsList[i].endingBalanceField, System.Globalization.CultureInfo.InvariantCulture);
                     // The chart setup runs once, on the last item, so it is skipped entirely when
-                    // the service returns an empty list; the table then shows only its header.
+                    // the service returns an empty list; the table then shows only its header and
+                    // the chart area is hidden.
                     if(i== billDetailsList.Count-1)
                     {
                        
                         this.Chart.PrimaryAxis.ZoomPosition = 0;
+                        this.Chart.PrimaryAxis.ZoomFactor = 1;
                         // On phones, more than four bills show a 0.35-wide zoom window that starts
                         // at the first bill and can be panned; tablets show every bill at once.
                         if (billDetailsList.Count > 4 && Device.Idiom != TargetIdiom.Tablet)
@@ -300,21 +304,24 @@ namespace CyveVel
             ClsCommon.CurrentPage = "BillHistoryPage";
             ClsCommon.CurrentObject = this;
             // The account list is loaded and the first account searched only on the first
-            // appearance for a logged-in person; returning to the page keeps the shown results. If
-            // the list is empty, stringArray[0] throws.
+            // appearance for a logged-in person; returning to the page keeps the shown results. An
+            // empty or failed list leaves the page without an account.
             if (this.Isvisble && !string.IsNullOrEmpty(Settings.PersonId))
             {
-                // OpenAccounts reads this field, so tapping the drop-down before this await
-                // finishes hands it a null list.
+                // SelectAccount reads this field, so the drop-down does nothing until this await
+                // finishes.
                 this.accountList = await App.Locator.BillHistoryScreen.ExecuteAccountListCommand();
 
-                string[] stringArray = this.accountList.OfType<object>().Select(o => o.ToString()).ToArray();
-                // The first account is placed in the label, the field and the entry, because the
-                // search reads the entry text.
-                this.accountNumberLabel.Text = stringArray[0];
-                this.accountNumber = stringArray[0];
-                this.accountNumberEntry.Text = stringArray[0];
-                GoButtonClicked(null, null);
+                string[] stringArray = this.accountList == null ? new string[0] : this.accountList.OfType<object>().Select(o => o.ToString()).ToArray();
+                if (stringArray.Length > 0)
+                {
+                    // The first account is placed in the label, the field and the entry, because
+                    // the search reads the entry text.
+                    this.accountNumberLabel.Text = stringArray[0];
+                    this.accountNumber = stringArray[0];
+                    this.accountNumberEntry.Text = stringArray[0];
+                    GoButtonClicked(null, null);
+                }
                 this.Isvisble = false;
             }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using CyveVel.Helpers;
@@ -56,9 +57,9 @@ namespace CyveVel {
             ActivityFrame.WidthRequest = App.screenWidth/4;
             ActivityFrame.HeightRequest = App.screenWidth / 4- 20;
 
-            // Desktop overrides the phone sizes set above, so any new phone value that should also
-            // apply to desktop has to be mirrored here.
-            if (Device.Idiom == TargetIdiom.Desktop) {
+            // Tablets override the phone sizes set above, so any new phone value that should also
+            // apply to tablets has to be mirrored here.
+            if (Device.Idiom == TargetIdiom.Tablet) {
                 absoluteLayout.HeightRequest = 80;
                 headerWhiteBackground.HeightRequest = 70;
                 AbsoluteLayout.SetLayoutBounds(titleLable, new Rectangle(0.1, 0.78, App.screenWidth / 3, 20));
@@ -110,9 +111,12 @@ namespace CyveVel {
 
         protected void SelectAccount(object sender, EventArgs e)
         {
-            // accountList stays null until OnAppearing has loaded it, and OpenAccounts cannot
-            // enumerate a null list, so a tap before then fails.
-            OpenAccounts(accountList);
+            // accountList stays null until OnAppearing has loaded it, so a tap before then does
+            // nothing.
+            if (accountList != null)
+            {
+                OpenAccounts(accountList);
+            }
         }
 
         protected async void OpenAccounts(Array list)
@@ -136,11 +140,11 @@ namespace CyveVel {
             ActivityView.IsVisible = true;
             string result = await App.Locator.MyProfilePage.GetCarbonFootprint(accountNumber);
             // The service reply is stripped of double quotes so a JSON-quoted number such as
-            // "\"12.5\"" can be parsed; Regex.Replace throws if result is null, so the null check
-            // below is never reached with null.
-            accountValue = Regex.Replace(result, @"""", "");
-            double myData = System.Convert.ToDouble(accountValue);
-            if (result != null)
+            // "\"12.5\"" can be parsed, with the invariant culture in which the service writes it;
+            // a failed call (null) or a reply that is not a number leaves the figure as it was.
+            accountValue = Regex.Replace(result ?? "", @"""", "");
+            double myData;
+            if (double.TryParse(accountValue, NumberStyles.Float, CultureInfo.InvariantCulture, out myData))
             {
                 // Formats to two decimals, so 12.345 is shown as "12.35" followed by the localised
                 // word for tonnes.
@@ -194,13 +198,16 @@ namespace CyveVel {
             if (Isvisble)
             {
                 accountList = await App.Locator.BillHistoryScreen.ExecuteAccountListCommand();
-                string[] options = accountList.OfType<object>().Select(o => o.ToString()).ToArray();
-                // Takes the first account as the default; an empty account list makes options[0]
-                // throw.
-                accountNumberLabel.Text = options[0];
-                accountNumber = options[0];
-                // Not awaited, so base.OnAppearing runs while the footprint is still loading.
-                GoButtonClicked(null, null);
+                string[] options = accountList == null ? new string[0] : accountList.OfType<object>().Select(o => o.ToString()).ToArray();
+                // Takes the first account as the default; an empty or failed account list leaves
+                // the page without one.
+                if (options.Length > 0)
+                {
+                    accountNumberLabel.Text = options[0];
+                    accountNumber = options[0];
+                    // Not awaited, so base.OnAppearing runs while the footprint is still loading.
+                    GoButtonClicked(null, null);
+                }
                 Isvisble = false;
             }
             base.OnAppearing();

@@ -311,7 +311,8 @@ namespace CyveVel
             {
                 ObservableCollection<PersonalAccountEntity> deList = await App.Locator.PayBillPage.ExecuteLoadPersonalAccountDeatils();
 
-                for (int i = 0; i < deList.Count; i++)
+                // A failed load (null) leaves only the header row.
+                for (int i = 0; deList != null && i < deList.Count; i++)
                 {
                     PayBillEntity payBillEntity = new PayBillEntity();
                     mainGridLayout.IsEnabled = true;
@@ -422,9 +423,9 @@ namespace CyveVel
                 // the list in order with lastclassId reset to 0.
                 var payBillEntity = accountsEntityList[int.Parse(item) - 1];
                 // An account already in the comma list is skipped, so an ID listed twice in
-                // selectedAccountsList is sent only once. This is a substring test, so an ID
-                // contained inside an earlier ID is also skipped.
-                if (!accounts.Contains(payBillEntity.AccountID))
+                // selectedAccountsList is sent only once. Whole IDs are compared, so an ID
+                // contained inside an earlier ID is still sent.
+                if (!accounts.Split(',').Contains(payBillEntity.AccountID))
                 {
                     accounts = accounts + commaString + payBillEntity.AccountID;
                     accountsBalance = accountsBalance + commaString + payBillEntity.Balance;
@@ -433,9 +434,9 @@ namespace CyveVel
                     itemNumbers = itemNumbers + commaString + itemNumber + "";
 
                     // This gives the same per-account fee rule as the checkbox handlers, a fee of
-                    // 10 when the balance is over 50. It is parsed here with the current culture,
-                    // while the handlers parse with the invariant culture.
-                    if (double.Parse(payBillEntity.Balance) > 50)
+                    // 10 when the balance is over 50. It is parsed here with the invariant culture,
+                    // as in the handlers.
+                    if (double.Parse(payBillEntity.Balance, System.Globalization.CultureInfo.InvariantCulture) > 50)
                     {
                         accountsknowledgefee = accountsknowledgefee + commaString + "10";
                     }

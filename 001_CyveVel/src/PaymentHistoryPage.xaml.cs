@@ -124,7 +124,11 @@ namespace CyveVel
 		}
 		protected void SelectAccount(object sender, EventArgs e)
 		{
-			OpenAccounts(accountList);
+			// Until OnAppearing has loaded the account list there is nothing to pick from.
+			if (accountList != null)
+			{
+				OpenAccounts(accountList);
+			}
 		}
 		protected async void OpenAccounts(Array list)
 		{
@@ -154,24 +158,25 @@ namespace CyveVel
 			myGrid.IsEnabled = true;
 
 			// For an empty result the loop body never runs. The table then shows only its header,
-			// and the chart's ItemsSource and zoom keep their previous values.
+			// and the chart area is hidden.
 			if (result != null)
 			{
 				scrollView.IsVisible = true;
-				SfgraphLayout.IsVisible = true;
+				SfgraphLayout.IsVisible = result.Count > 0;
 				Chart.IsVisible = true;
 				double[] values = new double[result.Count];
 				for (int i = 0; i < result.Count; i++)
 				{
 					creatListView(result[i], i);
-					// double.Parse uses the current culture and throws on an amount that is not
-					// numeric. The parsed values are not read after this loop.
-					values[i] = double.Parse(result[i].paymentAmountField);
+					// double.Parse reads the amount with the invariant culture, as the service writes
+					// it. The parsed values are not read after this loop.
+					values[i] = double.Parse(result[i].paymentAmountField, System.Globalization.CultureInfo.InvariantCulture);
 					// Chart setup runs once, on the last row, after every row has been added to
 					// the table.
 					if (i == result.Count - 1)
 					{
 						Chart.PrimaryAxis.ZoomPosition = 0;
+						Chart.PrimaryAxis.ZoomFactor = 1;
 						if (result.Count > 4 && Device.Idiom != TargetIdiom.Tablet)
 						{
 							// On phones with more than 4 payments, a ZoomFactor of 0.35 shows
@@ -203,7 +208,7 @@ namespace CyveVel
             if (Isvisble && !string.IsNullOrEmpty(Settings.PersonId))
 			{
 				accountList = await App.Locator.PaymentHistoryScreen.ExecuteAccountListCommand();
-				string[] stringArray = accountList.OfType<object>().Select(o => o.ToString()).ToArray();
+				string[] stringArray = accountList == null ? new string[0] : accountList.OfType<object>().Select(o => o.ToString()).ToArray();
 				if (stringArray.Length > 0)
 				{
 					// The first account is chosen by default, and its history loads at once.

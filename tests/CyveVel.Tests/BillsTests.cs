@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using CyveVel.Helpers;
@@ -19,6 +20,11 @@ namespace CyveVel.Tests
         static string Entry(string name) => Phone.Find<Entry>(name).Text;
 
         static int ChartItems => Phone.Run(() => ((IList)Phone.Find<SfChart>("Chart").Series[0].ItemsSource).Count);
+
+        static bool Shows(string view) => Phone.Run(() => Phone.Showing.FindByName<View>(view).IsVisible);
+
+        /// <summary>The connectivity check now finds no network.</summary>
+        static void GoOffline() => Environment.SetEnvironmentVariable("CYVEVEL_HOSTS", "www.google.com=127.0.0.1:9");
 
         /// <summary>Taps the element showing this text (an image's file) on the row of the account, as listed by Describe.</summary>
         static void TapInRow(string accountId, string text)
@@ -50,7 +56,7 @@ namespace CyveVel.Tests
             Assert.Equal("50.00", Text("balanceValueLabel"));
             Assert.Equal("18/11/2026", Text("lastReceiptValueLabel"));
             Phone.Tap("downloadButton");
-            Assert.EndsWith("BillForAccount.aspx?ACCT_ID=1000000011", Phone.Opened.Single().ToString());
+            Assert.Equal("https://eservices.utility.example/_layouts/15/eService-Portal/Pages/BillForAccount.aspx?ACCT_ID=1000000011", Phone.Opened.Single().ToString());
         }
 
         [Theory]
@@ -70,6 +76,7 @@ namespace CyveVel.Tests
         [Fact]
         public void LoggedInUserSeesTheBillHistoryOfEachAccount()
         {
+            Data.Account("1000000013").Bills.Clear();
             Start();
             LogIn(Ahmed, AhmedPassword);
             Phone.Tap("billHistoryViewEn");
@@ -83,11 +90,16 @@ namespace CyveVel.Tests
             Assert.Equal(6, ChartItems);
             Phone.Tap("28/11/2026/B2611012");
             Assert.Equal("https://eservices.example/AppWebApis/Account/billDisplay?billid=B2611012&month=11&year=2026", Phone.Opened.Single().ToString());
+
+            Phone.Answerer = d => "1000000013";
+            Phone.Tap("dropDownLayout");
+            Assert.False(Shows("SfgraphLayout"));
         }
 
         [Fact]
         public void GuestSeesThePaymentHistoryWithoutCancelledPayments()
         {
+            Data.Account("1000000022").Receipts.Clear();
             Start();
             Phone.Tap("updateProfileView");
             Phone.Type("accountNumberEntry", "1000000011");
@@ -97,6 +109,71 @@ namespace CyveVel.Tests
             Assert.Contains("label \"R7006\"", page);
             Assert.DoesNotContain("R7003", page);
             Assert.Equal(6, ChartItems);
+
+            Phone.Type("accountNumberEntry", "1000000022");
+            Phone.Tap("goButtonAr");
+            Assert.False(Shows("SfgraphLayout"));
+        }
+
+        [Fact]
+        public void HistoriesAndCarbonFootprintReadTheServiceAmountsInCommaCultures()
+        {
+            var culture = CultureInfo.DefaultThreadCurrentCulture;
+            try
+            {
+                // The main thread sets no culture of its own: it takes the default.
+                CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("fr-FR");
+                Start();
+                foreach (var history in new[] { "Bill History", "Payment History" })
+                {
+                    PickMenu(history);
+                    Phone.Type("accountNumberEntry", "1000000011");
+                    Phone.Tap("goButtonAr");
+                    Assert.Equal(6, ChartItems);
+                }
+
+                CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                PickMenu("Home");
+                LogIn(Ahmed, AhmedPassword);
+                Phone.Tap("secondLayout");
+                Assert.Equal("2,29 " + AppResources.tonnes, Text("sustainabilityResultLable"));
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void AccountPagesOpenForAPersonWithoutAccounts()
+        {
+            Start();
+            LogIn(Ahmed, AhmedPassword);
+            Data.Accounts.RemoveAll(a => a.PersonID == "2000000101");
+            Phone.Tap("secondLayout");
+            Assert.Equal(AppResources.tonnes, Text("sustainabilityResultLable"));
+            PickMenu("Bill History");
+            Assert.Equal(AppResources.account_number, Text("accountNumberLabel"));
+        }
+
+        [Fact]
+        public void AccountPagesAndTheirDropDownsStayWithoutAConnection()
+        {
+            Start();
+            LogIn(Ahmed, AhmedPassword);
+            GoOffline();
+            Phone.Tap("payBillLayout");
+            Assert.IsType<PayBillsPage>(Current);
+            Phone.Back();
+            Phone.Tap("secondLayout");
+            Phone.Tap("dropDownLayout");
+            foreach (var history in new[] { "Bill History", "Payment History" })
+            {
+                PickMenu(history);
+                Phone.Tap("dropDownLayout");
+            }
+            Assert.DoesNotContain(Phone.Dialogs, d => d.Kind == "action sheet");
+            Assert.Equal(AppResources.internet_connection_required, LastAlert);
         }
 
         [Fact]
@@ -109,7 +186,7 @@ namespace CyveVel.Tests
             Assert.IsType<AccountsView>(Current);
             Assert.Contains("label \"1000000012\"\n#11 label \"120.40\"", Phone.Describe());
             Phone.Tap("1000000013");
-            Assert.EndsWith("BillForAccount.aspx?ACCT_ID=1000000013", Phone.Opened.Single().ToString());
+            Assert.Equal("https://eservices.example/_layouts/15/Billing-eService-Portal/Pages/BillForAccount.aspx?ACCT_ID=1000000013", Phone.Opened.Single().ToString());
         }
 
         [Fact]
@@ -204,6 +281,13 @@ namespace CyveVel.Tests
             Phone.Answerer = d => "1000000013";
             Phone.Tap("dropDownLayout");
             Assert.Equal("0.23 " + AppResources.tonnes, Text("sustainabilityResultLable"));
+
+            GoOffline();
+            Phone.Answerer = d => d.Kind == "action sheet" ? "1000000011" : d.Buttons[0];
+            Phone.Tap("dropDownLayout");
+            Assert.Equal(AppResources.internet_connection_required, LastAlert);
+            Assert.Equal("0.23 " + AppResources.tonnes, Text("sustainabilityResultLable"));
+            Assert.False(Shows("ActivityView"));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using Plugin.Settings;
 using CyveVel.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -49,10 +50,10 @@ namespace CyveVel
             // Each key packs the localized bill name and its marker image as "name-image"; a name
             // containing '-' would break the Split below. Two bills with the same localized name
             // would make Add throw.
-            charts.Add(Resx.AppResources.gas_bill+ "-circle3.png", Convert.ToDouble(billDetails.G_PER));
-            charts.Add(Resx.AppResources.water_bill + "-circle2.png", Convert.ToDouble(billDetails.W_PER));
-            charts.Add(Resx.AppResources.electricity_bill + "-circle5.png", Convert.ToDouble(billDetails.E_PER));
-            charts.Add(Resx.AppResources.area + "-circle4.png", Convert.ToDouble(billDetails.S_PER));
+            charts.Add(Resx.AppResources.gas_bill+ "-circle3.png", Convert.ToDouble(billDetails.G_PER, CultureInfo.InvariantCulture));
+            charts.Add(Resx.AppResources.water_bill + "-circle2.png", Convert.ToDouble(billDetails.W_PER, CultureInfo.InvariantCulture));
+            charts.Add(Resx.AppResources.electricity_bill + "-circle5.png", Convert.ToDouble(billDetails.E_PER, CultureInfo.InvariantCulture));
+            charts.Add(Resx.AppResources.area + "-circle4.png", Convert.ToDouble(billDetails.S_PER, CultureInfo.InvariantCulture));
             // Ascending sort by share: slot 0 gets the smallest share and slot 3 the largest, so
             // the label fields named gas, arrears, water and electricity hold whichever bill lands
             // in that position, not that bill.

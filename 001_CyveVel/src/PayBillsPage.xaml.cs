@@ -472,10 +472,11 @@ namespace CyveVel
             // 100.00 with one fee of 10 gives (100 + 10) * 0.0125 = 1.375, shown as "1.38", and a
             // total of 111.38.
             double servicecharge = (totalAmount + knowledgeFee) * 0.0125;
-            amountEntry.Text = string.Format("{0:0.00}", totalAmount);
-            serviceChargeEntry.Text = string.Format("{0:0.00}", servicecharge);
-            knowledgeFeeEntry.Text = string.Format("{0:0.00}", knowledgeFee);
-            totalEntry.Text = string.Format("{0:0.00}", servicecharge + totalAmount + knowledgeFee);
+            // Written with a '.', as the service writes the balances, whatever the device's culture.
+            amountEntry.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00}", totalAmount);
+            serviceChargeEntry.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00}", servicecharge);
+            knowledgeFeeEntry.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00}", knowledgeFee);
+            totalEntry.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00}", servicecharge + totalAmount + knowledgeFee);
         }
 
         /// <summary>

@@ -116,7 +116,7 @@ namespace CyveVel.Tests
         }
 
         [Fact]
-        public void HistoriesAndCarbonFootprintReadTheServiceAmountsInCommaCultures()
+        public void HistoriesProfileCarbonFootprintAndPayingReadTheServiceAmountsInCommaCultures()
         {
             var culture = CultureInfo.DefaultThreadCurrentCulture;
             try
@@ -135,8 +135,15 @@ namespace CyveVel.Tests
                 CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
                 PickMenu("Home");
                 LogIn(Ahmed, AhmedPassword);
+                Assert.Equal("58,1%", Text("electricityValueLabel"));
                 Phone.Tap("secondLayout");
                 Assert.Equal("2,29 " + AppResources.tonnes, Text("sustainabilityResultLable"));
+
+                Phone.Back();
+                Phone.Tap("payBillLayout");
+                TapInRow("1000000012", "Checkbox_Empty.png");
+                Phone.Tap("payButton");
+                Assert.Equal("132.03", Store.Money(Data.Payments.Single().Total));
             }
             finally
             {

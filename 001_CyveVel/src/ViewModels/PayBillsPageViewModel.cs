@@ -8,6 +8,7 @@ using Plugin.Connectivity;
 using CyveVel.Helpers;
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -167,28 +168,29 @@ namespace CyveVel.ViewModels
                 return false;
             }
 
-            double _amounts = amounts.Split(',').Sum(double.Parse);
-            double _knowledgefees= knowledgeFees.Split(',').Sum(double.Parse);
-            if (!amount.Equals(string.Format("{0:0.00}", _amounts)))
+            // The amounts are the service's, and the page writes its totals, with a '.'.
+            double _amounts = amounts.Split(',').Sum(value => double.Parse(value, CultureInfo.InvariantCulture));
+            double _knowledgefees= knowledgeFees.Split(',').Sum(value => double.Parse(value, CultureInfo.InvariantCulture));
+            if (!amount.Equals(string.Format(CultureInfo.InvariantCulture, "{0:0.00}", _amounts)))
             {
                 return false;
             }
-            if (!knowledgeFee.Equals(string.Format("{0:0.00}", _knowledgefees)))
+            if (!knowledgeFee.Equals(string.Format(CultureInfo.InvariantCulture, "{0:0.00}", _knowledgefees)))
             {
                 return false;
             }
             // The card charge is 1.25% of amounts plus knowledge fees. Example: amounts "100,50"
             // and fees "2,3" give 155, and 155 * 0.0125 = 1.9375, which shows as "1.94".
             var _cardcharge = ((_amounts + _knowledgefees) * 0.0125);
-            if (!cardcharge.Equals(string.Format("{0:0.00}",_cardcharge)))
+            if (!cardcharge.Equals(string.Format(CultureInfo.InvariantCulture, "{0:0.00}",_cardcharge)))
             {
                 return false;
             }
             // The rounded card charge is added rather than the raw one, so the total agrees with
             // the displayed charge. From the example above: 155 + 1.94 = 156.94, not 156.9375
             // shown as "156.94" by chance.
-            var _total = ( (_amounts + _knowledgefees) + Convert.ToDouble(string.Format("{0:0.00}", _cardcharge)));
-            if (!total.Equals(string.Format("{0:0.00}",_total)))
+            var _total = ( (_amounts + _knowledgefees) + Convert.ToDouble(string.Format(CultureInfo.InvariantCulture, "{0:0.00}", _cardcharge), CultureInfo.InvariantCulture));
+            if (!total.Equals(string.Format(CultureInfo.InvariantCulture, "{0:0.00}",_total)))
             {
                 return false;
             }

@@ -85,9 +85,15 @@ namespace CyveVel
 
         public async Task<string> UserLogin(string userName, string password)
         {
-            var usrurl = "/LoginCredentials/ValidateLogin?UserName=" + EncodeQueryValue(userName) + "&Password=" + EncodeQueryValue(password);
+            var usrurl = "/LoginCredentials/ValidateLogin";
 
-            var result = await GetData(usrurl);
+            FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[]
+                {
+                    new KeyValuePair<string, string>("UserName", userName),
+                    new KeyValuePair<string, string>("Password", password)
+                });
+
+            var result = await GetPostData(usrurl, formContent);
             return result;
         }
 

@@ -28,10 +28,11 @@ public static class Program
         var api = app.MapGroup("/IXRINEXAppWebApis");
 
         // ---------- Log in, notifications ----------
-        api.MapGet("/LoginCredentials/ValidateLogin", (HttpRequest r) =>
+        api.MapPost("/LoginCredentials/ValidateLogin", async (HttpRequest r) =>
         {
-            var user = s.User(r.Q("UserName"));
-            return user != null && user.Password == r.Q("Password")
+            var f = await r.ReadFormAsync();
+            var user = s.User(f["UserName"]);
+            return user != null && user.Password == f["Password"].ToString()
                 ? J(new { Status = true, PersonId = user.PersonID, user.UserName, user.Password })
                 : J(new { Status = false });
         });

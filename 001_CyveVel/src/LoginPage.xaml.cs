@@ -140,7 +140,8 @@ namespace CyveVel
                 client_id = "YOUR_WEB_CLIENT_ID";
                 ClsCommon.Uaepass_Mode = "Website";
             }
-            string login_url = "https://id.uaepass.ae/idshub/authorize?redirect_uri=https://eservices.example/sites/anon/en/pages/LoginUAEPass.aspx&client_id=" + client_id + "&response_type=code&state=ShNP22hyl1jUU2RGjTRkpg==&scope=urn:uae:digitalid:profile:general&acr_values=" + url + "&ui_locales=" + ClsCommon.Language + "";
+            ClsCommon.UAEPASS_State = Guid.NewGuid().ToString("N");
+            string login_url = "https://id.uaepass.ae/idshub/authorize?redirect_uri=https://eservices.example/sites/anon/en/pages/LoginUAEPass.aspx&client_id=" + client_id + "&response_type=code&state=" + ClsCommon.UAEPASS_State + "&scope=urn:uae:digitalid:profile:general&acr_values=" + url + "&ui_locales=" + ClsCommon.Language + "";
             await Navigation.PushAsync(new UAEPassWebview(login_url));
         }
 

@@ -47,11 +47,14 @@ namespace CyveVel
             }
             else if (e.Url.ToString().Contains("code="))
             {
-                string[] str1 = e.Url.ToString().Split('=');
-                str1 = str1[1].Split('&');
+                Dictionary<string, string> queryString = ParseQueryString(new Uri(e.Url, UriKind.Absolute));
                 ClsCommon.isReportPage = "1";
                 e.Cancel = true;
-                UaePassEntity uaepassdetails = await App.Locator.LoginScreen.GetEmiratesIDByCode(str1[0]);
+                UaePassEntity uaepassdetails = null;
+                if (queryString.TryGetValue("code", out string code) && queryString.TryGetValue("state", out string state) && state == ClsCommon.UAEPASS_State)
+                {
+                    uaepassdetails = await App.Locator.LoginScreen.GetEmiratesIDByCode(code);
+                }
                 if (string.IsNullOrEmpty(uaepassdetails?.idn))
                 {
                     await DisplayAlert(AppResources.login_failed, AppResources.unverified_user_restriction, AppResources.OK);

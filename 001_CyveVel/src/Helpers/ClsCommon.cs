@@ -48,6 +48,7 @@ namespace CyveVel.Helpers
         public static string Uaepass_Mode;
         public static string UAEPASS_SuceessUrl;
         public static string UAEPASS_FailureUrl;
+        public static string UAEPASS_State;
         public static string RedirectURI;
 
         /// <summary>

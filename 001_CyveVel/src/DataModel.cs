@@ -326,7 +326,7 @@ namespace CyveVel
 
         public async Task<string> UpdatePersonAddressDetails(PersonDetailsEntity personDetails)
         {
-            var Url = "/Profile/UpdateAddress?perid=" + ClsCommon.PersonId + "&address1=" + EncodeQueryValue(personDetails.Address1) + "&address2=" + EncodeQueryValue(personDetails.Address2) + "&address3=" + EncodeQueryValue(personDetails.Address4) + "&address4=" + EncodeQueryValue(personDetails.Address4) + "&pobox=" + EncodeQueryValue(personDetails.Address4) + "";
+            var Url = "/Profile/UpdateAddress?perid=" + ClsCommon.PersonId + "&address1=" + EncodeQueryValue(personDetails.Address1) + "&address2=" + EncodeQueryValue(personDetails.Address2) + "&address3=" + EncodeQueryValue(personDetails.Address3) + "&address4=" + EncodeQueryValue(personDetails.Address4) + "&pobox=" + EncodeQueryValue(personDetails.Address4) + "";
 
             var result = await GetData(Url);
             return result;

@@ -109,7 +109,7 @@ namespace CyveVel
 
             addressEntry.Text = mypersondetails.Address1;
             buildNameEntry.Text = mypersondetails.Address2;
-            streetNumberEntry.Text = mypersondetails.Address2;
+            streetNumberEntry.Text = mypersondetails.Address3;
             poBoxEntry.Text = mypersondetails.Address4;
             emirateValueLabel.Text = mypersondetails.State;
             mobileNumberEntry.Text = mypersondetails.Mobile;
@@ -293,6 +293,7 @@ namespace CyveVel
 
                 personDetails.Address1 = addressEntry.Text;
                 personDetails.Address2 = buildNameEntry.Text;
+                personDetails.Address3 = streetNumberEntry.Text;
                 personDetails.Address4 = poBoxEntry.Text;
 
                 // The grid stays disabled while the request runs, so the button cannot be tapped

@@ -12,6 +12,7 @@ namespace CyveVel
         private string _Mobile;
         private string _Address1;
         private string _Address2;
+        private string _Address3;
         private string _Address4;
         private string _State;
         private string _Address;
@@ -33,6 +34,7 @@ namespace CyveVel
 
         public string Address1 { get { return _Address1; } set { _Address1 = value; RaisePropertyChanged("Address1"); } }
         public string Address2 { get { return _Address2; } set { _Address2 = value; RaisePropertyChanged("Address2"); } }
+        public string Address3 { get { return _Address3; } set { _Address3 = value; RaisePropertyChanged("Address3"); } }
         public string Address4 { get { return _Address4; } set { _Address4 = value; RaisePropertyChanged("Address4"); } }
         public string State { get { return _State; } set { _State = value; RaisePropertyChanged("State"); } }
         /// <summary>

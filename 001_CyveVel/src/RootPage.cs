@@ -19,7 +19,8 @@ namespace CyveVel
             dialog = new DialogService();
 
             // Services are registered only on first construction; later RootPage instances reuse
-            // the registered NavigationService so page keys are not configured twice.
+            // the registered NavigationService and DialogService so page keys are not configured
+            // twice.
             if (!SimpleIoc.Default.IsRegistered<GalaSoft.MvvmLight.Views.INavigationService>())
             {
                 nav = new NavigationService();
@@ -63,6 +64,7 @@ namespace CyveVel
             else
             {
                 nav = (NavigationService)SimpleIoc.Default.GetInstance<GalaSoft.MvvmLight.Views.INavigationService>();
+                dialog = (DialogService)SimpleIoc.Default.GetInstance<GalaSoft.MvvmLight.Views.IDialogService>();
             }
 
 

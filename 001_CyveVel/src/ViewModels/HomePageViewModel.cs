@@ -225,13 +225,21 @@ namespace CyveVel.ViewModels
         /// <returns></returns>
         public async Task RegisterDeviceIds()
         {
-            IsLoading = true;
-            await dataModel.RegisterDeviceIdForAll();
-            // Marks the device as registered in settings. This runs only when the registration
-            // call completes without throwing. An exception propagates to the caller with
-            // IsLoading still true.
-            Settings.RegisterNumber = 1;
-            IsLoading = false;
+            try
+            {
+                IsLoading = true;
+                await dataModel.RegisterDeviceIdForAll();
+                // Marks the device as registered in settings. This runs only when the registration
+                // call completes without throwing. An exception propagates to the caller after
+                // IsLoading is cleared.
+                Settings.RegisterNumber = 1;
+                IsLoading = false;
+            }
+            catch (Exception ex)
+            {
+                IsLoading = false;
+                throw ex;
+            }
         }
     }
 }

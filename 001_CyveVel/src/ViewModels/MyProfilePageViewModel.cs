@@ -80,87 +80,104 @@ namespace CyveVel.ViewModels
     }
 
     /// <summary>
-    /// This method and the other update methods below have no try/catch, so a network or JSON error
-    /// propagates to the caller and IsLoading stays true.
+    /// This method and the other update methods below show a network or JSON error as a connection
+    /// failure and clear IsLoading.
     /// </summary>
     public async Task<bool> UpdatePersonAddress(PersonDetailsEntity personDetails)
     {
+      try
+      {
+        IsLoading = true;
+        if (!(await CrossConnectivity.Current.IsRemoteReachable("www.google.com")))
+        {
+          IsLoading = false;
+          await dialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
+          return false;
+        }
 
-      IsLoading = true;
-      if (!(await CrossConnectivity.Current.IsRemoteReachable("www.google.com")))
+        // The response is expected to carry a boolean "Status" and, on failure, "ErrorEn" and
+        // "ErrorAr" texts.
+        JObject updatePersonAddressResponse = JObject.Parse(await loginDatamodel.UpdatePersonAddressDetails(personDetails));
+
+        bool Status = (bool)updatePersonAddressResponse.GetValue("Status");
+
+        if (!Status)
+        {
+          IsLoading = false;
+          if (ClsCommon.Language.Equals("en"))
+          {
+            await dialog.ShowMessageBox(updatePersonAddressResponse.GetValue("ErrorEn").ToString(), AppResources.error);
+          }
+          else
+          {
+            await dialog.ShowMessageBox(updatePersonAddressResponse.GetValue("ErrorAr").ToString(), AppResources.error);
+          }
+          return false;
+        }
+        IsLoading = false;
+        await dialog.ShowMessageBox(AppResources.successfully_updated, AppResources.success);
+        return true;
+      }
+      catch (Exception ex)
       {
         IsLoading = false;
-        await dialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
+        await dialog.ShowMessageBox(AppResources.connection_failure, AppResources.error);
         return false;
       }
-
-      // The response is expected to carry a boolean "Status" and, on failure, "ErrorEn" and
-      // "ErrorAr" texts.
-      JObject updatePersonAddressResponse = JObject.Parse(await loginDatamodel.UpdatePersonAddressDetails(personDetails));
-
-      bool Status = (bool)updatePersonAddressResponse.GetValue("Status");
-
-      if (!Status)
-      {
-        IsLoading = false;
-        if (ClsCommon.Language.Equals("en"))
-        {
-          await dialog.ShowMessageBox(updatePersonAddressResponse.GetValue("ErrorEn").ToString(), AppResources.error);
-        }
-        else
-        {
-          await dialog.ShowMessageBox(updatePersonAddressResponse.GetValue("ErrorAr").ToString(), AppResources.error);
-        }
-        return false;
-      }
-      IsLoading = false;
-      await dialog.ShowMessageBox(AppResources.successfully_updated, AppResources.success);
-      return true;
     }
 
     public async Task<bool> UpdatePersonEmailId(string email)
     {
-      IsLoading = true;
-      if (!(await CrossConnectivity.Current.IsRemoteReachable("www.google.com")))
+      try
       {
-        IsLoading = false;
-        await dialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
-        return false;
-      }
-
-      // No separate empty check exists; an empty or null address has to be rejected by
-      // ClsCommon.IsValidEmail.
-      if (!ClsCommon.IsValidEmail(email))
-      {
-        IsLoading = false;
-        await dialog.ShowMessageBox(AppResources.please_enter_a_valid_email, AppResources.message);
-        return false;
-      }
-
-      JObject updateEmailIdResponse = JObject.Parse(await loginDatamodel.UpdatePersonEmailId(email));
-
-      bool Status = (bool)updateEmailIdResponse.GetValue("Status");
-
-      if (!Status)
-      {
-        IsLoading = false;
-        if (ClsCommon.Language.Equals("en"))
+        IsLoading = true;
+        if (!(await CrossConnectivity.Current.IsRemoteReachable("www.google.com")))
         {
-          await dialog.ShowMessageBox(updateEmailIdResponse.GetValue("ErrorEn").ToString(), AppResources.error);
+          IsLoading = false;
+          await dialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
+          return false;
         }
-        else
+
+        // No separate empty check exists; an empty or null address has to be rejected by
+        // ClsCommon.IsValidEmail.
+        if (!ClsCommon.IsValidEmail(email))
         {
-          await dialog.ShowMessageBox(updateEmailIdResponse.GetValue("ErrorAr").ToString(), AppResources.error);
+          IsLoading = false;
+          await dialog.ShowMessageBox(AppResources.please_enter_a_valid_email, AppResources.message);
+          return false;
         }
+
+        JObject updateEmailIdResponse = JObject.Parse(await loginDatamodel.UpdatePersonEmailId(email));
+
+        bool Status = (bool)updateEmailIdResponse.GetValue("Status");
+
+        if (!Status)
+        {
+          IsLoading = false;
+          if (ClsCommon.Language.Equals("en"))
+          {
+            await dialog.ShowMessageBox(updateEmailIdResponse.GetValue("ErrorEn").ToString(), AppResources.error);
+          }
+          else
+          {
+            await dialog.ShowMessageBox(updateEmailIdResponse.GetValue("ErrorAr").ToString(), AppResources.error);
+          }
+          return false;
+        }
+
+        IsLoading = false;
+        // On success the server's "Error" field supplies the message text shown under the success
+        // title, so that field must be present even when Status is true.
+        await dialog.ShowMessageBox(updateEmailIdResponse.GetValue("Error").ToString(), AppResources.success);
+
+        return true;
+      }
+      catch (Exception ex)
+      {
+        IsLoading = false;
+        await dialog.ShowMessageBox(AppResources.connection_failure, AppResources.error);
         return false;
       }
-
-      IsLoading = false;
-      // On success the server's "Error" field supplies the message text shown under the success
-      // title, so that field must be present even when Status is true.
-      await dialog.ShowMessageBox(updateEmailIdResponse.GetValue("Error").ToString(), AppResources.success);
-
-      return true;
     }
 
     /// <summary>
@@ -169,41 +186,50 @@ namespace CyveVel.ViewModels
     /// </summary>
     public async Task<bool> SendMobileUpdateSms(string mobile)
     {
-      IsLoading = true;
-      if (!(await CrossConnectivity.Current.IsRemoteReachable("www.google.com")))
+      try
       {
-        IsLoading = false;
-        await dialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
-        return false;
-      }
-
-      if (string.IsNullOrEmpty(mobile))
-      {
-        IsLoading = false;
-        // The message body is empty and the prompt is passed as the dialog title.
-        await dialog.ShowMessageBox("", AppResources.enter_your_mobile_number);
-        return false;
-      }
-
-      JObject sendCodeResponse = JObject.Parse(await loginDatamodel.SendMobileUpdateSms(mobile));
-
-      bool Status = (bool)sendCodeResponse.GetValue("Status");
-
-      if (!Status)
-      {
-        IsLoading = false;
-        if (ClsCommon.Language.Equals("en"))
+        IsLoading = true;
+        if (!(await CrossConnectivity.Current.IsRemoteReachable("www.google.com")))
         {
-          await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorEn").ToString(), AppResources.error);
+          IsLoading = false;
+          await dialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
+          return false;
         }
-        else
+
+        if (string.IsNullOrEmpty(mobile))
         {
-          await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorAr").ToString(), AppResources.error);
+          IsLoading = false;
+          // The message body is empty and the prompt is passed as the dialog title.
+          await dialog.ShowMessageBox("", AppResources.enter_your_mobile_number);
+          return false;
         }
+
+        JObject sendCodeResponse = JObject.Parse(await loginDatamodel.SendMobileUpdateSms(mobile));
+
+        bool Status = (bool)sendCodeResponse.GetValue("Status");
+
+        if (!Status)
+        {
+          IsLoading = false;
+          if (ClsCommon.Language.Equals("en"))
+          {
+            await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorEn").ToString(), AppResources.error);
+          }
+          else
+          {
+            await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorAr").ToString(), AppResources.error);
+          }
+          return false;
+        }
+        IsLoading = false;
+        return true;
+      }
+      catch (Exception ex)
+      {
+        IsLoading = false;
+        await dialog.ShowMessageBox(AppResources.connection_failure, AppResources.error);
         return false;
       }
-      IsLoading = false;
-      return true;
     }
 
     /// <summary>
@@ -296,64 +322,82 @@ namespace CyveVel.ViewModels
     /// </summary>
     public async Task<bool> ConfirmMobileUpdate(string mobile, string code)
     {
-
-      IsLoading = true;
-      if (!(await CrossConnectivity.Current.IsRemoteReachable("www.google.com")))
+      try
       {
-        IsLoading = false;
-        await dialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
-        return false;
-      }
-
-      if (string.IsNullOrEmpty(code))
-      {
-        IsLoading = false;
-        await dialog.ShowMessageBox("", AppResources.enter_sms_code);
-        return false;
-      }
-
-      JObject sendCodeResponse = JObject.Parse(await loginDatamodel.ConfirmMobileUpdate(mobile, code));
-
-      bool Status = (bool)sendCodeResponse.GetValue("Status");
-
-      if (!Status)
-      {
-        IsLoading = false;
-        if (ClsCommon.Language.Equals("en"))
+        IsLoading = true;
+        if (!(await CrossConnectivity.Current.IsRemoteReachable("www.google.com")))
         {
-          await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorEn").ToString(), AppResources.error);
+          IsLoading = false;
+          await dialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
+          return false;
         }
-        else
+
+        if (string.IsNullOrEmpty(code))
         {
-          await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorAr").ToString(), AppResources.error);
+          IsLoading = false;
+          await dialog.ShowMessageBox("", AppResources.enter_sms_code);
+          return false;
         }
+
+        JObject sendCodeResponse = JObject.Parse(await loginDatamodel.ConfirmMobileUpdate(mobile, code));
+
+        bool Status = (bool)sendCodeResponse.GetValue("Status");
+
+        if (!Status)
+        {
+          IsLoading = false;
+          if (ClsCommon.Language.Equals("en"))
+          {
+            await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorEn").ToString(), AppResources.error);
+          }
+          else
+          {
+            await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorAr").ToString(), AppResources.error);
+          }
+          return false;
+        }
+        IsLoading = false;
+        await dialog.ShowMessageBox(AppResources.successfully_updated, AppResources.success);
+        return true;
+      }
+      catch (Exception ex)
+      {
+        IsLoading = false;
+        await dialog.ShowMessageBox(AppResources.connection_failure, AppResources.error);
         return false;
       }
-      IsLoading = false;
-      await dialog.ShowMessageBox(AppResources.successfully_updated, AppResources.success);
-      return true;
-
     }
 
     /// <summary>
-    /// Has no connectivity check or try/catch, and on a false Status it returns silently with no
-    /// message.
+    /// Has no connectivity check; a false Status asks the user to try later.
     /// </summary>
     public async Task ChangePassword(string oldPassword, string newPassword)
     {
-      IsLoading = true;
-      LoginEntity response = JsonConvert.DeserializeObject<LoginEntity>(await loginDatamodel.ChangePassword(oldPassword, newPassword));
-
-      if (response.Status)
+      try
       {
-        // Keeps the locally stored password in step with the server so later use of
-        // ClsCommon.LoginUserPassword sends the new one, after a restart too.
-        ClsCommon.LoginUserPassword = newPassword;
-        Settings.LoginUserPassword = newPassword;
-        await dialog.ShowMessageBox("", AppResources.password_changed_successfully);
-      }
+        IsLoading = true;
+        LoginEntity response = JsonConvert.DeserializeObject<LoginEntity>(await loginDatamodel.ChangePassword(oldPassword, newPassword));
 
-      IsLoading = false;
+        if (response.Status)
+        {
+          // Keeps the locally stored password in step with the server so later use of
+          // ClsCommon.LoginUserPassword sends the new one, after a restart too.
+          ClsCommon.LoginUserPassword = newPassword;
+          Settings.LoginUserPassword = newPassword;
+          await dialog.ShowMessageBox("", AppResources.password_changed_successfully);
+        }
+        else
+        {
+          await dialog.ShowMessageBox(AppResources.please_try_later, AppResources.error);
+        }
+
+        IsLoading = false;
+      }
+      catch (Exception ex)
+      {
+        IsLoading = false;
+        await dialog.ShowMessageBox(AppResources.connection_failure, AppResources.error);
+      }
     }
 
     public void ExecutPayBillPageCommand()

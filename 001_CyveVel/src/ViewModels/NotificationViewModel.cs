@@ -46,12 +46,13 @@ namespace CyveVel.ViewModels
                 // to notificationEntityList see the latest load.
                 notificationEntityList = JsonConvert.DeserializeObject<ObservableCollection<NotificationEntity>>(result);
                 IsLoading = false;
+                RaisePropertyChanged(() => notificationEntityList);
                 return notificationEntityList;
             }
             catch (Exception ex)
             {
-                // Rethrowing with "throw ex" resets the stack trace. IsLoading also stays true on
-                // failure, so the caller has to clear it.
+                // Rethrowing with "throw ex" resets the stack trace. IsLoading is cleared first.
+                IsLoading = false;
                 throw ex;
             }
         }

@@ -182,98 +182,129 @@ namespace CyveVel.ViewModels
             return null;
         }
         /// <summary>
-        /// Has no try/catch, so a parse error or a thrown call here propagates to the caller with
-        /// IsLoading still true.
+        /// A parse error or a thrown call here clears IsLoading and shows the try-later message.
         /// </summary>
         public async Task<bool> UserNameValidation(string userName)
         {
-            IsLoading = true;
+            try
+            {
+                IsLoading = true;
 
-            //checking internet availability
-            var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-            if (!connectionProfiles)
-            {
-                IsLoading = false;
-                await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
-                return false;
-            }
-
-            if (string.IsNullOrEmpty(userName))
-            {
-                IsLoading = false;
-                await UserDialog.ShowMessageBox(AppResources.please_enter_your_username, AppResources.username_field_empty);
-                return false;
-            }
-            // A true result from this helper is treated as a rejected username and stops the
-            // method here.
-            if (ClsCommon.IsValidUserName(userName))
-            {
-                IsLoading = false;
-                await UserDialog.ShowMessageBox(AppResources.username_validation, AppResources.error);
-                return false;
-            }
-
-            // Asks the server whether the name can be used; a false Status stops registration and
-            // shows the server's own text.
-            JObject responseJobj = JObject.Parse(await datamodel.UserNameValidation(userName));
-            if (!(bool)responseJobj.GetValue("Status"))
-            {
-                IsLoading = false;
-                if (ClsCommon.Language.Equals("en"))
+                //checking internet availability
+                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!connectionProfiles)
                 {
-                    await UserDialog.ShowMessageBox(responseJobj.GetValue("ErrorEn").ToString(), AppResources.error);
+                    IsLoading = false;
+                    await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
+                    return false;
                 }
-                else
+
+                if (string.IsNullOrEmpty(userName))
                 {
-                    await UserDialog.ShowMessageBox(responseJobj.GetValue("ErrorAr").ToString(), AppResources.error);
+                    IsLoading = false;
+                    await UserDialog.ShowMessageBox(AppResources.please_enter_your_username, AppResources.username_field_empty);
+                    return false;
                 }
-                return false;
+                // A true result from this helper is treated as a rejected username and stops the
+                // method here.
+                if (ClsCommon.IsValidUserName(userName))
+                {
+                    IsLoading = false;
+                    await UserDialog.ShowMessageBox(AppResources.username_validation, AppResources.error);
+                    return false;
+                }
+
+                // Asks the server whether the name can be used; a false Status stops registration and
+                // shows the server's own text.
+                JObject responseJobj = JObject.Parse(await datamodel.UserNameValidation(userName));
+                if (!(bool)responseJobj.GetValue("Status"))
+                {
+                    IsLoading = false;
+                    if (ClsCommon.Language.Equals("en"))
+                    {
+                        await UserDialog.ShowMessageBox(responseJobj.GetValue("ErrorEn").ToString(), AppResources.error);
+                    }
+                    else
+                    {
+                        await UserDialog.ShowMessageBox(responseJobj.GetValue("ErrorAr").ToString(), AppResources.error);
+                    }
+                    return false;
+                }
+
+                IsLoading = false;
+                return true;
+            }
+            catch (Exception)
+            {
+                IsLoading = false;
+                await UserDialog.ShowMessageBox(AppResources.please_try_later, AppResources.connection_failure);
             }
 
-            IsLoading = false;
-            return true;
+            return false;
         }
         /// <summary>
-        /// Returns the server's disclaimer text unparsed, or null when the host is unreachable.
+        /// Returns the server's disclaimer text unparsed, or null when the host is unreachable or the
+        /// call fails.
         /// </summary>
         public async Task<string> GetDisclaimer()
         {
-            IsLoading = true;
+            try
+            {
+                IsLoading = true;
 
-            //checking internet availability
-            var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-            if (!connectionProfiles)
+                //checking internet availability
+                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!connectionProfiles)
+                {
+                    IsLoading = false;
+                    await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
+                    return null;
+                }
+
+                string response = await datamodel.GetRegisterDisclaimer();
+
+                IsLoading = false;
+                return response;
+            }
+            catch (Exception)
             {
                 IsLoading = false;
-                await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
-                return null;
+                await UserDialog.ShowMessageBox(AppResources.please_try_later, AppResources.connection_failure);
             }
 
-            string response = await datamodel.GetRegisterDisclaimer();
-
-            IsLoading = false;
-            return response;
+            return null;
         }
         /// <summary>
-        /// Same flow as GetDisclaimer, for the terms text; null means the network check failed.
+        /// Same flow as GetDisclaimer, for the terms text; null means the network check or the call
+        /// failed.
         /// </summary>
         public async Task<string> GetTermsAndConditions()
         {
-            IsLoading = true;
+            try
+            {
+                IsLoading = true;
 
-            //checking internet availability
-            var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-            if (!connectionProfiles)
+                //checking internet availability
+                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!connectionProfiles)
+                {
+                    IsLoading = false;
+                    await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
+                    return null;
+                }
+
+                string response = await datamodel.GetRegisterTerms();
+
+                IsLoading = false;
+                return response;
+            }
+            catch (Exception)
             {
                 IsLoading = false;
-                await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
-                return null;
+                await UserDialog.ShowMessageBox(AppResources.please_try_later, AppResources.connection_failure);
             }
 
-            string response = await datamodel.GetRegisterTerms();
-
-            IsLoading = false;
-            return response;
+            return null;
         }
         /// <summary>
         /// First step of SMS registration. Returns true only when the server has accepted the

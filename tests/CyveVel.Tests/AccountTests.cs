@@ -17,13 +17,14 @@ namespace CyveVel.Tests
 
         static string Resource(string key) => AppResources.ResourceManager.GetString(key, AppResources.Culture);
 
-        /// <summary>From the login page, UAE Pass hands back to the sign-in's redirect address with the code.</summary>
-        static void UaePass(string code)
+        /// <summary>From the login page, UAE Pass hands back to the sign-in's redirect address with the state it was sent and the code.</summary>
+        static void UaePass(string code, string state = null)
         {
             Phone.Tap("billHistoryViewEn");
             Phone.Tap("uaepassLogin");
             var authorize = ((UrlWebViewSource)Phone.Find<WebView>("MyWebview").Source).Url;
-            Phone.Go(Regex.Match(authorize, "redirect_uri=([^&]*)").Groups[1].Value + "?code=" + code + "&state=ShNP22hyl1jUU2RGjTRkpg==");
+            state = state ?? Regex.Match(authorize, "state=([^&]*)").Groups[1].Value;
+            Phone.Go(Regex.Match(authorize, "redirect_uri=([^&]*)").Groups[1].Value + "?state=" + state + "&code=" + code);
         }
 
         /// <summary>The update page as far as the Emirates ID search, for account 1000000021 (Fatima's).</summary>
@@ -88,13 +89,15 @@ namespace CyveVel.Tests
         }
 
         [Theory]
-        [InlineData("e92b5a7c13d06f48", nameof(AppResources.user_not_have_account))]
-        [InlineData("0b6e1f9d27c4a835", nameof(AppResources.unverified_user_restriction))]
-        [InlineData("5d0c8b3e96a2f714", "The authorization code is not valid.", nameof(AppResources.unverified_user_restriction))]
-        public void UaePassUserWithoutAnAccountOrVerifiedIdIsRefused(string code, params string[] messages)
+        [InlineData("e92b5a7c13d06f48", null, nameof(AppResources.user_not_have_account))]
+        [InlineData("0b6e1f9d27c4a835", null, nameof(AppResources.unverified_user_restriction))]
+        [InlineData("5d0c8b3e96a2f714", null, "The authorization code is not valid.", nameof(AppResources.unverified_user_restriction))]
+        // Omar's code, handed back with a state that this sign-in did not send.
+        [InlineData("7f3a9c2e41b84d0e", "ShNP22hyl1jUU2RGjTRkpg==", nameof(AppResources.unverified_user_restriction))]
+        public void UaePassUserWithoutAnAccountOrVerifiedIdIsRefused(string code, string state, params string[] messages)
         {
             Start();
-            UaePass(code);
+            UaePass(code, state);
 
             // After the profile tile's notice that it is for logged-in users.
             Assert.Equal(messages.Select(m => Resource(m) ?? m), Phone.Dialogs.Skip(1).Select(d => d.Message));
@@ -159,6 +162,20 @@ namespace CyveVel.Tests
         }
 
         [Fact]
+        public void UserNameCheckThatFailsOnTheServerAsksToTryLater()
+        {
+            Start();
+            Phone.Tap("billHistoryViewEn");
+            Phone.Tap("registerButtonEn");
+            Data.Users.Add(null); // the server's check of the name now fails (HTTP 500)
+            Phone.Type("userNameEntry", "fatima.s");
+            Phone.Enter("userNameEntry");
+
+            Assert.Equal(AppResources.please_try_later, LastAlert);
+            Assert.False(App.Locator.RegistrationPage.IsLoading);
+        }
+
+        [Fact]
         public void ForgottenPasswordIsReplacedByOneSentBySms()
         {
             Start();
@@ -196,8 +213,10 @@ namespace CyveVel.Tests
             Start();
             LogIn("omar.n", "Om@r 2026+");
             Phone.Tap("editProfileLayout");
+            Assert.Equal("Corniche Road", Phone.Find<Entry>("streetNumberEntry").Text);
             Phone.Tap("addressButton");
             Phone.Type("addressEntry", "Villa 31");
+            Phone.Type("streetNumberEntry", "Street 14");
             Phone.Type("poBoxEntry", "11078");
             Phone.Tap("addressButton");
             Assert.Equal(AppResources.successfully_updated, LastAlert);
@@ -213,7 +232,7 @@ namespace CyveVel.Tests
             Phone.Tap("backIconEn");
 
             var omar = Data.Person(Omar);
-            Assert.Equal(("Villa 31", "11078"), (omar.Address1, omar.PoBox));
+            Assert.Equal(("Villa 31", "Al Luluyah", "Street 14", "11078", "11078"), (omar.Address1, omar.Address2, omar.Address3, omar.Address4, omar.PoBox));
             Assert.Equal("omar.n@example.ae", Text("emailValueLabel"));
             Assert.Equal("050-7654321", Text("mobileValueLabel"));
         }
@@ -239,6 +258,11 @@ namespace CyveVel.Tests
             Phone.Type("passwordEntry", "Th1rd pass!");
             Phone.Tap("loginButtonEn");
             Assert.IsType<MyPofilePage>(Current);
+
+            // Changed meanwhile on another device: the server refuses, and the user is told.
+            Data.User("omar.n").Password = "F0urth pass";
+            ChangePassword("Th1rd pass!", "F1fth pass");
+            Assert.Equal(AppResources.please_try_later, LastAlert);
         }
 
         [Fact]

@@ -17,14 +17,14 @@ namespace CyveVel.Tests
 
         static string Resource(string key) => AppResources.ResourceManager.GetString(key, AppResources.Culture);
 
-        /// <summary>From the login page, UAE Pass hands back to the sign-in's redirect address with the state it was sent and the code.</summary>
+        /// <summary>From the login page, UAE Pass hands back to the sign-in's redirect address with the code and the state it was sent.</summary>
         static void UaePass(string code, string state = null)
         {
             Phone.Tap("billHistoryViewEn");
             Phone.Tap("uaepassLogin");
             var authorize = ((UrlWebViewSource)Phone.Find<WebView>("MyWebview").Source).Url;
             state = state ?? Regex.Match(authorize, "state=([^&]*)").Groups[1].Value;
-            Phone.Go(Regex.Match(authorize, "redirect_uri=([^&]*)").Groups[1].Value + "?state=" + state + "&code=" + code);
+            Phone.Go(Regex.Match(authorize, "redirect_uri=([^&]*)").Groups[1].Value + "?code=" + code + "&state=" + state);
         }
 
         /// <summary>The update page as far as the Emirates ID search, for account 1000000021 (Fatima's).</summary>

@@ -35,7 +35,7 @@ namespace CyveVel.Droid.CustomRenderers
             {
                 return;
             }
-            nativeEditText = (EditText)Control;
+            nativeEditText = Control;
             nativeEditText.SetSingleLine();
             nativeEditText.SetTextColor(Android.Graphics.Color.Black);
             // One drawable is kept per control so the focus handlers below can recolour its stroke

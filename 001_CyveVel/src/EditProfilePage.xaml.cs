@@ -171,7 +171,7 @@ namespace CyveVel
         public async void SelectCodeEntry(object sender, EventArgs e)
         {
             myGrid.IsEnabled = false;
-            var list = await App.Locator.MyProfilePage.ExecuteAccountListCommand();
+            var list = await App.Locator.MyProfilePage.ExecuteMobilePrefixListCommand();
             myGrid.IsEnabled = true;
             OpenAccounts(list);
         }

@@ -48,8 +48,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-                if (!connectionProfiles)
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
@@ -137,8 +137,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-                if (!connectionProfiles)
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);

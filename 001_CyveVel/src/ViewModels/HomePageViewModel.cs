@@ -3,7 +3,6 @@ using CyveVel.Entity;
 using CyveVel.Helpers;
 using CyveVel.Resx;
 using GalaSoft.MvvmLight.Views;
-using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -77,9 +76,9 @@ namespace CyveVel.ViewModels
         /// <summary>
         /// To load News Data 
         /// </summary>
-        /// <param name="value"></param>
+        /// <param name="startRow"></param>
         /// <returns></returns>
-        public async Task<ObservableCollection<NewsEntity>> LoadNews(int value)
+        public async Task<ObservableCollection<NewsEntity>> LoadNews(int startRow)
         {
             IsLoading = true;
 
@@ -95,8 +94,8 @@ namespace CyveVel.ViewModels
             try
             {
                 // The second argument is fixed at 8 here. NewsPageViewModel computes it from the
-                // start value instead, so the two screens request different ranges.
-                string News = await dataModel.GetNews(value, 8);
+                // start row instead, so the two screens request different ranges.
+                string News = await dataModel.GetNews(startRow, 8);
                 // Bodies shorter than 5 characters, such as an empty array or an empty string, are
                 // treated as "no result". A null body would throw here and be rethrown below.
                 if (News.Length < 5)
@@ -172,10 +171,10 @@ namespace CyveVel.ViewModels
         /// <summary>
         /// Post comments and ratings
         /// </summary>
-        /// <param name="result"></param>
+        /// <param name="rating"></param>
         /// <param name="comment"></param>
         /// <returns></returns>
-        public async Task<bool> SurveySubmitCommand(string result, string comment)
+        public async Task<bool> SurveySubmitCommand(string rating, string comment)
         {
             try
             {
@@ -191,7 +190,7 @@ namespace CyveVel.ViewModels
                     return false;
                 }
 
-                if (string.IsNullOrEmpty(result))
+                if (string.IsNullOrEmpty(rating))
                 {
                     IsLoading = false;
                     await dialog.ShowMessageBox(AppResources.please_rate_us_by_selecting_a_face_that_matches_your_sentiment, "");
@@ -200,7 +199,7 @@ namespace CyveVel.ViewModels
 
                 // The survey is sent even when the comment is null or empty. Only the rating is
                 // required.
-                await dataModel.CreateSurvey(result, comment);
+                await dataModel.CreateSurvey(rating, comment);
 
                 // Stores the time 30 days from now in settings. Submitting on 1 March, for
                 // example, stores 31 March.

@@ -4,7 +4,6 @@ using CyveVel.Entity;
 using CyveVel.Helpers;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Views;
-using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
@@ -143,21 +142,20 @@ namespace CyveVel.ViewModels
         public async Task<UaePassEntity> GetEmiratesIDByCode(string code)
         {
             IDialogService dialog = ServiceLocator.Current.GetInstance<IDialogService>();
-            string d = await loginDatamodel.GetEmiratesIdByUaepassCode(code);
             // The response must be a JSON object with both "data" and "responsemessage" keys. A
             // missing key gives null from GetValue, and the ToString call then throws.
-            JObject loginDetails = JObject.Parse(d);
-            UaePassEntity responses = JsonConvert.DeserializeObject<UaePassEntity>(loginDetails.GetValue("data").ToString());
-            string responsemessage = loginDetails.GetValue("responsemessage").ToString();
+            JObject uaePassResponse = JObject.Parse(await loginDatamodel.GetEmiratesIdByUaepassCode(code));
+            UaePassEntity uaePassDetails = JsonConvert.DeserializeObject<UaePassEntity>(uaePassResponse.GetValue("data").ToString());
+            string responsemessage = uaePassResponse.GetValue("responsemessage").ToString();
             // A null "data" payload is reported using the server's own response message, and null
             // is returned to the caller.
-            if (responses == null)
+            if (uaePassDetails == null)
             {
                 await dialog.ShowMessageBox(responsemessage, AppResources.error);
                 return null;
             }
 
-            return responses;
+            return uaePassDetails;
 
         }
 

@@ -63,9 +63,7 @@ namespace CyveVel.ViewModels
           return null;
         }
 
-        var verifyOtpResult = await loginDatamodel.GetPersonDetails();
-
-        personDetails = JsonConvert.DeserializeObject<PersonDetailsEntity>(verifyOtpResult);
+        personDetails = JsonConvert.DeserializeObject<PersonDetailsEntity>(await loginDatamodel.GetPersonDetails());
         IsLoading = false;
 
         return personDetails;
@@ -99,9 +97,7 @@ namespace CyveVel.ViewModels
         // "ErrorAr" texts.
         JObject updatePersonAddressResponse = JObject.Parse(await loginDatamodel.UpdatePersonAddressDetails(personDetails));
 
-        bool Status = (bool)updatePersonAddressResponse.GetValue("Status");
-
-        if (!Status)
+        if (!(bool)updatePersonAddressResponse.GetValue("Status"))
         {
           IsLoading = false;
           if (ClsCommon.Language.Equals("en"))
@@ -149,9 +145,7 @@ namespace CyveVel.ViewModels
 
         JObject updateEmailIdResponse = JObject.Parse(await loginDatamodel.UpdatePersonEmailId(email));
 
-        bool Status = (bool)updateEmailIdResponse.GetValue("Status");
-
-        if (!Status)
+        if (!(bool)updateEmailIdResponse.GetValue("Status"))
         {
           IsLoading = false;
           if (ClsCommon.Language.Equals("en"))
@@ -206,9 +200,7 @@ namespace CyveVel.ViewModels
 
         JObject sendCodeResponse = JObject.Parse(await loginDatamodel.SendMobileUpdateSms(mobile));
 
-        bool Status = (bool)sendCodeResponse.GetValue("Status");
-
-        if (!Status)
+        if (!(bool)sendCodeResponse.GetValue("Status"))
         {
           IsLoading = false;
           if (ClsCommon.Language.Equals("en"))
@@ -233,9 +225,9 @@ namespace CyveVel.ViewModels
     }
 
     /// <summary>
-    /// Despite the name, this loads mobile number prefixes from the "Prefixs" array, not accounts.
+    /// Loads the mobile number prefixes from the "Prefixs" array.
     /// </summary>
-    public async Task<Array> ExecuteAccountListCommand()
+    public async Task<Array> ExecuteMobilePrefixListCommand()
     {
       try
       {
@@ -247,9 +239,9 @@ namespace CyveVel.ViewModels
           return null;
         }
         JObject prefixResponse = JObject.Parse(await loginDatamodel.GetMobilecodes());
-        var accountList = prefixResponse.GetValue("Prefixs").ToArray();
+        var prefixes = prefixResponse.GetValue("Prefixs").ToArray();
         IsLoading = false;
-        return accountList;
+        return prefixes;
       }
       catch (Exception ex)
       {
@@ -304,9 +296,9 @@ namespace CyveVel.ViewModels
           return null;
         }
 
-        var accountDetailsResult = await loginDatamodel.GetCarbonFootprint(AccountNumber);
+        var carbonFootprintResult = await loginDatamodel.GetCarbonFootprint(AccountNumber);
         IsLoading = false;
-        return accountDetailsResult;
+        return carbonFootprintResult;
       }
       catch (Exception ex)
       {
@@ -339,20 +331,18 @@ namespace CyveVel.ViewModels
           return false;
         }
 
-        JObject sendCodeResponse = JObject.Parse(await loginDatamodel.ConfirmMobileUpdate(mobile, code));
+        JObject confirmMobileResponse = JObject.Parse(await loginDatamodel.ConfirmMobileUpdate(mobile, code));
 
-        bool Status = (bool)sendCodeResponse.GetValue("Status");
-
-        if (!Status)
+        if (!(bool)confirmMobileResponse.GetValue("Status"))
         {
           IsLoading = false;
           if (ClsCommon.Language.Equals("en"))
           {
-            await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorEn").ToString(), AppResources.error);
+            await dialog.ShowMessageBox(confirmMobileResponse.GetValue("ErrorEn").ToString(), AppResources.error);
           }
           else
           {
-            await dialog.ShowMessageBox(sendCodeResponse.GetValue("ErrorAr").ToString(), AppResources.error);
+            await dialog.ShowMessageBox(confirmMobileResponse.GetValue("ErrorAr").ToString(), AppResources.error);
           }
           return false;
         }

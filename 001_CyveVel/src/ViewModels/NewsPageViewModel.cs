@@ -65,17 +65,17 @@ namespace CyveVel.ViewModels
         /// <summary>
         /// command to load all news
         /// </summary>
-        /// <param name="value"></param>
+        /// <param name="startRow"></param>
         /// <returns></returns>
-        public async Task<ObservableCollection<NewsEntity>> ExecuteLoadNewsCommand(int value)
+        public async Task<ObservableCollection<NewsEntity>> ExecuteLoadNewsCommand(int startRow)
         {
             try
             {
                 IsLoading = true;
 
-                // The second argument is computed from the start value. For a value of 1 it is 10,
+                // The second argument is computed from the start row. For a start row of 1 it is 10,
                 // and for 11 it is 20.
-                string News = await dataModel.GetNews(value, value - 1 + 10);
+                string News = await dataModel.GetNews(startRow, startRow - 1 + 10);
 
                 this.newsEntityList = JsonConvert.DeserializeObject<ObservableCollection<NewsEntity>>(News);
 

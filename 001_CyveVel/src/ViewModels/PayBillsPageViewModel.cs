@@ -159,11 +159,11 @@ namespace CyveVel.ViewModels
         /// </summary>
         public async Task<bool> CheckCaliculation(string amount,string cardcharge,string total,string knowledgeFee,string sno,string accounts,string amounts,string knowledgeFees)
         {
-            string[] vs = accounts.Split(',').Select(sValue => sValue.Trim()).ToArray();
+            string[] accountNumbers = accounts.Split(',').Select(account => account.Trim()).ToArray();
 
             // The same account listed twice makes the whole check fail, so one bill cannot be paid
             // twice in a single payment.
-            if (vs.Length != vs.Distinct().Count())
+            if (accountNumbers.Length != accountNumbers.Distinct().Count())
             {
                 return false;
             }
@@ -246,10 +246,9 @@ namespace CyveVel.ViewModels
                     return null;
                 }
                 IsLoading = true;
-                JObject jsonresult;
                 // A body that is not JSON, or one without a boolean Status, throws here and is
                 // shown through the catch.
-                jsonresult = JObject.Parse(await dataModel.GetBillPaymentId(amount, cardcharge, total, knowledgeFee));
+                JObject jsonresult = JObject.Parse(await dataModel.GetBillPaymentId(amount, cardcharge, total, knowledgeFee));
 
                 if (!(bool)jsonresult.GetValue("Status"))
                 {

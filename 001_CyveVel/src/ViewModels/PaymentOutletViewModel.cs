@@ -77,7 +77,7 @@ namespace CyveVel.ViewModels
                 throw ex;
             }
         }
-        public async Task<ObservableCollection<PaymentEntity>> ExecuteLoadPaymnetDetailsListCommand(string categoryId,int value)
+        public async Task<ObservableCollection<PaymentEntity>> ExecuteLoadPaymnetDetailsListCommand(string categoryId,int startRow)
         {
             
 
@@ -90,9 +90,9 @@ namespace CyveVel.ViewModels
            
                 
 
-                // The end index is value + 14, so each request asks for 15 rows starting at value;
-                // for example, value 1 asks for rows 1 to 15 and value 16 for rows 16 to 30.
-                string paymentOutletDetailData = await dataModel.GetPaymetOutletDetails(categoryId,value, value-1+15);
+                // The end index is startRow + 14, so each request asks for 15 rows starting at startRow;
+                // for example, startRow 1 asks for rows 1 to 15 and startRow 16 for rows 16 to 30.
+                string paymentOutletDetailData = await dataModel.GetPaymetOutletDetails(categoryId,startRow, startRow-1+15);
             PaymentEntityDeatilsList = JsonConvert.DeserializeObject<ObservableCollection<PaymentEntity>>(paymentOutletDetailData);
             IsLoading = false;
             RaisePropertyChanged(() => PaymentEntityDeatilsList);
@@ -104,7 +104,7 @@ namespace CyveVel.ViewModels
                 throw ex;
             }
         }
-        public async Task<ObservableCollection<PaymentEntity>> ExecuteLoadPaymnetDetailsListByParentIdCommand(string categoryId,string parentId, string locationId, int value)
+        public async Task<ObservableCollection<PaymentEntity>> ExecuteLoadPaymnetDetailsListByParentIdCommand(string categoryId,string parentId, string locationId, int startRow)
         {
             
 
@@ -116,7 +116,7 @@ namespace CyveVel.ViewModels
                 // Same paging rule as the category-only overload, filtered further by parent and
                 // location; an empty list or failure nulls PaymentEntityDeatilsList before the
                 // call.
-                string paymentOutletDetailData = await dataModel.GetPaymetOutletDetailsByParent(categoryId,parentId, locationId, value, value - 1 + 15);
+                string paymentOutletDetailData = await dataModel.GetPaymetOutletDetailsByParent(categoryId,parentId, locationId, startRow, startRow - 1 + 15);
                 PaymentEntityDeatilsList = JsonConvert.DeserializeObject<ObservableCollection<PaymentEntity>>(paymentOutletDetailData);
                 IsLoading = false;
                 RaisePropertyChanged(() => PaymentEntityDeatilsList);
@@ -202,8 +202,8 @@ namespace CyveVel.ViewModels
                 paymentLocationObject = JObject.Parse(paymentOutletData);
                 // GetValue returns null when the response has no "Outletlocation" key, and the
                 // ToString call on it then throws.
-                string subCategoryList = paymentLocationObject.GetValue("Outletlocation").ToString();
-                PaymentEntityLoactionList = JsonConvert.DeserializeObject<ObservableCollection<PaymentLocationEntity>>(subCategoryList);
+                string locationList = paymentLocationObject.GetValue("Outletlocation").ToString();
+                PaymentEntityLoactionList = JsonConvert.DeserializeObject<ObservableCollection<PaymentLocationEntity>>(locationList);
                 IsLoading = false;
                 RaisePropertyChanged(() => PaymentEntityLoactionList);
                 return PaymentEntityLoactionList;
@@ -214,7 +214,7 @@ namespace CyveVel.ViewModels
                 throw ex;
             }
         }
-        public async Task<ObservableCollection<PaymentLocationEntity>> GetPaymentSubLocations(int id)
+        public async Task<ObservableCollection<PaymentLocationEntity>> GetPaymentSubLocations(int index)
         {
 
             try
@@ -222,9 +222,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
                 // Relies on paymentLocationObject already being filled by
                 // ExecutePaymentOutletByLocationCommand; if it is still null this throws, and an
-                // id outside the Outletlocation array also throws. The id is the position in that
-                // array, not a record key.
-                JObject subLocationObject = JObject.Parse(paymentLocationObject["Outletlocation"][id].ToString());
+                // index outside the Outletlocation array also throws.
+                JObject subLocationObject = JObject.Parse(paymentLocationObject["Outletlocation"][index].ToString());
                 string subCategoryList = subLocationObject.GetValue("Listsubcategory").ToString();
                 // Overwrites PaymentEntityLoactionList with the sub-locations, so the top-level
                 // locations must be reloaded to go back up a level.

@@ -66,10 +66,10 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
                 // A false result means the host did not answer within the 5000 ms timeout, not
                 // that the device has no network at all.
-                if (!connectionProfiles)
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
@@ -105,8 +105,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-                if (!connectionProfiles)
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
@@ -139,8 +139,8 @@ namespace CyveVel.ViewModels
                 }
                 // The raw string is kept so it can be deserialized to the entity after the Status
                 // flag has been read from the same text.
-                string IdentityDetailsListCommand = await datamodel.PersonIdentityDetails(IdentityType, IdentityNumber);
-                JObject IdentityDetailsobj = JObject.Parse(IdentityDetailsListCommand);
+                string identityDetailsResult = await datamodel.PersonIdentityDetails(IdentityType, IdentityNumber);
+                JObject IdentityDetailsobj = JObject.Parse(identityDetailsResult);
                 // Reading "Status" as bool throws if the field is missing or is not a boolean; the
                 // catch then shows the connection-failure message.
                 if (!(bool)IdentityDetailsobj.GetValue("Status"))
@@ -150,8 +150,7 @@ namespace CyveVel.ViewModels
                     // shown and the caller decides what to do next.
                     if (Isuaepass)
                     {
-                        PersonDetailsEntity unRegisteredresult = JsonConvert.DeserializeObject<PersonDetailsEntity>(IdentityDetailsListCommand);
-                        return unRegisteredresult;
+                        return JsonConvert.DeserializeObject<PersonDetailsEntity>(identityDetailsResult);
                     }
                     else
                     {
@@ -168,7 +167,7 @@ namespace CyveVel.ViewModels
                     }
                 }
 
-                PersonDetailsEntity result = JsonConvert.DeserializeObject<PersonDetailsEntity>(IdentityDetailsListCommand);
+                PersonDetailsEntity result = JsonConvert.DeserializeObject<PersonDetailsEntity>(identityDetailsResult);
 
                 IsLoading = false;
                 return result;
@@ -191,8 +190,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-                if (!connectionProfiles)
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
@@ -253,8 +252,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-                if (!connectionProfiles)
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
@@ -285,8 +284,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-                if (!connectionProfiles)
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
@@ -317,8 +316,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-                if (!connectionProfiles)
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
@@ -442,8 +441,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-                if (!connectionProfiles)
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);
@@ -505,8 +504,8 @@ namespace CyveVel.ViewModels
                 IsLoading = true;
 
                 //checking internet availability
-                var connectionProfiles = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
-                if (!connectionProfiles)
+                var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("www.google.com", 80, 5000);
+                if (!isReachable)
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.internet_connection_required, AppResources.error);

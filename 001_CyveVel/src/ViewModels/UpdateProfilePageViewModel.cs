@@ -84,15 +84,15 @@ namespace CyveVel.ViewModels
                 var result = await datamodel.GetAnonPersonforEmirtesId(accountnumber);
                 // A result that is not valid JSON throws here and lands in the catch, which shows
                 // the exception text under the connection-failure title.
-                ObservableCollection<EmiratesIdDetailEntity> cl = JsonConvert.DeserializeObject<ObservableCollection<EmiratesIdDetailEntity>>(result);
-                if (cl == null || cl.Count == 0)
+                ObservableCollection<EmiratesIdDetailEntity> personAccounts = JsonConvert.DeserializeObject<ObservableCollection<EmiratesIdDetailEntity>>(result);
+                if (personAccounts == null || personAccounts.Count == 0)
                 {
                     await UserDialog.ShowMessageBox(AppResources.no_such_account_number_is_available_please_check_your_account_number, AppResources.wrong_account_number);
                     IsLoading = false;
                     return null;
                 }
                 IsLoading = false;
-                return cl;
+                return personAccounts;
             }
             catch (Exception ex)
             {
@@ -135,18 +135,18 @@ namespace CyveVel.ViewModels
 
 
                 var result = await datamodel.GetPersonEmirtesIdDetails(emiratesId);
-                ObservableCollection<EmiratesIdDetailEntity> cl = JsonConvert.DeserializeObject<ObservableCollection<EmiratesIdDetailEntity>>(result);
+                ObservableCollection<EmiratesIdDetailEntity> emiratesIdDetails = JsonConvert.DeserializeObject<ObservableCollection<EmiratesIdDetailEntity>>(result);
                 // Only the first record is compared, and the comparison is ordinal and
                 // case-sensitive. A missing PER_ID on that record throws a NullReferenceException,
                 // which the catch reports as a connection failure rather than an invalid ID.
-                if (cl == null || cl.Count == 0 || !cl[0].PER_ID.Equals(personId))
+                if (emiratesIdDetails == null || emiratesIdDetails.Count == 0 || !emiratesIdDetails[0].PER_ID.Equals(personId))
                 {
                     await UserDialog.ShowMessageBox(AppResources.please_enter_valid_emirates_id, AppResources.invalid_emirates_id);
                     IsLoading = false;
                     return null;
                 }
                 IsLoading = false;
-                return cl;
+                return emiratesIdDetails;
             }
             catch (Exception ex)
             {
@@ -181,26 +181,26 @@ namespace CyveVel.ViewModels
                 }
                 IsLoading = true;
                 var result = await datamodel.MobileVerificationUpdateProfile(mobilenumber, personId);
-                MobileEntity jObjects = JsonConvert.DeserializeObject<MobileEntity>(result);
+                MobileEntity mobileEntity = JsonConvert.DeserializeObject<MobileEntity>(result);
                 // A null or empty response deserializes to null, so Status is read on a null
                 // reference and the catch handles it.
-                if (jObjects.Status == false)
+                if (mobileEntity.Status == false)
                 {
                     IsLoading = false;
                     // Any language code other than "en" falls through to the Arabic error text.
                     if (ClsCommon.Language.Equals("en"))
 
                     {
-                        await UserDialog.ShowMessageBox(jObjects.ErrorEn, AppResources.error);
+                        await UserDialog.ShowMessageBox(mobileEntity.ErrorEn, AppResources.error);
                     }
                     else
                     {
-                        await UserDialog.ShowMessageBox(jObjects.ErrorAr, AppResources.error);
+                        await UserDialog.ShowMessageBox(mobileEntity.ErrorAr, AppResources.error);
                     }
                     return null;
                 }
                 IsLoading = false;
-                return jObjects;
+                return mobileEntity;
             }
             catch (Exception ex)
             {

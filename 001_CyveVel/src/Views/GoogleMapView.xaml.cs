@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Xamarin.Forms;
@@ -18,19 +17,16 @@ namespace CyveVel.Views
 			ApplyMapTheme ();
 
 			// Configure Pickup Map
-			PickupButton_Clicked (null, null);
+			AddPickupPin ();
 		}
 
         #endregion
 		#region Methods 
         private void ApplyMapTheme ()
 		{
-			string mapTheme;
-
 			using (StreamReader reader = new StreamReader (typeof (GoogleMapView).GetTypeInfo ().Assembly.GetManifestResourceStream ("CyveVel.MapResources.MapTheme.json")))
 			{
-				mapTheme = reader.ReadToEnd();
-				this.map.MapStyle = MapStyle.FromJson (mapTheme);
+				this.map.MapStyle = MapStyle.FromJson (reader.ReadToEnd());
 			}
 		}
 
@@ -45,7 +41,7 @@ namespace CyveVel.Views
             await Application.Current.MainPage.DisplayAlert("Your Location", "Fault location : Latitude :" + e.Pin.Position.Latitude.ToString() + " Longitude :" + e.Pin.Position.Longitude.ToString(), "Ok");
         }
 
-		void PickupButton_Clicked (object sender, EventArgs e)
+		void AddPickupPin ()
 		{
             Pin pickupPin = new Pin()
             {
@@ -55,7 +51,7 @@ namespace CyveVel.Views
             };
 
             // set a position for the pickup point
-            pickupPin.Position = new Position(Convert.ToDouble("25.348766", CultureInfo.InvariantCulture), Convert.ToDouble("55.405403", CultureInfo.InvariantCulture));
+            pickupPin.Position = new Position(25.348766, 55.405403);
             pickupPin.IsDraggable = true;
             // add pin to map
             map.Pins.Add(pickupPin);

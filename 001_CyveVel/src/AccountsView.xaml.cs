@@ -172,7 +172,7 @@ namespace CyveVel
                 HeightRequest = 40
             };
 
-            Label View = new Label
+            Label viewLabel = new Label
             {
                 TextColor = (header) ? Color.Black : Color.Blue,
                 Text = (header) ? AppResources.view_bill : AppResources.view,
@@ -197,9 +197,9 @@ namespace CyveVel
                     Device.OpenUri(new Uri("https://eservices.example/_layouts/15/Billing-eService-Portal/Pages/BillForAccount.aspx?ACCT_ID="+ViewBill.ClassId));
                 }
             };
-            View.GestureRecognizers.Add(tapGestureRecognizer);
+            viewLabel.GestureRecognizers.Add(tapGestureRecognizer);
 
-            Label AccountID = new Label
+            Label accountIdLabel = new Label
             {
                 TextColor = Color.Black,
                 Text = payBillEntity.AccountID,
@@ -211,9 +211,9 @@ namespace CyveVel
                 HorizontalOptions = LayoutOptions.Start
             };
 
-            Label Balance = new Label
+            Label balanceLabel = new Label
             {
-                TextColor = (header) ? Color.Black : Color.Black,
+                TextColor = Color.Black,
                 Text = payBillEntity.Balance,
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Center,
@@ -227,15 +227,15 @@ namespace CyveVel
             // order for right-to-left reading.
             if (ClsCommon.Language.Equals("en"))
             {
-                ListItemLayout.Children.Add(AccountID);
-                ListItemLayout.Children.Add(Balance);
-                ListItemLayout.Children.Add(View);
+                ListItemLayout.Children.Add(accountIdLabel);
+                ListItemLayout.Children.Add(balanceLabel);
+                ListItemLayout.Children.Add(viewLabel);
             }
             else
             {
-                ListItemLayout.Children.Add(View);
-                ListItemLayout.Children.Add(Balance);
-                ListItemLayout.Children.Add(AccountID);
+                ListItemLayout.Children.Add(viewLabel);
+                ListItemLayout.Children.Add(balanceLabel);
+                ListItemLayout.Children.Add(accountIdLabel);
             }
             detailsLayout.Children.Add(ListItemLayout);
         }

@@ -27,8 +27,7 @@ namespace CyveVel
         {
             InitializeComponent();
             CreateSideMenu();
-			bool is_user_loogedin = Settings.IsLoggedIn;
-			if (is_user_loogedin)
+			if (Settings.IsLoggedIn)
 			{
 				string jsonResponse = Settings.UserResponse;
 				if (jsonResponse != null)
@@ -40,8 +39,7 @@ namespace CyveVel
 
         public void CreateSideMenu()
         {
-            string path = "HomeView";
-            GotoPageMethod(path);
+            GotoPageMethod("HomeView");
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace CyveVel
     {
         String accountNumber = null;
         Array accountList;
-        bool Isvisble = true;
+        bool isFirstAppearance = true;
         public List<GraphEntity> GraphData { get; set; }
         int Isindicate = 0;
       
@@ -129,22 +129,22 @@ namespace CyveVel
 
             // The menu icon in either layout opens the master-detail menu; the back icons share
             // one handler that pops this page.
-            TapGestureRecognizer gesturemenuIconAr = new TapGestureRecognizer();
-            gesturemenuIconAr.Tapped += (s, e) =>
+            TapGestureRecognizer menuTapGesture = new TapGestureRecognizer();
+            menuTapGesture.Tapped += (s, e) =>
             {
                 App.myMatserDetailPage.IsPresented = true;
             };
 
 
-            TapGestureRecognizer menuIconLogoutAr = new TapGestureRecognizer();
-            menuIconLogoutAr.Tapped += async (s, e) =>
+            TapGestureRecognizer backTapGesture = new TapGestureRecognizer();
+            backTapGesture.Tapped += async (s, e) =>
             {
                 await this.Navigation.PopAsync();
             };
-            menuIconAr.GestureRecognizers.Add(gesturemenuIconAr);
-            menuIconEn.GestureRecognizers.Add(gesturemenuIconAr);
-            backIconEn.GestureRecognizers.Add(menuIconLogoutAr);
-            backIconAr.GestureRecognizers.Add(menuIconLogoutAr);
+            menuIconAr.GestureRecognizers.Add(menuTapGesture);
+            menuIconEn.GestureRecognizers.Add(menuTapGesture);
+            backIconEn.GestureRecognizers.Add(backTapGesture);
+            backIconAr.GestureRecognizers.Add(backTapGesture);
 
 
 
@@ -162,13 +162,13 @@ namespace CyveVel
 
         protected async void OpenAccounts(Array list)
         {
-            string[] stringArray = list.OfType<object>().Select(o => o.ToString()).ToArray();
+            string[] accountNumbers = list.OfType<object>().Select(o => o.ToString()).ToArray();
          
 
 
             // The sheet has no title and no cancel or destructive button; a null or empty result
             // means it was dismissed, and nothing changes.
-            string action = await DisplayActionSheet(null, null, null, stringArray);
+            string action = await DisplayActionSheet(null, null, null, accountNumbers);
             if (!string.IsNullOrEmpty(action))
             {
                 accountNumber = action;
@@ -200,12 +200,12 @@ namespace CyveVel
 
 
                 this.Chart.IsVisible = true;
-                double[] list = new double[billDetailsList.Count];
+                double[] endingBalances = new double[billDetailsList.Count];
                 for (int i = 0; i < billDetailsList.Count; i++)
                 {
                     this.creatListView(billDetailsList[i], i);
                     // The service writes its amounts with a '.', whatever the device's culture.
-                    list[i] = double.Parse(billDetailsList[i].endingBalanceField, System.Globalization.CultureInfo.InvariantCulture);
+                    endingBalances[i] = double.Parse(billDetailsList[i].endingBalanceField, System.Globalization.CultureInfo.InvariantCulture);
                     // The chart setup runs once, on the last item, so it is skipped entirely when
                     // the service returns an empty list; the table then shows only its header and
                     // the chart area is hidden.
@@ -306,23 +306,23 @@ namespace CyveVel
             // The account list is loaded and the first account searched only on the first
             // appearance for a logged-in person; returning to the page keeps the shown results. An
             // empty or failed list leaves the page without an account.
-            if (this.Isvisble && !string.IsNullOrEmpty(Settings.PersonId))
+            if (this.isFirstAppearance && !string.IsNullOrEmpty(Settings.PersonId))
             {
                 // SelectAccount reads this field, so the drop-down does nothing until this await
                 // finishes.
                 this.accountList = await App.Locator.BillHistoryScreen.ExecuteAccountListCommand();
 
-                string[] stringArray = this.accountList == null ? new string[0] : this.accountList.OfType<object>().Select(o => o.ToString()).ToArray();
-                if (stringArray.Length > 0)
+                string[] accountNumbers = this.accountList == null ? new string[0] : this.accountList.OfType<object>().Select(o => o.ToString()).ToArray();
+                if (accountNumbers.Length > 0)
                 {
                     // The first account is placed in the label, the field and the entry, because
                     // the search reads the entry text.
-                    this.accountNumberLabel.Text = stringArray[0];
-                    this.accountNumber = stringArray[0];
-                    this.accountNumberEntry.Text = stringArray[0];
+                    this.accountNumberLabel.Text = accountNumbers[0];
+                    this.accountNumber = accountNumbers[0];
+                    this.accountNumberEntry.Text = accountNumbers[0];
                     GoButtonClicked(null, null);
                 }
-                this.Isvisble = false;
+                this.isFirstAppearance = false;
             }
 
             base.OnAppearing();

@@ -22,11 +22,11 @@ namespace CyveVel
             myWebviewcross.Source = url;
 
 
-            CustomRenderer.HybridWebView w = new CustomRenderer.HybridWebView();
-            w.HeightRequest = App.screenHeight - 60;
-            w.WidthRequest = App.screenWidth;
-            w.Source = url;
-            mainlayout.Children.Add(w);
+            CustomRenderer.HybridWebView hybridWebView = new CustomRenderer.HybridWebView();
+            hybridWebView.HeightRequest = App.screenHeight - 60;
+            hybridWebView.WidthRequest = App.screenWidth;
+            hybridWebView.Source = url;
+            mainlayout.Children.Add(hybridWebView);
         }
 
         void webOnEndNavigating(object sender, WebNavigatedEventArgs e)

@@ -67,7 +67,6 @@ namespace CyveVel
             if (Device.Idiom == TargetIdiom.Tablet)
             {
                 absoluteLayout.HeightRequest = 80;
-                absoluteLayout.HeightRequest = 80;
 
                 headerWhiteBackground.HeightRequest = 70;
                 AbsoluteLayout.SetLayoutBounds(titleLable, new Rectangle(0.1, 0.78, App.screenWidth / 3, 20));
@@ -169,8 +168,8 @@ namespace CyveVel
             TapGestureRecognizer tapGestureRecognizer = new TapGestureRecognizer();
             tapGestureRecognizer.Tapped += async (object sender, EventArgs e) => {
 
-                StackLayout s = (StackLayout)sender;
-                await Navigation.PushAsync(new CRMWebPage(s.ClassId));
+                StackLayout row = (StackLayout)sender;
+                await Navigation.PushAsync(new CRMWebPage(row.ClassId));
             };
 
             // The loop is driven by namesArray.Length and indexes idArray with the same i, so
@@ -211,7 +210,7 @@ namespace CyveVel
                     HorizontalOptions = LayoutOptions.CenterAndExpand
                 };
 
-                Image supportIcon = new Image
+                Image arrowIcon = new Image
                 {
                     WidthRequest = 30,
                     HeightRequest = 30,
@@ -225,11 +224,11 @@ namespace CyveVel
                 if (ClsCommon.Language.Equals("en"))
                 {
                     stackLayout.Children.Add(labelText);
-                    stackLayout.Children.Add(supportIcon);
+                    stackLayout.Children.Add(arrowIcon);
                 }
                 else
                 {
-                    stackLayout.Children.Add(supportIcon);
+                    stackLayout.Children.Add(arrowIcon);
                     stackLayout.Children.Add(labelText);
 
                 }

@@ -11,15 +11,15 @@ namespace CyveVel
     public partial class CRMWebPage : ContentPage
     {
         int Isindicate = 0;
-        private string idvalue;
-        public CRMWebPage(string value)
+        private string formId;
+        public CRMWebPage(string formId)
         {
             InitializeComponent();
             // This is set on Application.Current, so resize mode applies app-wide. The keyboard
             // shrinks the page rather than covering the web form.
             Xamarin.Forms.Application.Current.On<Xamarin.Forms.PlatformConfiguration.Android>().UseWindowSoftInputModeAdjust(Xamarin.Forms.PlatformConfiguration.AndroidSpecific.WindowSoftInputModeAdjust.Resize);
-            // This must be set before ChangeDesign, which builds the form URL from idvalue.
-            idvalue = value;
+            // This must be set before ChangeDesign, which builds the form URL from formId.
+            this.formId = formId;
             ChangeDesign();
             NavigationPage.SetHasNavigationBar(this, false);
             absoluteLayout.WidthRequest = App.screenWidth;
@@ -54,7 +54,6 @@ namespace CyveVel
             if (Device.Idiom == TargetIdiom.Tablet)
             {
                 absoluteLayout.HeightRequest = 80;
-                absoluteLayout.HeightRequest = 80;
                 headerWhiteBackground.HeightRequest = 70;
                 AbsoluteLayout.SetLayoutBounds(titleLable, new Rectangle(0.1, 0.78, App.screenWidth / 3, 20));
                 backIconEn.HeightRequest = 33;
@@ -77,19 +76,19 @@ namespace CyveVel
                 ActivityFrame.WidthRequest = App.screenWidth / 5;
                 ActivityFrame.HeightRequest = App.screenWidth / 5 - 20;
             }
-            var tapGestureRecognizer = new TapGestureRecognizer();
+            var menuTapGestureRecognizer = new TapGestureRecognizer();
             // The menu icons are hidden in XAML. If they are shown, a tap opens the master-detail
             // menu.
-            tapGestureRecognizer.Tapped += (s, e) => { App.myMatserDetailPage.IsPresented = true; };
-            var tapGestureRecognizer1 = new TapGestureRecognizer();
-            tapGestureRecognizer1.Tapped += async (s, e) =>
+            menuTapGestureRecognizer.Tapped += (s, e) => { App.myMatserDetailPage.IsPresented = true; };
+            var backTapGestureRecognizer = new TapGestureRecognizer();
+            backTapGestureRecognizer.Tapped += async (s, e) =>
             {
                 await Navigation.PopAsync();
             };
-            menuIconAr.GestureRecognizers.Add(tapGestureRecognizer);
-            menuIconEn.GestureRecognizers.Add(tapGestureRecognizer);
-            backIconEn.GestureRecognizers.Add(tapGestureRecognizer1);
-            backIconAr.GestureRecognizers.Add(tapGestureRecognizer1);
+            menuIconAr.GestureRecognizers.Add(menuTapGestureRecognizer);
+            menuIconEn.GestureRecognizers.Add(menuTapGestureRecognizer);
+            backIconEn.GestureRecognizers.Add(backTapGestureRecognizer);
+            backIconAr.GestureRecognizers.Add(backTapGestureRecognizer);
         }
 
         public List<Person> Data { get; set; }
@@ -98,7 +97,7 @@ namespace CyveVel
         /// This handler is wired to Navigated on both web views, so it runs after each load
         /// completes. It does not run when a load starts. It hides the whole loading overlay.
         /// </summary>
-        private void HybridWebView_Navigating(object sender, WebNavigatedEventArgs e)
+        private void WebView_Navigated(object sender, WebNavigatedEventArgs e)
         {
             ActivityView.IsVisible = false;
             ActivityFrame.IsVisible = false;
@@ -135,13 +134,13 @@ namespace CyveVel
             titleViewAr.IsVisible = ClsCommon.Language.Equals("en") ? false : true;
             headerLabelEn.Text = Resx.AppResources.at_your_service;
             headerLabelAr.Text = " " + Resx.AppResources.at_your_service;
-            String lnValOne = ClsCommon.Language.Equals("en") ? "en" : "ar";
-            String lnValNumeric = ClsCommon.Language.Equals("en") ? "0" : "1";
-            // For example, Language "en" with idvalue "7" gives
+            String languageCode = ClsCommon.Language.Equals("en") ? "en" : "ar";
+            String languageNumber = ClsCommon.Language.Equals("en") ? "0" : "1";
+            // For example, Language "en" with formId "7" gives
             // .../en/CRMV1/CRM/CRMCommenPage?Lan=0&FormID=7&Path=/en/crm.aspx. Any other language
-            // maps to "ar" and Lan=1. idvalue is appended as is, without URL encoding.
-            myHybridWebview.Source = "https://www.utility-portal.example/" + lnValOne + "/CRMV1/CRM/CRMCommenPage?Lan=" + lnValNumeric + "&FormID=" + idvalue + "&Path=/" + (lnValOne) + "/crm.aspx";
-            myWebview.Source = "https://www.utility-portal.example/" + lnValOne + "/CRMV1/CRM/CRMCommenPage?Lan=" + lnValNumeric + "&FormID=" + idvalue + "&Path=/" + (lnValOne) + "/crm.aspx";
+            // maps to "ar" and Lan=1. formId is appended as is, without URL encoding.
+            myHybridWebview.Source = "https://www.utility-portal.example/" + languageCode + "/CRMV1/CRM/CRMCommenPage?Lan=" + languageNumber + "&FormID=" + formId + "&Path=/" + (languageCode) + "/crm.aspx";
+            myWebview.Source = "https://www.utility-portal.example/" + languageCode + "/CRMV1/CRM/CRMCommenPage?Lan=" + languageNumber + "&FormID=" + formId + "&Path=/" + (languageCode) + "/crm.aspx";
         }
 
 

@@ -13,10 +13,10 @@ namespace CyveVel {
     public partial class CarbonFootprint : ContentPage
     {
         private string accountNumber;
-        private string accountValue;
+        private string footprintValue;
         private Array accountList;
         public List<GraphEntity> GraphData { get; set; }
-        private bool Isvisble = true;
+        private bool isFirstAppearance = true;
 
         public CarbonFootprint()
         {
@@ -131,24 +131,24 @@ namespace CyveVel {
                 accountNumberLabel.Text = result;
                 // Refreshes the figure straight after a pick, so the page has no separate Go
                 // button.
-                GoButtonClicked(null, null);         
+                LoadCarbonFootprint();         
             }
         }
 
-        public async void GoButtonClicked(object sender, EventArgs e)
+        public async void LoadCarbonFootprint()
         {
             ActivityView.IsVisible = true;
             string result = await App.Locator.MyProfilePage.GetCarbonFootprint(accountNumber);
             // The service reply is stripped of double quotes so a JSON-quoted number such as
             // "\"12.5\"" can be parsed, with the invariant culture in which the service writes it;
             // a failed call (null) or a reply that is not a number leaves the figure as it was.
-            accountValue = Regex.Replace(result ?? "", @"""", "");
-            double myData;
-            if (double.TryParse(accountValue, NumberStyles.Float, CultureInfo.InvariantCulture, out myData))
+            footprintValue = Regex.Replace(result ?? "", @"""", "");
+            double footprintTonnes;
+            if (double.TryParse(footprintValue, NumberStyles.Float, CultureInfo.InvariantCulture, out footprintTonnes))
             {
                 // Formats to two decimals, so 12.345 is shown as "12.35" followed by the localised
                 // word for tonnes.
-                sustainabilityResultLable.Text = string.Format("{0:0.00}", myData) + " " + AppResources.tonnes;
+                sustainabilityResultLable.Text = string.Format("{0:0.00}", footprintTonnes) + " " + AppResources.tonnes;
             }
             ActivityView.IsVisible = false;
         }
@@ -175,9 +175,9 @@ namespace CyveVel {
             }
             else {
                 accountNumberLabel.Text = accountNumber;
-                // Shows accountValue as the raw quote-stripped string rather than the two-decimal
+                // Shows footprintValue as the raw quote-stripped string rather than the two-decimal
                 // form set after loading, so a language switch can change how the figure looks.
-                sustainabilityResultLable.Text = accountValue + " " + AppResources.tonnes;
+                sustainabilityResultLable.Text = footprintValue + " " + AppResources.tonnes;
             }
             accountNumberLabel.HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End;
             sustainabilityIcon.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.EndAndExpand : LayoutOptions.StartAndExpand;
@@ -193,9 +193,9 @@ namespace CyveVel {
             
             ClsCommon.CurrentPage = "CarbonFootPrintPage";
             ClsCommon.CurrentObject = this;
-            // Isvisble limits the account-list load and first fetch to the first appearance;
+            // isFirstAppearance limits the account-list load and first fetch to the first appearance;
             // returning from the side menu or another page keeps the chosen account and value.
-            if (Isvisble)
+            if (isFirstAppearance)
             {
                 accountList = await App.Locator.BillHistoryScreen.ExecuteAccountListCommand();
                 string[] options = accountList == null ? new string[0] : accountList.OfType<object>().Select(o => o.ToString()).ToArray();
@@ -206,9 +206,9 @@ namespace CyveVel {
                     accountNumberLabel.Text = options[0];
                     accountNumber = options[0];
                     // Not awaited, so base.OnAppearing runs while the footprint is still loading.
-                    GoButtonClicked(null, null);
+                    LoadCarbonFootprint();
                 }
-                Isvisble = false;
+                isFirstAppearance = false;
             }
             base.OnAppearing();
         }

@@ -149,9 +149,8 @@ namespace CyveVel
             {
                 // Names are listed in the current language, and the choice is matched back in that
                 // same language below. Both branches must use the same field.
-                IEnumerable<string> ItemsArray = ClsCommon.Language.Equals("en") ? types.Select(device => device.ComplaintType) : types.Select(device => device.ComplaintTypeAR);
-                var result = await DisplayActionSheet(null, null, null, ItemsArray.ToArray());
-                var action = result;
+                IEnumerable<string> typeNames = ClsCommon.Language.Equals("en") ? types.Select(type => type.ComplaintType) : types.Select(type => type.ComplaintTypeAR);
+                var action = await DisplayActionSheet(null, null, null, typeNames.ToArray());
                 // Dismissing the sheet returns null, so the earlier selection is kept.
                 if (!string.IsNullOrEmpty(action))
                 {

@@ -81,8 +81,8 @@ namespace CyveVel
                 ActivityFrame.HeightRequest = App.screenWidth / 5 - 20;
             }
 
-            var title_tap = new TapGestureRecognizer();
-            title_tap.Tapped += (s, e) => {
+            var menu_tap = new TapGestureRecognizer();
+            menu_tap.Tapped += (s, e) => {
                 App.myMatserDetailPage.IsPresented = true;
             };
             var back_tap = new TapGestureRecognizer();
@@ -91,8 +91,8 @@ namespace CyveVel
             };
             // One recognizer is shared by both menu icons, and another by both back icons, so both
             // language layouts act the same.
-            menuIconAr.GestureRecognizers.Add(title_tap);
-            menuIconEn.GestureRecognizers.Add(title_tap);
+            menuIconAr.GestureRecognizers.Add(menu_tap);
+            menuIconEn.GestureRecognizers.Add(menu_tap);
             backIconEn.GestureRecognizers.Add(back_tap);
             backIconAr.GestureRecognizers.Add(back_tap);
         }

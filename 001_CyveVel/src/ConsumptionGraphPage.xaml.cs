@@ -26,10 +26,10 @@ namespace CyveVel {
 				}
 			}
 			#region electricityLayout Tapped
-				var tap = new TapGestureRecognizer();
+				var electricityTap = new TapGestureRecognizer();
 				// Each tab handler resets the other two tabs to white/black before highlighting
 				// its own, so exactly one tab is highlighted after any tap.
-				tap.Tapped += async (s, e) => {
+				electricityTap.Tapped += async (s, e) => {
 					waterLayout.BackgroundColor = Color.White;
 					waterLabel.TextColor = Color.Black;
 					gasLayout.BackgroundColor = Color.White;
@@ -40,11 +40,11 @@ namespace CyveVel {
 					// Electricity.
 					graphImage.Source = "Graph1.png";   
 				}; 
-				electricityLayout.GestureRecognizers.Add(tap);
+				electricityLayout.GestureRecognizers.Add(electricityTap);
 			#endregion
 			#region waterLayout Tapped
-				var tap1 = new TapGestureRecognizer();
-				tap1.Tapped += async (s, e) => {
+				var waterTap = new TapGestureRecognizer();
+				waterTap.Tapped += async (s, e) => {
 					electricityLayout.BackgroundColor = Color.White;
 					electricityLabel.TextColor = Color.Black;
 					gasLayout.BackgroundColor = Color.White;
@@ -53,11 +53,11 @@ namespace CyveVel {
 					waterLabel.TextColor =Color.White;
 					graphImage.Source = "Graph2.png";   
 				}; 
-				waterLayout.GestureRecognizers.Add(tap1);
+				waterLayout.GestureRecognizers.Add(waterTap);
 			#endregion
 			#region gasLayout Tapped
-				var tap2 = new TapGestureRecognizer();
-				tap2.Tapped += async (s, e) => {
+				var gasTap = new TapGestureRecognizer();
+				gasTap.Tapped += async (s, e) => {
 					waterLayout.BackgroundColor = Color.White;
 					waterLabel.TextColor = Color.Black;
 					electricityLayout.BackgroundColor = Color.White;
@@ -66,7 +66,7 @@ namespace CyveVel {
 					gasLabel.TextColor =Color.White;
 					graphImage.Source = "Graph3.png";   
 				}; 
-				gasLayout.GestureRecognizers.Add(tap2);
+				gasLayout.GestureRecognizers.Add(gasTap);
 			#endregion
 		}
 	}

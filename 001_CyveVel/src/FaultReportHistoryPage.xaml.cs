@@ -11,7 +11,7 @@ namespace CyveVel
     {
         int row;
         bool scrollEnd = true;
-        bool isVisible = true;
+        bool isFirstAppearance = true;
         string currentLanguage ;
         StackLayout mainLayout;
 		public FaultReportHistoryPage()
@@ -132,11 +132,11 @@ namespace CyveVel
             ClsCommon.CurrentObject = this;
 
            // Reloads on the first appearance, or when the language changed while this page was
-           // hidden. currentLanguage is null until LoadListData sets it, so isVisible must stay
+           // hidden. currentLanguage is null until LoadListData sets it, so isFirstAppearance must stay
            // true on the first call or Equals would throw.
-           if(isVisible || !currentLanguage.Equals(ClsCommon.Language)){
+           if(isFirstAppearance || !currentLanguage.Equals(ClsCommon.Language)){
                 ChangeDesign();
-                isVisible = false;
+                isFirstAppearance = false;
                 LoadListData();
             }
 

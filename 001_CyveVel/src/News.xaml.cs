@@ -18,7 +18,7 @@ namespace CyveVel
         /// True only until the first appearance. After that, OnAppearing reloads only when the
         /// language has changed.
         /// </summary>
-        bool isVisible = true;
+        bool isFirstAppearance = true;
         string currentLanguage;
         StackLayout mainLayout;
         public News(int indicate)
@@ -200,10 +200,10 @@ namespace CyveVel
             ClsCommon.CurrentObject = this;
 
             // Returning to this page keeps the built list unless the language changed meanwhile.
-            if (isVisible || !currentLanguage.Equals(ClsCommon.Language))
+            if (isFirstAppearance || !currentLanguage.Equals(ClsCommon.Language))
             {
                 ChangeDesign();
-                isVisible = false;
+                isFirstAppearance = false;
                 LoadListData();
             }
 

@@ -16,7 +16,7 @@ namespace CyveVel
 	{
 		private string accountNumber;
 		private Array accountList;
-		bool Isvisble = true;
+		bool isFirstAppearance = true;
 		int Isindicate;
 		public PaymentHistoryPage(int indicate)
 		{
@@ -202,10 +202,10 @@ namespace CyveVel
 		{
 			ClsCommon.CurrentPage = "PaymentHistoryPage";
 			ClsCommon.CurrentObject = this;
-            // Isvisble makes the account list load only on the first appearance. Coming back to
+            // isFirstAppearance makes the account list load only on the first appearance. Coming back to
             // the page from the menu or from a pushed page keeps the current selection and table.
             // Without a PersonId nothing loads, and the user types the account number instead.
-            if (Isvisble && !string.IsNullOrEmpty(Settings.PersonId))
+            if (isFirstAppearance && !string.IsNullOrEmpty(Settings.PersonId))
 			{
 				accountList = await App.Locator.PaymentHistoryScreen.ExecuteAccountListCommand();
 				string[] stringArray = accountList == null ? new string[0] : accountList.OfType<object>().Select(o => o.ToString()).ToArray();
@@ -217,7 +217,7 @@ namespace CyveVel
 					accountNumberEntry.Text = stringArray[0];
 					GoButtonClicked(null, null);
 				}
-				Isvisble = false;
+				isFirstAppearance = false;
 			}
 
 

@@ -14,7 +14,7 @@ namespace CyveVel
         private string categoryId;
         private string parentId;
         private string locationId;
-        private Boolean isVisible = true;
+        private Boolean isFirstAppearance = true;
         private Boolean scrollEnd = true;
         private int row;
         private String currentLanguage;
@@ -156,12 +156,12 @@ namespace CyveVel
             ClsCommon.CurrentObject = this;
             try
             {
-                // isVisible starts true and is cleared here, so the first page loads only on the
+                // isFirstAppearance starts true and is cleared here, so the first page loads only on the
                 // first appearance. Returning from the map page keeps the rows already built.
-                if (isVisible)
+                if (isFirstAppearance)
                 {
                     row = 1;
-                    isVisible = false;
+                    isFirstAppearance = false;
                     LoadListData(row);
                 }
 

@@ -12,7 +12,7 @@ namespace CyveVel
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentOutlets : ContentPage
     {
-        bool isVisible=true;
+        bool isFirstAppearance=true;
         string currentLanguage;
         int Isindicate;
         public PaymentOutlets(int indicate)
@@ -147,12 +147,12 @@ namespace CyveVel
             ClsCommon.CurrentObject = this;
             try
             {
-                // isVisible is true only on the first appearance, so the list loads once. Later
+                // isFirstAppearance is true only on the first appearance, so the list loads once. Later
                 // appearances only redraw if the language changed since the last build.
-                if (isVisible)
+                if (isFirstAppearance)
                 {
                     ChangeDesign();
-                    isVisible = false;
+                    isFirstAppearance = false;
                     // LoadListData is async void and not awaited, so its exceptions do not reach
                     // the catch below.
                     LoadListData();

@@ -202,13 +202,13 @@ namespace CyveVel
                 HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End
             };
 
-            StackLayout stackLayout = new StackLayout
+            StackLayout phoneRow = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand
             };
 
-            Label label1 = new Label
+            Label phoneCaption = new Label
             {
                 TextColor = Color.FromHex("#6995BA"),
                 FontSize = 14,
@@ -218,7 +218,7 @@ namespace CyveVel
                 HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End
             };
 
-            Label label2 = new Label
+            Label phoneValue = new Label
             {
                 TextColor = Color.FromHex("#6995BA"),
                 FontSize = 13,
@@ -231,22 +231,22 @@ namespace CyveVel
             // right edge. The same ordering is used for each row below.
             if (ClsCommon.Language.Equals("en"))
             {
-                stackLayout.Children.Add(label1);
-                stackLayout.Children.Add(label2);
+                phoneRow.Children.Add(phoneCaption);
+                phoneRow.Children.Add(phoneValue);
             }
             else
             {
-                stackLayout.Children.Add(label2);
-                stackLayout.Children.Add(label1);
+                phoneRow.Children.Add(phoneValue);
+                phoneRow.Children.Add(phoneCaption);
             }
 
-            StackLayout stackLayout1 = new StackLayout
+            StackLayout timeRow = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand
             };
 
-            Label label3 = new Label
+            Label timeCaption = new Label
             {
                 TextColor = Color.FromHex("#6995BA"),
                 FontSize = 14,
@@ -256,7 +256,7 @@ namespace CyveVel
                 HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End
             };
 
-            Label label4 = new Label
+            Label timeValue = new Label
             {
                 TextColor = Color.FromHex("#6995BA"),
                 FontSize = 13,
@@ -267,22 +267,22 @@ namespace CyveVel
 
             if (ClsCommon.Language.Equals("en"))
             {
-                stackLayout1.Children.Add(label3);
-                stackLayout1.Children.Add(label4);
+                timeRow.Children.Add(timeCaption);
+                timeRow.Children.Add(timeValue);
             }
             else
             {
-                stackLayout1.Children.Add(label4);
-                stackLayout1.Children.Add(label3);
+                timeRow.Children.Add(timeValue);
+                timeRow.Children.Add(timeCaption);
             }
 
-            StackLayout stackLayout2 = new StackLayout
+            StackLayout addressRow = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand
             };
 
-            Label label5 = new Label
+            Label addressCaption = new Label
             {
                 TextColor = Color.FromHex("#6995BA"),
                 FontSize = 14,
@@ -292,7 +292,7 @@ namespace CyveVel
                 HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End
             };
 
-            Label label6 = new Label
+            Label addressValue = new Label
             {
                 TextColor = Color.FromHex("#6995BA"),
                 FontSize = 13,
@@ -303,29 +303,29 @@ namespace CyveVel
 
             if (ClsCommon.Language.Equals("en"))
             {
-                stackLayout2.Children.Add(label5);
-                stackLayout2.Children.Add(label6);
+                addressRow.Children.Add(addressCaption);
+                addressRow.Children.Add(addressValue);
             }
             else
             {
-                stackLayout2.Children.Add(label6);
-                stackLayout2.Children.Add(label5);
+                addressRow.Children.Add(addressValue);
+                addressRow.Children.Add(addressCaption);
             }
 
             // The office name is always shown. Each detail row is added only when its value is
             // neither null nor empty, so a card can hold just the name.
             subLayout.Children.Add(headerTitle);
-            if (!string.IsNullOrEmpty(label2.Text))
+            if (!string.IsNullOrEmpty(phoneValue.Text))
             {
-                subLayout.Children.Add(stackLayout);
+                subLayout.Children.Add(phoneRow);
             }
-            if (!string.IsNullOrEmpty(label4.Text))
+            if (!string.IsNullOrEmpty(timeValue.Text))
             {
-                subLayout.Children.Add(stackLayout1);
+                subLayout.Children.Add(timeRow);
             }
-            if (!string.IsNullOrEmpty(label6.Text))
+            if (!string.IsNullOrEmpty(addressValue.Text))
             {
-                subLayout.Children.Add(stackLayout2);
+                subLayout.Children.Add(addressRow);
             }
             mainLayout.Children.Add(subLayout);
             this.scrollView.Children.Add(mainLayout);
@@ -337,19 +337,19 @@ namespace CyveVel
         /// </summary>
         protected void EmergencyDataLoad(EmergencyContactUsEntity entity)
         {
-            StackLayout stackLayout = new StackLayout
+            StackLayout card = new StackLayout
             {
                 BackgroundColor = Color.White,
                 Spacing = 10,
                 Padding = 5,
             };
 
-            StackLayout stackLayout1 = new StackLayout
+            StackLayout locationRow = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
             };
 
-            Label label1 = new Label
+            Label locationCaption = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 14,
@@ -358,7 +358,7 @@ namespace CyveVel
                 HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End
             };
 
-            Label label2 = new Label
+            Label locationValue = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 14,
@@ -369,16 +369,16 @@ namespace CyveVel
 
             if (ClsCommon.Language.Equals("en"))
             {
-                stackLayout1.Children.Add(label1);
-                stackLayout1.Children.Add(label2);
+                locationRow.Children.Add(locationCaption);
+                locationRow.Children.Add(locationValue);
             }
             else
             {
-                stackLayout1.Children.Add(label2);
-                stackLayout1.Children.Add(label1);
+                locationRow.Children.Add(locationValue);
+                locationRow.Children.Add(locationCaption);
             }
 
-            stackLayout.Children.Add(stackLayout1);
+            card.Children.Add(locationRow);
 
             // The blue background with 2 padding and 2 spacing shows through as lines between the
             // white rows, forming the table grid.
@@ -388,16 +388,16 @@ namespace CyveVel
             };
             mainStackLayout.Padding = 2;
             mainStackLayout.BackgroundColor = Color.FromHex("#6995BA");
-            stackLayout.Children.Add(mainStackLayout);
+            card.Children.Add(mainStackLayout);
 
-            StackLayout stackLayout2 = new StackLayout
+            StackLayout headerRow = new StackLayout
             {
                 BackgroundColor = Color.White,
                 Orientation = StackOrientation.Horizontal,
                 Padding = 5
             };
 
-            Label label3 = new Label
+            Label typeHeader = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 14,
@@ -407,7 +407,7 @@ namespace CyveVel
                 HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End
             };
 
-            Label label4 = new Label
+            Label numberHeader = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 14,
@@ -419,24 +419,24 @@ namespace CyveVel
 
             if (ClsCommon.Language.Equals("en"))
             {
-                stackLayout2.Children.Add(label3);
-                stackLayout2.Children.Add(label4);
+                headerRow.Children.Add(typeHeader);
+                headerRow.Children.Add(numberHeader);
             }
             else
             {
-                stackLayout2.Children.Add(label4);
-                stackLayout2.Children.Add(label3);
+                headerRow.Children.Add(numberHeader);
+                headerRow.Children.Add(typeHeader);
             }
-            mainStackLayout.Children.Add(stackLayout2);
+            mainStackLayout.Children.Add(headerRow);
 
-            StackLayout stackLayout3 = new StackLayout
+            StackLayout electricityRow = new StackLayout
             {
                 BackgroundColor = Color.White,
                 Orientation = StackOrientation.Horizontal,
                 Padding = 5
             };
 
-            Label label5 = new Label
+            Label electricityCaption = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 13,
@@ -444,7 +444,7 @@ namespace CyveVel
                 HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End
             };
 
-            Label label6 = new Label
+            Label electricityNumber = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 13,
@@ -454,24 +454,24 @@ namespace CyveVel
 
             if (ClsCommon.Language.Equals("en"))
             {
-                stackLayout3.Children.Add(label5);
-                stackLayout3.Children.Add(label6);
+                electricityRow.Children.Add(electricityCaption);
+                electricityRow.Children.Add(electricityNumber);
             }
             else
             {
-                stackLayout3.Children.Add(label6);
-                stackLayout3.Children.Add(label5);
+                electricityRow.Children.Add(electricityNumber);
+                electricityRow.Children.Add(electricityCaption);
             }
-            mainStackLayout.Children.Add(stackLayout3);
+            mainStackLayout.Children.Add(electricityRow);
 
-            StackLayout stackLayout4 = new StackLayout
+            StackLayout waterRow = new StackLayout
             {
                 BackgroundColor = Color.White,
                 Orientation = StackOrientation.Horizontal,
                 Padding = 5
             };
 
-            Label label7 = new Label
+            Label waterCaption = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 13,
@@ -479,7 +479,7 @@ namespace CyveVel
                 HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End
             };
 
-            Label label8 = new Label
+            Label waterNumber = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 13,
@@ -489,24 +489,24 @@ namespace CyveVel
 
             if (ClsCommon.Language.Equals("en"))
             {
-                stackLayout4.Children.Add(label7);
-                stackLayout4.Children.Add(label8);
+                waterRow.Children.Add(waterCaption);
+                waterRow.Children.Add(waterNumber);
             }
             else
             {
-                stackLayout4.Children.Add(label8);
-                stackLayout4.Children.Add(label7);
+                waterRow.Children.Add(waterNumber);
+                waterRow.Children.Add(waterCaption);
             }
-            mainStackLayout.Children.Add(stackLayout4);
+            mainStackLayout.Children.Add(waterRow);
 
-            StackLayout stackLayout5 = new StackLayout
+            StackLayout gasRow = new StackLayout
             {
                 BackgroundColor = Color.White,
                 Orientation = StackOrientation.Horizontal,
                 Padding = 5
             };
 
-            Label label9 = new Label
+            Label gasCaption = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 13,
@@ -514,7 +514,7 @@ namespace CyveVel
                 HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End
             };
 
-            Label label10 = new Label
+            Label gasNumber = new Label
             {
                 WidthRequest = App.screenWidth / 2 - 10,
                 FontSize = 13,
@@ -524,18 +524,18 @@ namespace CyveVel
 
             if (ClsCommon.Language.Equals("en"))
             {
-                stackLayout5.Children.Add(label9);
-                stackLayout5.Children.Add(label10);
+                gasRow.Children.Add(gasCaption);
+                gasRow.Children.Add(gasNumber);
             }
             else
             {
-                stackLayout5.Children.Add(label10);
-                stackLayout5.Children.Add(label9);
+                gasRow.Children.Add(gasNumber);
+                gasRow.Children.Add(gasCaption);
             }
-            mainStackLayout.Children.Add(stackLayout5);
+            mainStackLayout.Children.Add(gasRow);
 
             // Cards are appended in list order under the header that ChangeLanguage re-added.
-            this.emrajencyLayout.Children.Add(stackLayout);
+            this.emrajencyLayout.Children.Add(card);
         }
 
         protected override bool OnBackButtonPressed()

@@ -28,7 +28,7 @@ namespace CyveVel
             client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Basic", authHeaderValue);
         }
 
-        public async Task<bool> GetGeoLocator()
+        public async Task<bool> GetGeoLocation()
         {
             try
             {
@@ -117,9 +117,9 @@ namespace CyveVel
             return result;
         }
 
-        public async Task<string> GetNewsDetails(string value)
+        public async Task<string> GetNewsDetails(string newsId)
         {
-            var Url = "/OldServices/GetNewsInDetail?lang=" + ClsCommon.Language + "&newsId=" + value;
+            var Url = "/OldServices/GetNewsInDetail?lang=" + ClsCommon.Language + "&newsId=" + newsId;
 
             var result = await GetData(Url);
             return result;
@@ -129,7 +129,7 @@ namespace CyveVel
 
         public async Task<string> GetPaymetOutlets()
         {
-            if (!await GetGeoLocator())
+            if (!await GetGeoLocation())
             {
                 return null;
             }
@@ -206,9 +206,9 @@ namespace CyveVel
             return result;
         }
 
-        public async Task<string> GetBillDetails(string value)
+        public async Task<string> GetBillDetails(string accountId)
         {
-            var Url = "/Account/GetAccountBillDetails?AccountID=" + value + "";
+            var Url = "/Account/GetAccountBillDetails?AccountID=" + accountId + "";
 
             var result = await GetData(Url);
             return result;
@@ -230,9 +230,9 @@ namespace CyveVel
             return result;
         }
 
-        public async Task<string> GetBillHi(long value)
+        public async Task<string> GetBillHi(long accountId)
         {
-            var Url = "/Account/GetAccountBillDetails?AccountID=" + value + "";
+            var Url = "/Account/GetAccountBillDetails?AccountID=" + accountId + "";
 
             var result = await GetData(Url);
             return result;
@@ -491,10 +491,10 @@ namespace CyveVel
 
             var now = DateTime.Now.ToString("yyyy.MM");
 
-            string[] str = now.Split('.');
-            var month = int.Parse((str[1]));
+            string[] yearAndMonth = now.Split('.');
+            var month = int.Parse((yearAndMonth[1]));
 
-            var Url = "/Person/GetMonthlyBillAmount?PersonId="+ClsCommon.PersonId+"&Month="+month+"&Year="+str[0]+ "";
+            var Url = "/Person/GetMonthlyBillAmount?PersonId="+ClsCommon.PersonId+"&Month="+month+"&Year="+yearAndMonth[0]+ "";
 
             var result = await GetData(Url);
             return result;
@@ -654,19 +654,19 @@ namespace CyveVel
             var usrurl = Severurl + "/CommunicatewithChairman/CreateCommunicatewithchairman";
 
 
-            JObject loginObject = new JObject();
+            JObject requestBody = new JObject();
 
-            loginObject.Add("ConsumerName", name);
-            loginObject.Add("Phone", phone);
-            loginObject.Add("Email", email);
-            loginObject.Add("Subject", subject);
-            loginObject.Add("Detail", details);
-            loginObject.Add("ComplaintType", type);
+            requestBody.Add("ConsumerName", name);
+            requestBody.Add("Phone", phone);
+            requestBody.Add("Email", email);
+            requestBody.Add("Subject", subject);
+            requestBody.Add("Detail", details);
+            requestBody.Add("ComplaintType", type);
 
-            var requestcontent2 = new StringContent(loginObject.ToString(), Encoding.UTF8, "application/json");
+            var requestContent = new StringContent(requestBody.ToString(), Encoding.UTF8, "application/json");
 
-            var httpclient = await client.PostAsync(usrurl, requestcontent2);
-            var content = await httpclient.Content.ReadAsStringAsync();
+            var response = await client.PostAsync(usrurl, requestContent);
+            var content = await response.Content.ReadAsStringAsync();
             return content;
 
         }
@@ -676,19 +676,19 @@ namespace CyveVel
             var usrurl = Severurl + "/CommunicatewithChairman/UpdateCommunicatewithchairman";
 
 
-            JObject loginObject = new JObject();
+            JObject requestBody = new JObject();
 
-            loginObject.Add("ReferenceNo", Refnumber);
+            requestBody.Add("ReferenceNo", Refnumber);
             if (SenderRecivers != null)
             {
-                loginObject.Add("AllSendersAndReceivers", SenderRecivers);
+                requestBody.Add("AllSendersAndReceivers", SenderRecivers);
             }
-            loginObject.Add("Detail", Details);
+            requestBody.Add("Detail", Details);
             
-            var requestcontent2 = new StringContent(loginObject.ToString(), Encoding.UTF8, "application/json");
+            var requestContent = new StringContent(requestBody.ToString(), Encoding.UTF8, "application/json");
 
-            var httpclient = await client.PostAsync(usrurl, requestcontent2);
-            var content = await httpclient.Content.ReadAsStringAsync();
+            var response = await client.PostAsync(usrurl, requestContent);
+            var content = await response.Content.ReadAsStringAsync();
   
             return content;
 

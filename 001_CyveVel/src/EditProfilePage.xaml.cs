@@ -144,8 +144,8 @@ namespace CyveVel
 
             // A single recognizer is shared by both menu icons. Only the icon for the current
             // language is visible, so only that one receives taps.
-            TapGestureRecognizer tapOneRecognizer = new TapGestureRecognizer();
-            tapOneRecognizer.Tapped += delegate (object s, EventArgs e)
+            TapGestureRecognizer tapMenuRecognizer = new TapGestureRecognizer();
+            tapMenuRecognizer.Tapped += delegate (object s, EventArgs e)
             {
                 App.myMatserDetailPage.IsPresented = true;
             };
@@ -157,8 +157,8 @@ namespace CyveVel
                 await this.Navigation.PopAsync();
             };
 
-            menuIconAr.GestureRecognizers.Add(tapOneRecognizer);
-            menuIconEn.GestureRecognizers.Add(tapOneRecognizer);
+            menuIconAr.GestureRecognizers.Add(tapMenuRecognizer);
+            menuIconEn.GestureRecognizers.Add(tapMenuRecognizer);
 
             backIconEn.GestureRecognizers.Add(tapBackRecognizer);
             backIconAr.GestureRecognizers.Add(tapBackRecognizer);
@@ -173,7 +173,7 @@ namespace CyveVel
             myGrid.IsEnabled = false;
             var list = await App.Locator.MyProfilePage.ExecuteMobilePrefixListCommand();
             myGrid.IsEnabled = true;
-            OpenAccounts(list);
+            OpenMobileCodes(list);
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace CyveVel
         /// constructor splits stored numbers on the same hyphen, so both sides must keep this
         /// separator.
         /// </summary>
-        public string ChangeMobileNumber(string number)
+        public string FullMobileNumber(string number)
         {
             return mobileCodeEntry.Text + "-" + number;
         }
@@ -190,9 +190,9 @@ namespace CyveVel
         /// Takes an untyped Array so any element type works. Each item is shown through its
         /// ToString().
         /// </summary>
-        protected async void OpenAccounts(Array list)
+        protected async void OpenMobileCodes(Array codes)
         {
-            var items = list.OfType<object>()
+            var items = codes.OfType<object>()
                 .Select(o => o.ToString())
                 .ToArray();
 
@@ -362,7 +362,7 @@ namespace CyveVel
             {
                 myGrid.IsEnabled = false;
 
-                await App.Locator.MyProfilePage.SendMobileUpdateSms(ChangeMobileNumber(mobileNumberEntry.Text));
+                await App.Locator.MyProfilePage.SendMobileUpdateSms(FullMobileNumber(mobileNumberEntry.Text));
                 myGrid.IsEnabled = true;
 
                 mybutton.ClassId = "0";
@@ -409,7 +409,7 @@ namespace CyveVel
         protected async void PopupSubmitClicked(object sender, EventArgs e)
         {
             myGrid.IsEnabled = false;
-            await App.Locator.MyProfilePage.ConfirmMobileUpdate(ChangeMobileNumber(mobileNumberEntry.Text), mySmsEntry.Text);
+            await App.Locator.MyProfilePage.ConfirmMobileUpdate(FullMobileNumber(mobileNumberEntry.Text), mySmsEntry.Text);
 
             myGrid.IsEnabled = true;
             // Closes the popup and its layer, and hides the loading overlays as well.

@@ -11,14 +11,14 @@ namespace CyveVel
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FaqDeatilsPage : ContentPage
     {
-        int EntityId;
-        public FaqDeatilsPage(String id)
+        int faqIndex;
+        public FaqDeatilsPage(String index)
         {
             InitializeComponent();
             DependencyService.Get<IClearCookies>().Clear();
-            // Throws on a null or non-numeric id. The value also indexes both FAQ lists, so it
+            // Throws on a null or non-numeric index. The value indexes both FAQ lists, so it
             // must be a valid position in each of them.
-            EntityId = int.Parse(id);
+            faqIndex = int.Parse(index);
 
             NavigationPage.SetHasNavigationBar(this, false);
 
@@ -27,8 +27,8 @@ namespace CyveVel
 
             // Both headers are filled no matter which language is shown, so the English and Arabic
             // lists must have the same length or this line throws.
-            headerLabelEn.Text = App.Locator.FaqScreen.faqEnglishList[EntityId].headerContent;
-            headerLabelAr.Text = App.Locator.FaqScreen.faqArabicList[EntityId].headerContent;
+            headerLabelEn.Text = App.Locator.FaqScreen.faqEnglishList[faqIndex].headerContent;
+            headerLabelAr.Text = App.Locator.FaqScreen.faqArabicList[faqIndex].headerContent;
 
             absoluteLayout.WidthRequest = App.screenWidth;
             absoluteLayout.HeightRequest = 70;
@@ -124,15 +124,15 @@ namespace CyveVel
             string html;
             if (ClsCommon.Language.Equals("en"))
             {
-                html = "<html><body>" + App.Locator.FaqScreen.faqEnglishList[EntityId]._AskMeDetailContent.detailContentContent + "</body></html>";
+                html = "<html><body>" + App.Locator.FaqScreen.faqEnglishList[faqIndex]._AskMeDetailContent.detailContentContent + "</body></html>";
             }
             else
             {
-                html = "<html><body>" + App.Locator.FaqScreen.faqArabicList[EntityId]._AskMeDetailContent.detailContentContent + "</body></html>";
+                html = "<html><body>" + App.Locator.FaqScreen.faqArabicList[faqIndex]._AskMeDetailContent.detailContentContent + "</body></html>";
             }
-            var browser = new HtmlWebViewSource();
-            browser.Html = html;
-            myWebview.Source = browser;
+            var htmlSource = new HtmlWebViewSource();
+            htmlSource.Html = html;
+            myWebview.Source = htmlSource;
         }
 
         protected override void OnAppearing()

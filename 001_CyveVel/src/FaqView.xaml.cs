@@ -68,7 +68,6 @@ namespace CyveVel
             if (Device.Idiom == TargetIdiom.Tablet)
             {
                 absoluteLayout.HeightRequest = 80;
-                absoluteLayout.HeightRequest = 80;
                 headerWhiteBackground.HeightRequest = 70;
 
                 AbsoluteLayout.SetLayoutBounds(titleLable, new Rectangle(0.1, 0.78, (App.screenWidth / 3), 20));
@@ -178,8 +177,8 @@ namespace CyveVel
             var tapGesture = new TapGestureRecognizer();
             tapGesture.Tapped += async (sender, e) =>
              {
-                 StackLayout data = (StackLayout)sender;
-                 await Navigation.PushAsync(new FaqDeatilsPage(data.ClassId));
+                 StackLayout row = (StackLayout)sender;
+                 await Navigation.PushAsync(new FaqDeatilsPage(row.ClassId));
              };
 
             // Only the first half of faqList gets a row, and index i reads faqEnglishList or

@@ -11,9 +11,9 @@ namespace CyveVel
     public partial class FaultReportDetailPage : ContentPage
     {
         string itemId = string.Empty;
-        public FaultReportDetailPage(string value)
+        public FaultReportDetailPage(string faultId)
         {
-            this.itemId = value;
+            this.itemId = faultId;
 
             InitializeComponent();
             ChangeDesign();

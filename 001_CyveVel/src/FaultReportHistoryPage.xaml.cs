@@ -105,25 +105,25 @@ namespace CyveVel
 
             };
          
-			var tapGestureRecognizerTitle = new TapGestureRecognizer();
-            tapGestureRecognizerTitle.Tapped += (s, e) =>
+			var tapGestureRecognizerMenu = new TapGestureRecognizer();
+            tapGestureRecognizerMenu.Tapped += (s, e) =>
 			{
 				// Opens the master/detail menu. The same recognizer serves the English and Arabic
 				// menu icons.
 				App.myMatserDetailPage.IsPresented = true;
 			};
 
-			var tapGestureRecognizerBackIconAr = new TapGestureRecognizer();
-            tapGestureRecognizerBackIconAr.Tapped += async (s, e) =>
+			var tapGestureRecognizerBack = new TapGestureRecognizer();
+            tapGestureRecognizerBack.Tapped += async (s, e) =>
 			{
 				// Both back icons return to the navigation root rather than to the previous page.
 				await Navigation.PopToRootAsync();
 			};
 
-			menuIconAr.GestureRecognizers.Add(tapGestureRecognizerTitle);
-            menuIconEn.GestureRecognizers.Add(tapGestureRecognizerTitle);
-			backIconEn.GestureRecognizers.Add(tapGestureRecognizerBackIconAr);
-			backIconAr.GestureRecognizers.Add(tapGestureRecognizerBackIconAr);
+			menuIconAr.GestureRecognizers.Add(tapGestureRecognizerMenu);
+            menuIconEn.GestureRecognizers.Add(tapGestureRecognizerMenu);
+			backIconEn.GestureRecognizers.Add(tapGestureRecognizerBack);
+			backIconAr.GestureRecognizers.Add(tapGestureRecognizerBack);
 		}
 
         protected override void OnAppearing()
@@ -192,8 +192,8 @@ namespace CyveVel
         {
             // A single recognizer is shared by every row. The tapped row is taken from sender, and
             // its ClassId carries the FAULT_ID for the detail page.
-            TapGestureRecognizer tapGestureRecognizererEn = new TapGestureRecognizer();
-            tapGestureRecognizererEn.Tapped += (object sender, System.EventArgs e) =>
+            TapGestureRecognizer rowTapGestureRecognizer = new TapGestureRecognizer();
+            rowTapGestureRecognizer.Tapped += (object sender, System.EventArgs e) =>
             {
                 StackLayout selectedLayout = (StackLayout)sender;
                 Navigation.PushAsync(new FaultReportDetailPage(selectedLayout.ClassId));
@@ -207,7 +207,7 @@ namespace CyveVel
 
             for (var i = 0; i < App.Locator.FaultReportHistoryScreen.faultEntityList.Count; i++)
             {
-                FaultReportEntity faults = App.Locator.FaultReportHistoryScreen.faultEntityList[i];
+                FaultReportEntity fault = App.Locator.FaultReportHistoryScreen.faultEntityList[i];
 
                 // row advances once per entity shown and is passed to the next fetch. For example,
                 // after a first page of 10 items row goes from 1 to 11.
@@ -218,25 +218,25 @@ namespace CyveVel
                 scrollEnd = true;
 
                 //Listview reference number design
-                Label reference_No = new Label { Text = "Ref.No:" + faults.FAULT_ID };
+                Label reference_No = new Label { Text = "Ref.No:" + fault.FAULT_ID };
 				reference_No.VerticalOptions = LayoutOptions.CenterAndExpand;
 				reference_No.HorizontalOptions = LayoutOptions.FillAndExpand; 
 				reference_No.VerticalTextAlignment = reference_No.HorizontalTextAlignment = TextAlignment.Center;
 				reference_No.FontSize = 12;
 
                 //Listview date design
-                Label date = new Label { Text = faults.DATE };
+                Label date = new Label { Text = fault.DATE };
                 date.VerticalOptions = LayoutOptions.CenterAndExpand;
 				date.HorizontalOptions = LayoutOptions.FillAndExpand; 
 				date.VerticalTextAlignment = date.HorizontalTextAlignment = TextAlignment.Center;
 				date.FontSize = 12;
 
 				//Listview description design
-				Label activityTitileEn = new Label { Text = ClsCommon.Language.Equals("en") ? faults.DESCRIPTION : faults.DESCRIPTION_ARABIC };
-                activityTitileEn.VerticalOptions = LayoutOptions.CenterAndExpand;
-				activityTitileEn.HorizontalOptions = LayoutOptions.FillAndExpand; 
-				activityTitileEn.VerticalTextAlignment = activityTitileEn.HorizontalTextAlignment = TextAlignment.Center;
-				activityTitileEn.FontSize = 12;
+				Label descriptionLabel = new Label { Text = ClsCommon.Language.Equals("en") ? fault.DESCRIPTION : fault.DESCRIPTION_ARABIC };
+                descriptionLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
+				descriptionLabel.HorizontalOptions = LayoutOptions.FillAndExpand; 
+				descriptionLabel.VerticalTextAlignment = descriptionLabel.HorizontalTextAlignment = TextAlignment.Center;
+				descriptionLabel.FontSize = 12;
 
  				//Next page Icon
                 Image rightArrowIcon = new Image {Source = ClsCommon.Language.Equals("en") ? "right_Arrow.png" : "left_Arrow.png", HeightRequest = 25, HorizontalOptions = LayoutOptions.EndAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand };
@@ -246,7 +246,7 @@ namespace CyveVel
 					HeightRequest = 35, 
 					Orientation = StackOrientation.Horizontal, 
 					BackgroundColor = Color.White,
-					ClassId = faults.FAULT_ID
+					ClassId = fault.FAULT_ID
 				};
 
 				//Listview design with english and arabic language
@@ -254,7 +254,7 @@ namespace CyveVel
 				{
                     customStackLayout.Children.Add(reference_No);
                     customStackLayout.Children.Add(date);
-                    customStackLayout.Children.Add(activityTitileEn);
+                    customStackLayout.Children.Add(descriptionLabel);
                     customStackLayout.Children.Add(rightArrowIcon);
 				}
 				else
@@ -262,13 +262,13 @@ namespace CyveVel
 					// The Arabic order is the English order reversed, so the arrow sits at the
 					// leading edge of a right-to-left row.
 					customStackLayout.Children.Add(rightArrowIcon);
-                    customStackLayout.Children.Add(activityTitileEn);
+                    customStackLayout.Children.Add(descriptionLabel);
                     customStackLayout.Children.Add(date);
                     customStackLayout.Children.Add(reference_No);
 				}
 
                 //Redirect to FaultReportDetailPage on tap
-                customStackLayout.GestureRecognizers.Add(tapGestureRecognizererEn);
+                customStackLayout.GestureRecognizers.Add(rowTapGestureRecognizer);
                 mainLayout.Children.Add(customStackLayout);
             }
    

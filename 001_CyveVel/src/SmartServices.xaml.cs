@@ -60,7 +60,6 @@ namespace CyveVel
             if (Device.Idiom == TargetIdiom.Tablet)
             {
                 absoluteLayout.HeightRequest = 80;
-                absoluteLayout.HeightRequest = 80;
                 headerWhiteBackground.HeightRequest = 70;
                 AbsoluteLayout.SetLayoutBounds(titleLable, new Rectangle(0.1, 0.78, App.screenWidth / 3, 20));
 

@@ -290,13 +290,13 @@ namespace CyveVel
             myGrid.IsEnabled = false;
             // The grid is disabled only while the list loads. It is enabled again before the
             // action sheet opens.
-            var types = await App.Locator.FaultReportDetailScreen
+            var locations = await App.Locator.FaultReportDetailScreen
 				.GetFaultLoactionsCommand();
             myGrid.IsEnabled = true;
-            if (types != null) {
+            if (locations != null) {
                 var nameList = ClsCommon.Language.Equals("en") ? 
-					types.Select(device => device.NAME) :
-					types.Select(device => device.NAME_ARABIC);
+					locations.Select(location => location.NAME) :
+					locations.Select(location => location.NAME_ARABIC);
                 // The sheet returns the chosen display text, or null or empty when cancelled. In
                 // that case the earlier selection is kept.
                 var action = await DisplayActionSheet(null,
@@ -310,10 +310,10 @@ namespace CyveVel
                     // The id is found again by matching the display name, so the first item with
                     // that name wins. The chosen name always comes from this same list, so the
                     // match exists.
-                    var type = ClsCommon.Language.Equals("en") ?
-                        types.Where(i => i.NAME == action).ToList()[0] :
-                        types.Where(i => i.NAME_ARABIC == action).ToList()[0];
-                    locationId = type.LOCATION_ID.ToString();
+                    var selectedLocation = ClsCommon.Language.Equals("en") ?
+                        locations.Where(i => i.NAME == action).ToList()[0] :
+                        locations.Where(i => i.NAME_ARABIC == action).ToList()[0];
+                    locationId = selectedLocation.LOCATION_ID.ToString();
                 }
             }
         }
@@ -322,13 +322,13 @@ namespace CyveVel
             myGrid.IsEnabled = false;
             // Areas are fetched for the chosen location. If no location was picked, locationId is
             // still null.
-            var types = await App.Locator.FaultReportDetailScreen
+            var areas = await App.Locator.FaultReportDetailScreen
 				.GetAreaList(locationId);
             myGrid.IsEnabled = true;
-            if (types != null) {
+            if (areas != null) {
                 var nameList = ClsCommon.Language.Equals("en") ? 
-					types.Select(device => device.NAME):
-					types.Select(device => device.NAME_ARABIC);
+					areas.Select(area => area.NAME):
+					areas.Select(area => area.NAME_ARABIC);
                 var action = await DisplayActionSheet(null,
                                                         null,
                                                         null,
@@ -337,23 +337,23 @@ namespace CyveVel
                 {
                     areaValueLabel.Text = action;
 					areaValueLabel.TextColor = Color.Black;
-                    var type = ClsCommon.Language.Equals("en") ?
-                        types.Where(i => i.NAME == action).ToList()[0] :
-                        types.Where(i => i.NAME_ARABIC == action).ToList()[0];
-                    areaId = type.AREA_ID.ToString();
+                    var selectedArea = ClsCommon.Language.Equals("en") ?
+                        areas.Where(i => i.NAME == action).ToList()[0] :
+                        areas.Where(i => i.NAME_ARABIC == action).ToList()[0];
+                    areaId = selectedArea.AREA_ID.ToString();
                 }
             }
 		}
 
         protected async void SelectDepartment(object sender, EventArgs e) {
             myGrid.IsEnabled = false;
-            var types = await App.Locator.FaultReportDetailScreen
+            var departments = await App.Locator.FaultReportDetailScreen
                 .GetDepartmentsList();
             myGrid.IsEnabled = true;
-            if (types != null) {
+            if (departments != null) {
                 var nameList = ClsCommon.Language.Equals("en") ? 
-					types.Select(device => device.NAME) : 
-					types.Select(device => device.NAME_ARABIC);
+					departments.Select(department => department.NAME) : 
+					departments.Select(department => department.NAME_ARABIC);
                 var action = await DisplayActionSheet(null,
                     null,
                     null,
@@ -361,10 +361,10 @@ namespace CyveVel
                 if (!string.IsNullOrEmpty(action)) {
                     departmentValueLabel.Text = action;
 					departmentValueLabel.TextColor = Color.Black;
-                    var type = ClsCommon.Language.Equals("en") ?
-                        types.Where(i => i.NAME == action).ToList()[0] :
-                        types.Where(i => i.NAME_ARABIC == action).ToList()[0];
-                    departmentId = type.DEPARTMENT_ID.ToString();
+                    var selectedDepartment = ClsCommon.Language.Equals("en") ?
+                        departments.Where(i => i.NAME == action).ToList()[0] :
+                        departments.Where(i => i.NAME_ARABIC == action).ToList()[0];
+                    departmentId = selectedDepartment.DEPARTMENT_ID.ToString();
                 }
             }
         }

@@ -130,10 +130,10 @@ namespace CyveVel
         public async void SubmittButtonClicked(object sender, EventArgs e)
         {
             Button button = (Button)sender;
-            bool check = await App.Locator.HomeScreen.SurveySubmitCommand(button.ClassId, SurveyCommentBox.Text);
+            bool accepted = await App.Locator.HomeScreen.SurveySubmitCommand(button.ClassId, SurveyCommentBox.Text);
             // The survey is only hidden and reset when the view model accepts the answer; on false
             // the frame, the chosen rating and the comment are all kept.
-            if (check)
+            if (accepted)
             {
                 this.SurveyFrame.IsVisible = false;
                 this.ActivityView.IsVisible = false;
@@ -299,7 +299,7 @@ namespace CyveVel
         /// </summary>
         public void BodyAnimation()
         {
-            AnimationStack.Animate("BodyAnimation", height => AnimationStack.HeightRequest = height, calculatedHeight3, 0, length: 1000);
+            AnimationStack.Animate("BodyAnimation", height => AnimationStack.HeightRequest = height, animationStackHeight, 0, length: 1000);
             bodyLayout.Opacity = 0;
             bodyLayout.FadeTo(1, 1000);
         }

@@ -14,7 +14,7 @@ namespace CyveVel
         Button roundbtn, roundbtnAr;
         Label roundLabel, roundLabelAr;
         // The first heights that Top1Layout, Top2Layout and AnimationStack report.
-        double calculatedHeight, calculatedHeight2, calculatedHeight3;
+        double top1LayoutHeight, top2LayoutHeight, animationStackHeight;
 
         public HomePage(int indicate)
         {
@@ -78,9 +78,9 @@ namespace CyveVel
           
             // These three values act as "not yet measured" markers for the SizeChanged handlers
             // below. Each handler fills its value once, on the first non-zero height.
-            calculatedHeight = 0;
-            calculatedHeight2 = 0;
-            calculatedHeight3 = 0;
+            top1LayoutHeight = 0;
+            top2LayoutHeight = 0;
+            animationStackHeight = 0;
 
 
             splash1.HeightRequest = ((App.screenHeight / 4) - 20);
@@ -124,9 +124,9 @@ namespace CyveVel
             {
                 // The first non-zero height AnimationStack reports is kept, as for the two
                 // layouts below.
-                if (Math.Abs(calculatedHeight3) < 0.0001)
+                if (Math.Abs(animationStackHeight) < 0.0001)
                 {
-                    calculatedHeight3 = AnimationStack.Height;
+                    animationStackHeight = AnimationStack.Height;
                 }
 
                 // The header animation starts only after AnimationStack has collapsed to a height
@@ -143,16 +143,16 @@ namespace CyveVel
                 // The check against 0.0001 stands in for an exact zero test on a double. The first
                 // non-zero height Top1Layout reports is kept, and later resizes do not overwrite
                 // it.
-                if (Math.Abs(calculatedHeight) < 0.0001)
+                if (Math.Abs(top1LayoutHeight) < 0.0001)
                 {
-                    calculatedHeight = Top1Layout.Height;
+                    top1LayoutHeight = Top1Layout.Height;
                 }
             };
             Top2Layout.SizeChanged += delegate
             {
-                if (Math.Abs(calculatedHeight2) < 0.0001)
+                if (Math.Abs(top2LayoutHeight) < 0.0001)
                 {
-                    calculatedHeight2 = Top2Layout.Height;
+                    top2LayoutHeight = Top2Layout.Height;
                 }
 
                 // When Top2Layout collapses to zero, the splash images go from the 0.30 opacity

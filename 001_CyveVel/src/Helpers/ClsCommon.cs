@@ -94,7 +94,7 @@ namespace CyveVel.Helpers
         /// True when the user name breaks the rule (4 to 20 letters, digits, '.' or '_'): the
         /// callers reject the name then.
         /// </summary>
-        public static bool IsValidUserName(string userName)
+        public static bool IsInvalidUserName(string userName)
         {
             return !Regex.IsMatch(userName ?? "", @"^[A-Za-z0-9._]{4,20}$");
         }

@@ -206,7 +206,7 @@ namespace CyveVel.ViewModels
                 }
                 // A true result from this helper is treated as a rejected username and stops the
                 // method here.
-                if (ClsCommon.IsValidUserName(userName))
+                if (ClsCommon.IsInvalidUserName(userName))
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.username_validation, AppResources.error);
@@ -359,7 +359,7 @@ namespace CyveVel.ViewModels
                     await UserDialog.ShowMessageBox(AppResources.please_check_again_confirm_password_field, AppResources.confirm_password_not_matched);
                     return false;
                 }
-                if (ClsCommon.IsValidUserName(userName))
+                if (ClsCommon.IsInvalidUserName(userName))
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.username_validation, AppResources.error);
@@ -543,7 +543,7 @@ namespace CyveVel.ViewModels
                     await UserDialog.ShowMessageBox(AppResources.please_check_again_confirm_password_field, AppResources.confirm_password_not_matched);
                     return false;
                 }
-                if (ClsCommon.IsValidUserName(userName))
+                if (ClsCommon.IsInvalidUserName(userName))
                 {
                     IsLoading = false;
                     await UserDialog.ShowMessageBox(AppResources.username_validation, AppResources.error);

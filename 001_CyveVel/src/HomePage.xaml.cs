@@ -396,13 +396,13 @@ namespace CyveVel
 				await Navigation.PushAsync(new BillEnquiryView(1));
 			};
             paymentHistoryView.GestureRecognizers.Add(tapGestureRecognizerBillEnquiry);
-            var tapGestureRecognizerChart = new TapGestureRecognizer();
-            tapGestureRecognizerChart.Tapped += async (s, e) =>
+            var tapGestureRecognizerFaultReport = new TapGestureRecognizer();
+            tapGestureRecognizerFaultReport.Tapped += async (s, e) =>
             {
                 ActivityView.IsVisible = true;
                 await Navigation.PushAsync(new FaultReportView(1));
             };
-            faultReportView.GestureRecognizers.Add(tapGestureRecognizerChart);
+            faultReportView.GestureRecognizers.Add(tapGestureRecognizerFaultReport);
 
 
 

@@ -82,12 +82,12 @@ namespace CyveVel
                     App.IsOpenUaePassWebPage = true;
                 }
             });
-            var SignUpTap = new TapGestureRecognizer();
-            SignUpTap.Tapped += (s, e) =>
+            var uaePassTap = new TapGestureRecognizer();
+            uaePassTap.Tapped += (s, e) =>
             {
                 UAEPASSLogin();
             };
-            uaepassLogin.GestureRecognizers.Add(SignUpTap);
+            uaepassLogin.GestureRecognizers.Add(uaePassTap);
         }
 
         public async void BackButtonClicked(object sender, EventArgs e)
@@ -127,21 +127,21 @@ namespace CyveVel
         }
         public async void UAEPASSLogin()
         {
-            string url,client_id;
+            string acrValues,client_id;
             if (DependencyService.Get<IClearCookies>().CheckAppInfo())
             {
-                url = "urn:digitalid:authentication:flow:mobileondevice";
+                acrValues = "urn:digitalid:authentication:flow:mobileondevice";
                 client_id = "YOUR_MOBILE_CLIENT_ID";
                 ClsCommon.Uaepass_Mode = "Mobile";
             }
             else
             {
-                url = "urn:safelayer:tws:policies:authentication:level:low";
+                acrValues = "urn:safelayer:tws:policies:authentication:level:low";
                 client_id = "YOUR_WEB_CLIENT_ID";
                 ClsCommon.Uaepass_Mode = "Website";
             }
             ClsCommon.UAEPASS_State = Guid.NewGuid().ToString("N");
-            string login_url = "https://id.uaepass.ae/idshub/authorize?redirect_uri=https://eservices.example/sites/anon/en/pages/LoginUAEPass.aspx&client_id=" + client_id + "&response_type=code&state=" + ClsCommon.UAEPASS_State + "&scope=urn:uae:digitalid:profile:general&acr_values=" + url + "&ui_locales=" + ClsCommon.Language + "";
+            string login_url = "https://id.uaepass.ae/idshub/authorize?redirect_uri=https://eservices.example/sites/anon/en/pages/LoginUAEPass.aspx&client_id=" + client_id + "&response_type=code&state=" + ClsCommon.UAEPASS_State + "&scope=urn:uae:digitalid:profile:general&acr_values=" + acrValues + "&ui_locales=" + ClsCommon.Language + "";
             await Navigation.PushAsync(new UAEPassWebview(login_url));
         }
 

@@ -46,35 +46,35 @@ namespace CyveVel
 
         public void AddBillAmount()
         {
-            Dictionary<string, double> charts = new Dictionary<string, double>();
+            Dictionary<string, double> billShares = new Dictionary<string, double>();
             // Each key packs the localized bill name and its marker image as "name-image"; a name
             // containing '-' would break the Split below. Two bills with the same localized name
             // would make Add throw.
-            charts.Add(Resx.AppResources.gas_bill+ "-circle3.png", Convert.ToDouble(billDetails.G_PER, CultureInfo.InvariantCulture));
-            charts.Add(Resx.AppResources.water_bill + "-circle2.png", Convert.ToDouble(billDetails.W_PER, CultureInfo.InvariantCulture));
-            charts.Add(Resx.AppResources.electricity_bill + "-circle5.png", Convert.ToDouble(billDetails.E_PER, CultureInfo.InvariantCulture));
-            charts.Add(Resx.AppResources.area + "-circle4.png", Convert.ToDouble(billDetails.S_PER, CultureInfo.InvariantCulture));
+            billShares.Add(Resx.AppResources.gas_bill+ "-circle3.png", Convert.ToDouble(billDetails.G_PER, CultureInfo.InvariantCulture));
+            billShares.Add(Resx.AppResources.water_bill + "-circle2.png", Convert.ToDouble(billDetails.W_PER, CultureInfo.InvariantCulture));
+            billShares.Add(Resx.AppResources.electricity_bill + "-circle5.png", Convert.ToDouble(billDetails.E_PER, CultureInfo.InvariantCulture));
+            billShares.Add(Resx.AppResources.area + "-circle4.png", Convert.ToDouble(billDetails.S_PER, CultureInfo.InvariantCulture));
             // Ascending sort by share: slot 0 gets the smallest share and slot 3 the largest, so
-            // the label fields named gas, arrears, water and electricity hold whichever bill lands
+            // the label fields named gas, area, water and electricity hold whichever bill lands
             // in that position, not that bill.
-            var myList = charts.OrderBy(pair => pair.Value);
+            var sharesAscending = billShares.OrderBy(pair => pair.Value);
             // ElementAt re-enumerates the ordered query on every call, so the sort runs again for
             // each of the twelve lookups.
-            gasBillLabel.Text = myList.ElementAt(Convert.ToInt16("0")).Key.Split('-')[0];
-            gasBillValueLabel.Text = myList.ElementAt(Convert.ToInt16("0")).Value.ToString()+ "%";
-            gasCircleImage.Source = myList.ElementAt(Convert.ToInt16("0")).Key.Split('-')[1];
+            gasBillLabel.Text = sharesAscending.ElementAt(0).Key.Split('-')[0];
+            gasBillValueLabel.Text = sharesAscending.ElementAt(0).Value.ToString()+ "%";
+            gasCircleImage.Source = sharesAscending.ElementAt(0).Key.Split('-')[1];
 
-            arrearsLabel.Text = myList.ElementAt(Convert.ToInt16("1")).Key.Split('-')[0];
-            arrearsValueLabel.Text = myList.ElementAt(Convert.ToInt16("1")).Value.ToString() + "%";
-            areaCircleImage.Source = myList.ElementAt(Convert.ToInt16("1")).Key.Split('-')[1];
+            areaLabel.Text = sharesAscending.ElementAt(1).Key.Split('-')[0];
+            areaValueLabel.Text = sharesAscending.ElementAt(1).Value.ToString() + "%";
+            areaCircleImage.Source = sharesAscending.ElementAt(1).Key.Split('-')[1];
 
-            waterBillLabel.Text = myList.ElementAt(Convert.ToInt16("2")).Key.Split('-')[0];
-            waterBillValueLabel.Text = myList.ElementAt(Convert.ToInt16("2")).Value.ToString()+ "%";
-            waterCircleImage.Source = myList.ElementAt(Convert.ToInt16("2")).Key.Split('-')[1];
+            waterBillLabel.Text = sharesAscending.ElementAt(2).Key.Split('-')[0];
+            waterBillValueLabel.Text = sharesAscending.ElementAt(2).Value.ToString()+ "%";
+            waterCircleImage.Source = sharesAscending.ElementAt(2).Key.Split('-')[1];
 
-            electricityLabel.Text = myList.ElementAt(Convert.ToInt16("3")).Key.Split('-')[0];
-            electricityValueLabel.Text = myList.ElementAt(Convert.ToInt16("3")).Value.ToString() + "%";
-            electricityCircleImage.Source = myList.ElementAt(Convert.ToInt16("3")).Key.Split('-')[1];
+            electricityLabel.Text = sharesAscending.ElementAt(3).Key.Split('-')[0];
+            electricityValueLabel.Text = sharesAscending.ElementAt(3).Value.ToString() + "%";
+            electricityCircleImage.Source = sharesAscending.ElementAt(3).Key.Split('-')[1];
 
             billLabel.Text=Resx.AppResources.current_bill;
             billValueLabel.Text = billDetails.TotalAmount + " AED";

@@ -137,8 +137,8 @@ namespace CyveVel
 
             // On phones the carbon-footprint and history rows are a third of the screen width
             // high. On tablets they are reset to a quarter further down.
-            secondLayout.HeightRequest = App.screenWidth / 3;
-            secondLayout.WidthRequest = App.screenWidth;
+            carbonFootprintLayout.HeightRequest = App.screenWidth / 3;
+            carbonFootprintLayout.WidthRequest = App.screenWidth;
 
             billAndPaymentHistoryLayout.HeightRequest = App.screenWidth / 3;
             billAndPaymentHistoryLayout.WidthRequest = App.screenWidth;
@@ -278,7 +278,7 @@ namespace CyveVel
                 App.Locator.MyProfilePage.CarbonfootprintPageCommand();
             };
 
-            secondLayout.GestureRecognizers.Add(carbonfootprintTgr);
+            carbonFootprintLayout.GestureRecognizers.Add(carbonfootprintTgr);
 
             TapGestureRecognizer paymentHistoryTgr = new TapGestureRecognizer();
             paymentHistoryTgr.Tapped += (s, e) =>
@@ -291,15 +291,15 @@ namespace CyveVel
             paymentHistoryView.GestureRecognizers.Add(paymentHistoryTgr);
 
 
-            TapGestureRecognizer tgr = new TapGestureRecognizer();
-            tgr.Tapped += (s, e) =>
+            TapGestureRecognizer menuTgr = new TapGestureRecognizer();
+            menuTgr.Tapped += (s, e) =>
             {
                 // Opens the side menu of the app's master-detail page.
                 App.myMatserDetailPage.IsPresented = true;
             };
 
-            TapGestureRecognizer backMailTgr = new TapGestureRecognizer();
-            backMailTgr.Tapped += async (s, e) =>
+            TapGestureRecognizer backTgr = new TapGestureRecognizer();
+            backTgr.Tapped += async (s, e) =>
             {
                 // Back returns to the root page, not merely the previous page.
                 await Navigation.PopToRootAsync();
@@ -322,17 +322,17 @@ namespace CyveVel
                 }
             };
 
-            menuIconAr.GestureRecognizers.Add(tgr);
-            menuIconEn.GestureRecognizers.Add(tgr);
+            menuIconAr.GestureRecognizers.Add(menuTgr);
+            menuIconEn.GestureRecognizers.Add(menuTgr);
 
-            backIconEn.GestureRecognizers.Add(backMailTgr);
-            backIconAr.GestureRecognizers.Add(backMailTgr);
+            backIconEn.GestureRecognizers.Add(backTgr);
+            backIconAr.GestureRecognizers.Add(backTgr);
 
             logoutIconEn.GestureRecognizers.Add(logoutTkr);
             logoutIconAr.GestureRecognizers.Add(logoutTkr);
 
             // Tablets get larger named font sizes. Value labels are one step smaller than their
-            // captions, except the arrears pair, which is set the other way round.
+            // captions, except the area pair, which is set the other way round.
             if (Device.Idiom == TargetIdiom.Tablet)
             {
                 sustainabilityLable.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
@@ -362,14 +362,14 @@ namespace CyveVel
                 paymentHistoryLabel.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
 
                 // On tablets both rows drop from a third to a quarter of the screen width.
-                secondLayout.HeightRequest = App.screenWidth / 4;
+                carbonFootprintLayout.HeightRequest = App.screenWidth / 4;
                 billAndPaymentHistoryLayout.HeightRequest = App.screenWidth / 4;
 
                 billLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
                 billValueLabel.FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
 
-                arrearsValueLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
-                arrearsLabel.FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
+                areaValueLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
+                areaLabel.FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
 
                 waterBillValueLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
                 waterBillLabel.FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));

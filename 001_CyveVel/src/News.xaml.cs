@@ -120,17 +120,17 @@ namespace CyveVel
 
             };
 
-            var gestureFooter = new TapGestureRecognizer();
+            var menuTap = new TapGestureRecognizer();
 
-            gestureFooter.Tapped += (s, e) =>
+            menuTap.Tapped += (s, e) =>
             {
                 App.myMatserDetailPage.IsPresented = true;
             };
 
 
-            var gest = new TapGestureRecognizer();
+            var backTap = new TapGestureRecognizer();
 
-            gest.Tapped += async (s, e) =>
+            backTap.Tapped += async (s, e) =>
             {
                 // The back icon returns to the root page rather than popping a single page.
                 await Navigation.PopToRootAsync();
@@ -138,11 +138,11 @@ namespace CyveVel
             };
 
 
-            menuIconAr.GestureRecognizers.Add(gestureFooter);
-            menuIconEn.GestureRecognizers.Add(gestureFooter);
+            menuIconAr.GestureRecognizers.Add(menuTap);
+            menuIconEn.GestureRecognizers.Add(menuTap);
 
-            backIconEn.GestureRecognizers.Add(gest);
-            backIconAr.GestureRecognizers.Add(gest);
+            backIconEn.GestureRecognizers.Add(backTap);
+            backIconAr.GestureRecognizers.Add(backTap);
         }
 
 
@@ -213,9 +213,9 @@ namespace CyveVel
         public void CreatCustomListView()
         {
             // A single recognizer is shared by every row. The sender tells which row was tapped.
-            var gest = new TapGestureRecognizer();
+            var newsTap = new TapGestureRecognizer();
 
-            gest.Tapped += (object sender, EventArgs e) =>
+            newsTap.Tapped += (object sender, EventArgs e) =>
             {
                 ActivityView.IsVisible = true;
                 // ClassId carries the item's ItemId. It must parse as an integer or the tap
@@ -239,7 +239,7 @@ namespace CyveVel
                     VerticalOptions = LayoutOptions.CenterAndExpand
                 };
 
-                var lab = new Label
+                var titleLabel = new Label
                 {
                     Text = App.Locator.NewsScreen.newsEntityList[i].Title,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -250,7 +250,7 @@ namespace CyveVel
                     FontAttributes = FontAttributes.Bold
                 };
 
-                var labContent = new Label
+                var overviewLabel = new Label
                 {
                     Text = App.Locator.NewsScreen.newsEntityList[i].Overview,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -270,8 +270,8 @@ namespace CyveVel
                     WidthRequest = App.screenWidth - 100
                 };
 
-                newsDetailLayout.Children.Add(lab);
-                newsDetailLayout.Children.Add(labContent);
+                newsDetailLayout.Children.Add(titleLabel);
+                newsDetailLayout.Children.Add(overviewLabel);
 
                 var arrow = new Image
                 {
@@ -306,7 +306,7 @@ namespace CyveVel
                 }
 
 
-                newsLayout.GestureRecognizers.Add(gest);
+                newsLayout.GestureRecognizers.Add(newsTap);
 
                 mainLayout.Children.Add(newsLayout);
 

@@ -12,9 +12,9 @@ namespace CyveVel
         string itemId;
         // The shown item's id in the other language, and the language it was shown in.
         string otherLangID, currentLanguage;
-        public NewsDetails(string value)
+        public NewsDetails(string itemId)
         {
-            itemId = value;
+            this.itemId = itemId;
             InitializeComponent();
             BindingContext = App.Locator.NewsDetailScreen;
 
@@ -174,18 +174,18 @@ namespace CyveVel
             // This method is async void: callers cannot await it, and an exception thrown after
             // the first await is not caught by the try in OnAppearing, so nothing after it may
             // throw on an empty list.
-            var NewAssest = await App.Locator.NewsDetailScreen.ExecuteLoadNewsDetailsCommand(itemId);
+            var newsDetails = await App.Locator.NewsDetailScreen.ExecuteLoadNewsDetailsCommand(itemId);
 
-            if (NewAssest != null && NewAssest.Count > 0)
+            if (newsDetails != null && newsDetails.Count > 0)
             {
-                bodyLabel.Text = NewAssest[0].Detail;
-                otherLangID = NewAssest[0].OtherLangID;
+                bodyLabel.Text = newsDetails[0].Detail;
+                otherLangID = newsDetails[0].OtherLangID;
                 currentLanguage = ClsCommon.Language;
-                headerLabelAr.Text = NewAssest[0].Title;
-                headerLabelEn.Text = NewAssest[0].Title;
+                headerLabelAr.Text = newsDetails[0].Title;
+                headerLabelEn.Text = newsDetails[0].Title;
                 // An empty ImageFullPath falls back to the bundled placeholder picture; a null
                 // value would throw here.
-                newsImage.Source = NewAssest[0].ImageFullPath.Equals("") ? "Ixrinex.png" : NewAssest[0].ImageFullPath;
+                newsImage.Source = newsDetails[0].ImageFullPath.Equals("") ? "Ixrinex.png" : newsDetails[0].ImageFullPath;
             }
         }
 

@@ -17,7 +17,7 @@ namespace CyveVel
         private string type = "1";
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="T:CyveVel.NotificationPage"/> class.
+        /// Initializes a new instance of the <see cref="NotificationPage"/> class.
         /// </summary>
         public NotificationPage(int indicate)
         {
@@ -94,20 +94,20 @@ namespace CyveVel
                 }
             }
 
-            var tapGestureRecognizerP = new TapGestureRecognizer();
-            tapGestureRecognizerP.Tapped += (s, e) =>
+            var menuTap = new TapGestureRecognizer();
+            menuTap.Tapped += (s, e) =>
             {
                 App.myMatserDetailPage.IsPresented = true;
             };
-            var tapGestureRecognizerB = new TapGestureRecognizer();
-            tapGestureRecognizerB.Tapped += async (s, e) =>
+            var backTap = new TapGestureRecognizer();
+            backTap.Tapped += async (s, e) =>
             {
                 await Navigation.PopAsync();
             };
-            menuIconAr.GestureRecognizers.Add(tapGestureRecognizerP);
-            menuIconEn.GestureRecognizers.Add(tapGestureRecognizerP);
-            backIconEn.GestureRecognizers.Add(tapGestureRecognizerB);
-            backIconAr.GestureRecognizers.Add(tapGestureRecognizerB);
+            menuIconAr.GestureRecognizers.Add(menuTap);
+            menuIconEn.GestureRecognizers.Add(menuTap);
+            backIconEn.GestureRecognizers.Add(backTap);
+            backIconAr.GestureRecognizers.Add(backTap);
             GetNotificationList();
         }
         /// <summary>
@@ -175,8 +175,8 @@ namespace CyveVel
 
             // One recognizer is shared by every tappable row, since the action does not depend on
             // which row is tapped.
-            var tapGestureRecognizerP = new TapGestureRecognizer();
-            tapGestureRecognizerP.Tapped += (s, e) =>
+            var accountsTap = new TapGestureRecognizer();
+            accountsTap.Tapped += (s, e) =>
             {
                 Navigation.PushAsync(new AccountsView());
             };
@@ -185,9 +185,7 @@ namespace CyveVel
 
             for (int j = 0; j < App.Locator.NotificationScreen.notificationEntityList.Count; j++)
             {
-                // Despite its name, this label holds the notification text; titleLabel below holds
-                // the created date.
-                var dateLabel = new Label
+                var textLabel = new Label
                 {
                     Text = App.Locator.NotificationScreen.notificationEntityList[j].NotificationText,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -196,7 +194,7 @@ namespace CyveVel
                     HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End,
                     FontSize = 14
                 };
-                var titleLabel = new Label
+                var dateLabel = new Label
                 {
                     Text = App.Locator.NotificationScreen.notificationEntityList[j].CreatedDate,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -209,7 +207,7 @@ namespace CyveVel
 
                 // Each row is sized to the full screen width, so rows do not shrink to fit their
                 // text.
-                StackLayout statuslayout = new StackLayout
+                StackLayout typeLayout = new StackLayout
                 {
                     BackgroundColor = Color.White,
                     Orientation = StackOrientation.Horizontal,
@@ -225,7 +223,7 @@ namespace CyveVel
                     WidthRequest = 25,
                     Source = "Notification.png"
                 };
-                var statusLbl = new Label
+                var typeLabel = new Label
                 {
                     Text = App.Locator.NotificationScreen.notificationEntityList[j].NotificationTypeName,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -251,23 +249,23 @@ namespace CyveVel
                 // Icon and text order is mirrored for right-to-left reading in Arabic.
                 if (ClsCommon.Language.Equals("en"))
                 {
-                    statuslayout.Children.Add(iconImage);
-                    statuslayout.Children.Add(statusLbl);
+                    typeLayout.Children.Add(iconImage);
+                    typeLayout.Children.Add(typeLabel);
                 }
                 else
                 {
-                    statuslayout.Children.Add(statusLbl);
-                    statuslayout.Children.Add(iconImage);
+                    typeLayout.Children.Add(typeLabel);
+                    typeLayout.Children.Add(iconImage);
                 }
-                detailLayout.Children.Add(statuslayout);
+                detailLayout.Children.Add(typeLayout);
+                detailLayout.Children.Add(textLabel);
                 detailLayout.Children.Add(dateLabel);
-                detailLayout.Children.Add(titleLabel);
                 
                 // Only entries whose trimmed type id is "1" get the tap that opens AccountsView; a
                 // null type id would throw here.
                 if (App.Locator.NotificationScreen.notificationEntityList[j].NotificationTypeId.Trim().Equals("1"))
                 {
-                    detailLayout.GestureRecognizers.Add(tapGestureRecognizerP);
+                    detailLayout.GestureRecognizers.Add(accountsTap);
 
                 }
                 // Entries are filtered by their own language code: only "E" entries appear in

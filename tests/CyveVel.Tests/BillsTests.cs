@@ -136,7 +136,7 @@ namespace CyveVel.Tests
                 PickMenu("Home");
                 LogIn(Ahmed, AhmedPassword);
                 Assert.Equal("58,1%", Text("electricityValueLabel"));
-                Phone.Tap("secondLayout");
+                Phone.Tap("carbonFootprintLayout");
                 Assert.Equal("2,29 " + AppResources.tonnes, Text("sustainabilityResultLable"));
 
                 Phone.Back();
@@ -157,7 +157,7 @@ namespace CyveVel.Tests
             Start();
             LogIn(Ahmed, AhmedPassword);
             Data.Accounts.RemoveAll(a => a.PersonID == "2000000101");
-            Phone.Tap("secondLayout");
+            Phone.Tap("carbonFootprintLayout");
             Assert.Equal(AppResources.tonnes, Text("sustainabilityResultLable"));
             PickMenu("Bill History");
             Assert.Equal(AppResources.account_number, Text("accountNumberLabel"));
@@ -172,7 +172,7 @@ namespace CyveVel.Tests
             Phone.Tap("payBillLayout");
             Assert.IsType<PayBillsPage>(Current);
             Phone.Back();
-            Phone.Tap("secondLayout");
+            Phone.Tap("carbonFootprintLayout");
             Phone.Tap("dropDownLayout");
             foreach (var history in new[] { "Bill History", "Payment History" })
             {
@@ -282,7 +282,7 @@ namespace CyveVel.Tests
         {
             Start();
             LogIn(Ahmed, AhmedPassword);
-            Phone.Tap("secondLayout");
+            Phone.Tap("carbonFootprintLayout");
             Assert.Equal("2.29 " + AppResources.tonnes, Text("sustainabilityResultLable"));
 
             Phone.Answerer = d => "1000000013";

@@ -119,22 +119,22 @@ namespace CyveVel
             }
             addEntry.WidthRequest = App.screenWidth - 140;
 
-            var tapRecognizer = new TapGestureRecognizer();
-            tapRecognizer.Tapped += (s, e) =>
+            var menuTap = new TapGestureRecognizer();
+            menuTap.Tapped += (s, e) =>
             {
                 App.myMatserDetailPage.IsPresented = true;
 
             };
-            var tapRecognizer2 = new TapGestureRecognizer();
-            tapRecognizer2.Tapped += async (s, e) =>
+            var backTap = new TapGestureRecognizer();
+            backTap.Tapped += async (s, e) =>
             {
                 await Navigation.PopAsync();
 
             };
-            menuIconAr.GestureRecognizers.Add(tapRecognizer);
-            menuIconEn.GestureRecognizers.Add(tapRecognizer);
-            backIconEn.GestureRecognizers.Add(tapRecognizer2);
-            backIconAr.GestureRecognizers.Add(tapRecognizer2);
+            menuIconAr.GestureRecognizers.Add(menuTap);
+            menuIconEn.GestureRecognizers.Add(menuTap);
+            backIconEn.GestureRecognizers.Add(backTap);
+            backIconAr.GestureRecognizers.Add(backTap);
             var popupTapGestureRecognizer = new TapGestureRecognizer();
             popupTapGestureRecognizer.Tapped += (s, e) =>
             {
@@ -309,10 +309,10 @@ namespace CyveVel
             }
             else
             {
-                ObservableCollection<PersonalAccountEntity> deList = await App.Locator.PayBillPage.ExecuteLoadPersonalAccountDeatils();
+                ObservableCollection<PersonalAccountEntity> savedAccounts = await App.Locator.PayBillPage.ExecuteLoadPersonalAccountDeatils();
 
                 // A failed load (null) leaves only the header row.
-                for (int i = 0; deList != null && i < deList.Count; i++)
+                for (int i = 0; savedAccounts != null && i < savedAccounts.Count; i++)
                 {
                     PayBillEntity payBillEntity = new PayBillEntity();
                     mainGridLayout.IsEnabled = true;
@@ -321,9 +321,9 @@ namespace CyveVel
                         // Stored accounts are marked as deletable. Rows with no name are reset to
                         // not deletable when they are built.
                         payBillEntity.Isdelete = true;
-                        payBillEntity.Name = deList[i].accountPerName;
-                        payBillEntity.Balance = deList[i].balance;
-                        payBillEntity.AccountID = deList[i].accountid;
+                        payBillEntity.Name = savedAccounts[i].accountPerName;
+                        payBillEntity.Balance = savedAccounts[i].balance;
+                        payBillEntity.AccountID = savedAccounts[i].accountid;
                         lastclassId += 1;
                         accountsEntityList.Add(payBillEntity);
                         creatListHeaderView(false, payBillEntity, lastclassId);
@@ -580,20 +580,20 @@ namespace CyveVel
                     {
                         // In English, child 1 is the ID cell. In the other order, the ID is child
                         // 2. The delete call is given the account ID text.
-                        StackLayout nameView = (StackLayout)view.Children[ClsCommon.Language.Equals("en") ? 1 : 2];
-                        Label lable = (Label)nameView.Children[0];
+                        StackLayout idView = (StackLayout)view.Children[ClsCommon.Language.Equals("en") ? 1 : 2];
+                        Label idLabel = (Label)idView.Children[0];
 
                         mainGridLayout.IsEnabled = false;
-                        PersonalAccountEntity status = await App.Locator.PayBillPage.DeletePersonalAccount(lable.Text);
+                        PersonalAccountEntity deleteResult = await App.Locator.PayBillPage.DeletePersonalAccount(idLabel.Text);
                         mainGridLayout.IsEnabled = true;
 
-                        if (status.status == "1")
+                        if (deleteResult.status == "1")
                         {
                             ClearValues();
                             var items = accountsEntityList;
                             // Single throws unless exactly one stored account has this ID. Adding
                             // an account rejects duplicate IDs, which keeps this to one match.
-                            items.Remove(items.Where(i => i.AccountID == lable.Text).Single());
+                            items.Remove(items.Where(i => i.AccountID == idLabel.Text).Single());
 
                             // After a removal the rows are rebuilt from the list with lastclassId
                             // back at 0, so every row ClassId again matches its 1-based list
@@ -621,19 +621,19 @@ namespace CyveVel
                     // order they are children 3 and 2.
                     StackLayout nameView = (StackLayout)view.Children[ClsCommon.Language.Equals("en") ? 0 : 3];
                     StackLayout idView = (StackLayout)view.Children[ClsCommon.Language.Equals("en") ? 1 : 2];
-                    Label name = (Label)nameView.Children[0];
-                    Label id = (Label)idView.Children[0];
-                    var result = await DisplayPromptAsync("Edit Name", name.Text, "Update", "Cancel", "Enter the new name");
+                    Label nameLabel = (Label)nameView.Children[0];
+                    Label idLabel = (Label)idView.Children[0];
+                    var result = await DisplayPromptAsync("Edit Name", nameLabel.Text, "Update", "Cancel", "Enter the new name");
                     if (!string.IsNullOrEmpty(result))
                     {
                         // The last argument "1" marks a rename of an existing account. The add
                         // popup passes "0".
-                        var webReturnResult = await App.Locator.PayBillPage.AddPersonalAccountDeatils(id.Text, result, "1");
+                        var webReturnResult = await App.Locator.PayBillPage.AddPersonalAccountDeatils(idLabel.Text, result, "1");
                         if (webReturnResult.status == "1")
                         {
-                            var acctableAccounts = accountsEntityList.FirstOrDefault(act => act.AccountID == id.Text);
-                            acctableAccounts.Name = result;
-                            name.Text = result;
+                            var account = accountsEntityList.FirstOrDefault(act => act.AccountID == idLabel.Text);
+                            account.Name = result;
+                            nameLabel.Text = result;
                         }
                     }
 
@@ -833,38 +833,38 @@ namespace CyveVel
                 HorizontalOptions = LayoutOptions.CenterAndExpand
             };
 
-            StackLayout name = new StackLayout
+            StackLayout nameCell = new StackLayout
             {
                 WidthRequest = (App.screenWidth / 5) + 10,
             };
-            name.Children.Add(accountNameLable);
+            nameCell.Children.Add(accountNameLable);
 
-            StackLayout ID = new StackLayout
+            StackLayout idCell = new StackLayout
             {
                 WidthRequest = (App.screenWidth / 5) + 20,
             };
-            ID.Children.Add(accountIdLable);
+            idCell.Children.Add(accountIdLable);
 
-            StackLayout Balance = new StackLayout
+            StackLayout balanceCell = new StackLayout
             {
                 WidthRequest = (App.screenWidth / 5),
             };
-            Balance.Children.Add(balanceLable);
+            balanceCell.Children.Add(balanceLable);
 
 
             if (ClsCommon.Language.Equals("en"))
             {
-                listRow.Children.Add(name);
-                listRow.Children.Add(ID);
-                listRow.Children.Add(Balance);
+                listRow.Children.Add(nameCell);
+                listRow.Children.Add(idCell);
+                listRow.Children.Add(balanceCell);
                 listRow.Children.Add(checkImages);
             }
             else
             {
                 listRow.Children.Add(checkImages);
-                listRow.Children.Add(Balance);
-                listRow.Children.Add(ID);
-                listRow.Children.Add(name);
+                listRow.Children.Add(balanceCell);
+                listRow.Children.Add(idCell);
+                listRow.Children.Add(nameCell);
             }
 
             detailsLayout.Children.Add(listRow);

@@ -53,7 +53,7 @@ namespace CyveVel
 			{
 				absoluteLayout.HeightRequest = 80;
 				headerWhiteBackground.HeightRequest = 70;
-				titleLable.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(0.1, 0.78, ((App.screenWidth / 3) - 0), 20));
+				titleLable.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(0.1, 0.78, (App.screenWidth / 3), 20));
 
 				backIconEn.HeightRequest = 33;
 				menuIconEn.HeightRequest = 33;
@@ -98,15 +98,15 @@ namespace CyveVel
 				goButtonAr.HeightRequest = 30;
 			}
 
-			var tapGestureRecognizer2 = new TapGestureRecognizer();
+			var dropDownTap = new TapGestureRecognizer();
 			// Tapping the drop-down row opens the account sheet, built from the list loaded in
 			// OnAppearing.
-			tapGestureRecognizer2.Command = new Command(() =>
+			dropDownTap.Command = new Command(() =>
 			{
 				SelectAccount(null, null);
 			});
 
-			dropDownLayout.GestureRecognizers.Add(tapGestureRecognizer2);
+			dropDownLayout.GestureRecognizers.Add(dropDownTap);
 			TapGestureRecognizer tapGestureRecognizer = new TapGestureRecognizer();
 			tapGestureRecognizer.Tapped += (s, e) =>
 			{
@@ -132,11 +132,11 @@ namespace CyveVel
 		}
 		protected async void OpenAccounts(Array list)
 		{
-			string[] stringArray = list.OfType<object>().Select(o => o.ToString()).ToArray();
+			string[] accountNumbers = list.OfType<object>().Select(o => o.ToString()).ToArray();
 
 			// Both the cancel and destroy buttons are null, so dismissing the sheet gives no
 			// account and nothing changes.
-			string action = await DisplayActionSheet(null, null, null, stringArray);
+			string action = await DisplayActionSheet(null, null, null, accountNumbers);
 			if (!string.IsNullOrEmpty(action))
 			{
 				accountNumber = action;
@@ -150,11 +150,10 @@ namespace CyveVel
 			detailsLayout.Children.Clear();
 			creatListHeaderView();
 			myGrid.IsEnabled = false;
-			ObservableCollection<BillHistoryEntity> result;
 			// The grid is disabled while the request runs, so a second tap on Go or on the
 			// drop-down cannot start an overlapping load. The IsLoading overlay bound through
 			// BindingContext covers the page during the same call.
-			result = await App.Locator.BillHistoryScreen.ExecutePaymentHistoryDetailsListCommand(accountNumberEntry.Text);
+			ObservableCollection<BillHistoryEntity> result = await App.Locator.BillHistoryScreen.ExecutePaymentHistoryDetailsListCommand(accountNumberEntry.Text);
 			myGrid.IsEnabled = true;
 
 			// For an empty result the loop body never runs. The table then shows only its header,
@@ -208,13 +207,13 @@ namespace CyveVel
             if (isFirstAppearance && !string.IsNullOrEmpty(Settings.PersonId))
 			{
 				accountList = await App.Locator.PaymentHistoryScreen.ExecuteAccountListCommand();
-				string[] stringArray = accountList == null ? new string[0] : accountList.OfType<object>().Select(o => o.ToString()).ToArray();
-				if (stringArray.Length > 0)
+				string[] accountNumbers = accountList == null ? new string[0] : accountList.OfType<object>().Select(o => o.ToString()).ToArray();
+				if (accountNumbers.Length > 0)
 				{
 					// The first account is chosen by default, and its history loads at once.
-					accountNumberLabel.Text = stringArray[0];
-					accountNumber = stringArray[0];
-					accountNumberEntry.Text = stringArray[0];
+					accountNumberLabel.Text = accountNumbers[0];
+					accountNumber = accountNumbers[0];
+					accountNumberEntry.Text = accountNumbers[0];
 					GoButtonClicked(null, null);
 				}
 				isFirstAppearance = false;
@@ -289,7 +288,7 @@ namespace CyveVel
 			{
 				TextColor = Color.Black,
 				WidthRequest = App.screenWidth / 3,
-				Text = @AppResources.bill_number,
+				Text = AppResources.bill_number,
 				HorizontalTextAlignment = TextAlignment.Center,
 				VerticalTextAlignment = TextAlignment.Center,
 				FontSize = 12,
@@ -301,7 +300,7 @@ namespace CyveVel
 			{
 				TextColor = Color.Black,
 				WidthRequest = App.screenWidth / 3,
-				Text = @AppResources.Date,
+				Text = AppResources.Date,
 				HorizontalTextAlignment = TextAlignment.Center,
 				VerticalTextAlignment = TextAlignment.Center,
 				FontSize = 12,
@@ -313,7 +312,7 @@ namespace CyveVel
 			{
 				TextColor = Color.Black,
 				WidthRequest = App.screenWidth / 3,
-				Text = @AppResources.Amount,
+				Text = AppResources.Amount,
 				HorizontalTextAlignment = TextAlignment.Center,
 				VerticalTextAlignment = TextAlignment.Center,
 				FontSize = 12,
@@ -342,7 +341,7 @@ namespace CyveVel
 		public void creatListView(BillHistoryEntity billEntity, int Sno)
 		{
 			/**********List View ********************/
-			var ListView = new StackLayout
+			var rowLayout = new StackLayout
 			{
 				Orientation = StackOrientation.Horizontal,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -395,21 +394,21 @@ namespace CyveVel
 			};
 			if (ClsCommon.Language.Equals("en"))
 			{
-				ListView.Children.Add(listLabelPaymentId);
-				ListView.Children.Add(listLabelDate);
-				ListView.Children.Add(listLabelAmount);
+				rowLayout.Children.Add(listLabelPaymentId);
+				rowLayout.Children.Add(listLabelDate);
+				rowLayout.Children.Add(listLabelAmount);
 			}
 			else
 			{
-				ListView.Children.Add(listLabelAmount);
-				ListView.Children.Add(listLabelDate);
-				ListView.Children.Add(listLabelPaymentId);
+				rowLayout.Children.Add(listLabelAmount);
+				rowLayout.Children.Add(listLabelDate);
+				rowLayout.Children.Add(listLabelPaymentId);
 			}
 			// A row whose description is "Canceled" is built but never added. Sno still counts it,
 			// so the visible numbers can skip a value.
 			if (!billEntity.descriptionField.Equals("Canceled"))
 			{
-				detailsLayout.Children.Add(ListView);
+				detailsLayout.Children.Add(rowLayout);
 			}
 		}
 

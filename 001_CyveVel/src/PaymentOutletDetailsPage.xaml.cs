@@ -183,10 +183,10 @@ namespace CyveVel
             }
         }
         /// <summary>
-        /// The parameter shadows the field. The field is what CreatCustomListView increments, so
-        /// the value passed only selects the page that is requested.
+        /// The row field is what CreatCustomListView increments, so startRow only selects the page
+        /// that is requested.
         /// </summary>
-        public async void LoadListData(int row)
+        public async void LoadListData(int startRow)
         {
             currentLanguage = ClsCommon.Language;
             // The grid stays disabled while the request is awaited, which blocks taps on the
@@ -197,33 +197,33 @@ namespace CyveVel
 
             if (parentId == null)
             {
-                ObservableCollection<PaymentEntity> Obj = await App.Locator.PaymentOutletScreen.ExecuteLoadPaymnetDetailsListCommand(categoryId, row);
+                ObservableCollection<PaymentEntity> outlets = await App.Locator.PaymentOutletScreen.ExecuteLoadPaymnetDetailsListCommand(categoryId, startRow);
 
                 myGrid.IsEnabled = true;
 
-                if (Obj != null)
+                if (outlets != null)
                 {
-                    for (int i = 0; i <= Obj.Count - 1; i++)
+                    for (int i = 0; i <= outlets.Count - 1; i++)
                     {
                         // Re-arms scroll paging only when this page returned entries.
                         scrollEnd = true;
-                        CreatCustomListView(Obj[i]);
+                        CreatCustomListView(outlets[i]);
                     }
                 }
 
             }
             else
             {
-                ObservableCollection<PaymentEntity> Obj = await App.Locator.PaymentOutletScreen.ExecuteLoadPaymnetDetailsListByParentIdCommand(categoryId, parentId, locationId, row);
+                ObservableCollection<PaymentEntity> outlets = await App.Locator.PaymentOutletScreen.ExecuteLoadPaymnetDetailsListByParentIdCommand(categoryId, parentId, locationId, startRow);
 
                 myGrid.IsEnabled = true;
 
-                if (Obj != null)
+                if (outlets != null)
                 {
-                    for (int i = 0; i <= Obj.Count - 1; i++)
+                    for (int i = 0; i <= outlets.Count - 1; i++)
                     {
                         scrollEnd = true;
-                        CreatCustomListView(Obj[i]);
+                        CreatCustomListView(outlets[i]);
                     }
                 }
             }

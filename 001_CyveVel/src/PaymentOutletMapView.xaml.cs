@@ -95,20 +95,20 @@ namespace CyveVel
             }
             // The Arabic and English headers both sit in the page and only one is visible, so each
             // gesture is attached to both icons.
-            TapGestureRecognizer tapGestureRecognizer = new TapGestureRecognizer();
-            tapGestureRecognizer.Tapped += (s, e) => {
+            TapGestureRecognizer menuTapGestureRecognizer = new TapGestureRecognizer();
+            menuTapGestureRecognizer.Tapped += (s, e) => {
                 App.myMatserDetailPage.IsPresented = true;
             };
 
-            TapGestureRecognizer tapGestureRecognizer1 = new TapGestureRecognizer();
-            tapGestureRecognizer1.Tapped += async (s, e) => {
+            TapGestureRecognizer backTapGestureRecognizer = new TapGestureRecognizer();
+            backTapGestureRecognizer.Tapped += async (s, e) => {
                 await Navigation.PopAsync();
             };
 
-            menuIconAr.GestureRecognizers.Add(tapGestureRecognizer);
-            menuIconEn.GestureRecognizers.Add(tapGestureRecognizer);
-            backIconEn.GestureRecognizers.Add(tapGestureRecognizer1);
-            backIconAr.GestureRecognizers.Add(tapGestureRecognizer1);
+            menuIconAr.GestureRecognizers.Add(menuTapGestureRecognizer);
+            menuIconEn.GestureRecognizers.Add(menuTapGestureRecognizer);
+            backIconEn.GestureRecognizers.Add(backTapGestureRecognizer);
+            backIconAr.GestureRecognizers.Add(backTapGestureRecognizer);
 
         }
 
@@ -139,10 +139,10 @@ namespace CyveVel
             ActivityFrame.IsVisible = true;
             // The overlay covers the page while the lookup runs so the button cannot be pressed
             // again.
-            ObservableCollection<PaymentOutletMapViewEntity> entity;
+            ObservableCollection<PaymentOutletMapViewEntity> offices;
             try
             {
-                entity = await App.Locator.PaymentOutletScreen.GetConcernedSiteOffice(accountNumberEntry.Text);
+                offices = await App.Locator.PaymentOutletScreen.GetConcernedSiteOffice(accountNumberEntry.Text);
             }
             catch (Exception)
             {
@@ -156,9 +156,9 @@ namespace CyveVel
 
             // A null or empty result is read as a wrong account number; only the first office is
             // shown.
-            if (entity != null && entity.Count > 0)
+            if (offices != null && offices.Count > 0)
             { 
-                    ShowMapViewToAccount(entity[0]);
+                    ShowMapViewToAccount(offices[0]);
             }
             else
             {
@@ -180,10 +180,10 @@ namespace CyveVel
                 ActivityView.IsVisible = true;
                 // This runs on every appearance, so coming back to the page fetches the outlet
                 // again; the first result is used.
-                ObservableCollection<PaymentOutletMapViewEntity> entity;
+                ObservableCollection<PaymentOutletMapViewEntity> outlets;
                 try
                 {
-                    entity = await App.Locator.PaymentOutletScreen.GetLocationByPaymentId(OutletId);
+                    outlets = await App.Locator.PaymentOutletScreen.GetLocationByPaymentId(OutletId);
                 }
                 catch (Exception)
                 {
@@ -194,8 +194,8 @@ namespace CyveVel
                 }
                 ActivityFrame.IsVisible = false;
                 ActivityView.IsVisible = false;
-                if (entity != null && entity.Count > 0)
-                    ShowMapView(entity[0]);
+                if (outlets != null && outlets.Count > 0)
+                    ShowMapView(outlets[0]);
                 else
                     await DisplayAlert(AppResources.no_result_found, "", AppResources.OK);
             }

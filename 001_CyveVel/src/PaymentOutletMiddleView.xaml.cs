@@ -17,11 +17,11 @@ namespace CyveVel
 		bool Isfirst = true;
 		string currentLanguage;
 
-		public PaymentOutletMiddleView(string value)
+		public PaymentOutletMiddleView(string categoryId)
 		{
 			InitializeComponent();
 			ChangeDesign();
-			mainCategoryId = value;
+			mainCategoryId = categoryId;
 			BindingContext = App.Locator.PaymentOutletScreen;
 			NavigationPage.SetHasNavigationBar(this, false);
 			absoluteLayout.WidthRequest = App.screenWidth;
@@ -125,22 +125,22 @@ namespace CyveVel
 			//****main onClick
 			TapGestureRecognizer onTouch = new TapGestureRecognizer();
 			onTouch.Tapped += async (object sender, EventArgs e) => {
-				StackLayout firstLayout = (StackLayout)sender;
-				StackLayout parentLayout = (StackLayout)firstLayout.Parent;
+				StackLayout rowLayout = (StackLayout)sender;
+				StackLayout parentLayout = (StackLayout)rowLayout.Parent;
 				string findValue = parentLayout.ClassId;
-				Image arrowImage = ClsCommon.Language.Equals("en") ? (Image)firstLayout.Children[1] : (Image)firstLayout.Children[0];
+				Image arrowImage = ClsCommon.Language.Equals("en") ? (Image)rowLayout.Children[1] : (Image)rowLayout.Children[0];
 				if (parentLayout.StyleId.Equals("1"))
 				{
-					var PaymentLocationEntityLists = await App.Locator.PaymentOutletMiddleViewScreen.GetPaymentSubLocations(int.Parse(parentLayout.ClassId));
-					firstLayout.BackgroundColor = Color.Silver;
+					var subLocations = await App.Locator.PaymentOutletMiddleViewScreen.GetPaymentSubLocations(int.Parse(parentLayout.ClassId));
+					rowLayout.BackgroundColor = Color.Silver;
 					arrowImage.Source = "Arrow_Down";
 					parentLayout.StyleId = "0";
-					CreatSubListView(parentLayout, PaymentLocationEntityLists);
+					CreatSubListView(parentLayout, subLocations);
 					arrowImage.HeightRequest = 30;
 				}
 				else
 				{
-					firstLayout.BackgroundColor = Color.White;
+					rowLayout.BackgroundColor = Color.White;
 					arrowImage.Source = ClsCommon.Language.Equals("en") ? "right_Arrow.png" : "left_Arrow.png";
 					arrowImage.HeightRequest = 25;
 					parentLayout.StyleId = "1";
@@ -159,7 +159,7 @@ namespace CyveVel
 
 					label = App.Locator.PaymentOutletScreen.PaymentEntityLoactionList[i].locationname_arabic + "  (" + App.Locator.PaymentOutletScreen.PaymentEntityLoactionList[i].locationcount + ")";
 				}
-				Label mainHeadingLabel = new Label { Text = label }; ;
+				Label mainHeadingLabel = new Label { Text = label };
 				mainHeadingLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
 				mainHeadingLabel.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand;
 				mainHeadingLabel.VerticalTextAlignment = TextAlignment.Center;
@@ -173,25 +173,25 @@ namespace CyveVel
 				arrowImage.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.EndAndExpand : LayoutOptions.StartAndExpand;
 				arrowImage.VerticalOptions = LayoutOptions.CenterAndExpand;
 
-				StackLayout firstlayout = new StackLayout { Orientation = StackOrientation.Horizontal };
-				firstlayout.BackgroundColor = Color.White;
-				firstlayout.Padding = 5;
-				StackLayout secondlayout = new StackLayout { Orientation = StackOrientation.Vertical };
-				secondlayout.ClassId = i.ToString();
-				secondlayout.StyleId = "1";
-				secondlayout.Spacing = 0;
+				StackLayout rowLayout = new StackLayout { Orientation = StackOrientation.Horizontal };
+				rowLayout.BackgroundColor = Color.White;
+				rowLayout.Padding = 5;
+				StackLayout groupLayout = new StackLayout { Orientation = StackOrientation.Vertical };
+				groupLayout.ClassId = i.ToString();
+				groupLayout.StyleId = "1";
+				groupLayout.Spacing = 0;
 				if (ClsCommon.Language.Equals("en"))
 				{
-					firstlayout.Children.Add(mainHeadingLabel); firstlayout.Children.Add(arrowImage);
+					rowLayout.Children.Add(mainHeadingLabel); rowLayout.Children.Add(arrowImage);
 				}
 				else
 				{
-					firstlayout.Children.Add(arrowImage);firstlayout.Children.Add(mainHeadingLabel);
+					rowLayout.Children.Add(arrowImage);rowLayout.Children.Add(mainHeadingLabel);
 				}
 			
-				firstlayout.GestureRecognizers.Add(onTouch);
-				secondlayout.Children.Add(firstlayout);
-				mainLayout.Children.Add(secondlayout);
+				rowLayout.GestureRecognizers.Add(onTouch);
+				groupLayout.Children.Add(rowLayout);
+				mainLayout.Children.Add(groupLayout);
 			}
 			customListView.Children.Add(mainLayout);
 		}
@@ -205,57 +205,57 @@ namespace CyveVel
 		}
 		public void CreatSubListView(StackLayout innerLayout, ObservableCollection<PaymentLocationEntity> subLocationList)
 		{
-			StackLayout nullStackLayout= new StackLayout { Orientation = StackOrientation.Vertical, Spacing = 1};
-			nullStackLayout.Padding = new Thickness(0, 1, 0, 1);
-			nullStackLayout.BackgroundColor = Color.Black;
-			TapGestureRecognizer onTouch1 = new TapGestureRecognizer();
-			onTouch1.Tapped += async (object sender, EventArgs e) => {
+			StackLayout subListLayout= new StackLayout { Orientation = StackOrientation.Vertical, Spacing = 1};
+			subListLayout.Padding = new Thickness(0, 1, 0, 1);
+			subListLayout.BackgroundColor = Color.Black;
+			TapGestureRecognizer onSubTouch = new TapGestureRecognizer();
+			onSubTouch.Tapped += async (object sender, EventArgs e) => {
 				ActivityView.IsVisible = true;
-				StackLayout firstLayout1 = (StackLayout)sender;
-				string subcategoryid = subLocationList[int.Parse(firstLayout1.ClassId)].id;
-				string mainlocationid = subLocationList[int.Parse(firstLayout1.ClassId)].outletparentid;
-				string sublocationid = subLocationList[int.Parse(firstLayout1.ClassId)].locationid;
+				StackLayout subRowLayout = (StackLayout)sender;
+				string subcategoryid = subLocationList[int.Parse(subRowLayout.ClassId)].id;
+				string mainlocationid = subLocationList[int.Parse(subRowLayout.ClassId)].outletparentid;
+				string sublocationid = subLocationList[int.Parse(subRowLayout.ClassId)].locationid;
 				await App.Locator.PaymentOutletScreen.ExecuteDetailPageCommand(subcategoryid,mainlocationid, sublocationid);
 			};
-			innerLayout.Children.Add(nullStackLayout);
+			innerLayout.Children.Add(subListLayout);
 			for (int i = 0; i < subLocationList.Count; i++)
 			{
-				string label1;
+				string subLabelText;
 				if (ClsCommon.Language.Equals("en"))
 				{
-					label1 = subLocationList[i].subcategoryname + "  (" + subLocationList[i].subcategorycount + ")";
+					subLabelText = subLocationList[i].subcategoryname + "  (" + subLocationList[i].subcategorycount + ")";
 				}
 				else
 				{
-					label1 = subLocationList[i].subcategoryname_arabic + "  (" + subLocationList[i].subcategorycount + ")";
+					subLabelText = subLocationList[i].subcategoryname_arabic + "  (" + subLocationList[i].subcategorycount + ")";
 				}
-				Label mainHeadingLabel1 = new Label { Text = label1 }; 
-				mainHeadingLabel1.VerticalOptions = LayoutOptions.CenterAndExpand;
-				mainHeadingLabel1.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand;
-				mainHeadingLabel1.VerticalTextAlignment = TextAlignment.Center;
-				mainHeadingLabel1.HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End;
-				mainHeadingLabel1.FontSize = 12;
-				mainHeadingLabel1.HeightRequest = 25;
-				mainHeadingLabel1.FontAttributes = FontAttributes.Bold;
+				Label subHeadingLabel = new Label { Text = subLabelText }; 
+				subHeadingLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
+				subHeadingLabel.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand;
+				subHeadingLabel.VerticalTextAlignment = TextAlignment.Center;
+				subHeadingLabel.HorizontalTextAlignment = ClsCommon.Language.Equals("en") ? TextAlignment.Start : TextAlignment.End;
+				subHeadingLabel.FontSize = 12;
+				subHeadingLabel.HeightRequest = 25;
+				subHeadingLabel.FontAttributes = FontAttributes.Bold;
 
 				Image arrowImage = new Image { Source = ClsCommon.Language.Equals("en") ? "right_Arrow.png" : "left_Arrow.png" };
 				arrowImage.HeightRequest = 25;
 				arrowImage.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.EndAndExpand : LayoutOptions.StartAndExpand;
 				arrowImage.VerticalOptions = LayoutOptions.CenterAndExpand;
 
-				StackLayout firstlayout1 = new StackLayout { Orientation = StackOrientation.Horizontal };
-				firstlayout1.BackgroundColor = Color.White;
-				firstlayout1.Padding = 5;
+				StackLayout subRowLayout = new StackLayout { Orientation = StackOrientation.Horizontal };
+				subRowLayout.BackgroundColor = Color.White;
+				subRowLayout.Padding = 5;
 				if (ClsCommon.Language.Equals("en"))
 				{
-					firstlayout1.Children.Add(mainHeadingLabel1); firstlayout1.Children.Add(arrowImage);
+					subRowLayout.Children.Add(subHeadingLabel); subRowLayout.Children.Add(arrowImage);
 				}
 				else
 				{
-					firstlayout1.Children.Add(arrowImage); firstlayout1.Children.Add(mainHeadingLabel1);
+					subRowLayout.Children.Add(arrowImage); subRowLayout.Children.Add(subHeadingLabel);
 				}
-				firstlayout1.ClassId = i.ToString();
-				firstlayout1.GestureRecognizers.Add(onTouch1); nullStackLayout.Children.Add(firstlayout1);
+				subRowLayout.ClassId = i.ToString();
+				subRowLayout.GestureRecognizers.Add(onSubTouch); subListLayout.Children.Add(subRowLayout);
 			}
 		}
 

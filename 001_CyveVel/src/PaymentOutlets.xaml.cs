@@ -174,13 +174,13 @@ namespace CyveVel
         public void CreatCustomListView()
         {
            
-            StackLayout OrderViewLayout = new StackLayout
+            StackLayout categoriesLayout = new StackLayout
             {
                 Padding = new Thickness(0, 10, 0, 0),
                 Spacing = 10
             };
-            var goOverView = new TapGestureRecognizer();
-            goOverView.Tapped += async (sender, e) => {
+            var categoryTap = new TapGestureRecognizer();
+            categoryTap.Tapped += async (sender, e) => {
                 StackLayout selectedLayout = (StackLayout)sender;
                 StackLayout layout = (StackLayout)selectedLayout.Parent;
                 // Rows are built label-then-arrow in English and arrow-then-label in Arabic, so
@@ -250,23 +250,23 @@ namespace CyveVel
                         Name = AppResources.find_your_related_site_office;
                     }
 
-                    Label overView = new Label
+                    Label nameLabel = new Label
                     {
                         Text = Name,
                     };
-                    overView.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand;
-                    overView.VerticalTextAlignment = TextAlignment.Center;
-                    overView.HorizontalTextAlignment = (ClsCommon.Language.Equals("en")) ? TextAlignment.Start : TextAlignment.End;
-                    overView.FontSize = 12;
-                    overView.HeightRequest = 25;
-                    overView.FontAttributes = FontAttributes.Bold;
-                    var OverViewArr = new Image
+                    nameLabel.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand;
+                    nameLabel.VerticalTextAlignment = TextAlignment.Center;
+                    nameLabel.HorizontalTextAlignment = (ClsCommon.Language.Equals("en")) ? TextAlignment.Start : TextAlignment.End;
+                    nameLabel.FontSize = 12;
+                    nameLabel.HeightRequest = 25;
+                    nameLabel.FontAttributes = FontAttributes.Bold;
+                    var arrowImage = new Image
                     {
                         Source = (ClsCommon.Language.Equals("en")) ? "right_Arrow.png" : "left_Arrow.png"
                     };
-                    OverViewArr.HeightRequest = 25;
-                    OverViewArr.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.EndAndExpand : LayoutOptions.StartAndExpand;
-                    OverViewArr.VerticalOptions = LayoutOptions.CenterAndExpand;
+                    arrowImage.HeightRequest = 25;
+                    arrowImage.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.EndAndExpand : LayoutOptions.StartAndExpand;
+                    arrowImage.VerticalOptions = LayoutOptions.CenterAndExpand;
                     var selectedLayout = new StackLayout
                     {
                         Orientation = StackOrientation.Horizontal,
@@ -284,23 +284,23 @@ namespace CyveVel
                     };
                     if (ClsCommon.Language.Equals("en"))
                     {
-                        selectedLayout.Children.Add(overView);
-                        selectedLayout.Children.Add(OverViewArr);
+                        selectedLayout.Children.Add(nameLabel);
+                        selectedLayout.Children.Add(arrowImage);
                         innerLayout.Children.Add(selectedLayout);
                     }
                     else
                     {
-                        selectedLayout.Children.Add(OverViewArr);
-                        selectedLayout.Children.Add(overView);
+                        selectedLayout.Children.Add(arrowImage);
+                        selectedLayout.Children.Add(nameLabel);
                         innerLayout.Children.Add(selectedLayout);
                     }
                     // One recognizer is shared by all four rows. The handler tells rows apart
                     // through the sender's parent ClassId.
-                    selectedLayout.GestureRecognizers.Add(goOverView);
-                    OrderViewLayout.Children.Add(innerLayout);
+                    selectedLayout.GestureRecognizers.Add(categoryTap);
+                    categoriesLayout.Children.Add(innerLayout);
                 }
             
-            customListView.Children.Add(OrderViewLayout);
+            customListView.Children.Add(categoriesLayout);
         }
         public void CreatSubListView(StackLayout innerLayout)
         {
@@ -334,23 +334,23 @@ namespace CyveVel
                 {
                     Name = App.Locator.PaymentOutletScreen.PaymentEntityList[i].OUTLET_CATEGORY_NAME_ARABIC + "  (" + App.Locator.PaymentOutletScreen.PaymentEntityList[i].OUTLET_COUNT + ")";
                 }
-                Label overView = new Label
+                Label nameLabel = new Label
                 {
                     Text = Name,
                 };
-                overView.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand;
-                overView.VerticalTextAlignment = TextAlignment.Center;
-                overView.HorizontalTextAlignment = (ClsCommon.Language.Equals("en")) ? TextAlignment.Start : TextAlignment.End;
-                overView.FontSize = 12;
-                overView.HeightRequest = 25;
-                overView.FontAttributes = FontAttributes.Bold;
-                var OverViewArr = new Image
+                nameLabel.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.StartAndExpand : LayoutOptions.EndAndExpand;
+                nameLabel.VerticalTextAlignment = TextAlignment.Center;
+                nameLabel.HorizontalTextAlignment = (ClsCommon.Language.Equals("en")) ? TextAlignment.Start : TextAlignment.End;
+                nameLabel.FontSize = 12;
+                nameLabel.HeightRequest = 25;
+                nameLabel.FontAttributes = FontAttributes.Bold;
+                var arrowImage = new Image
                 {
                     Source = (ClsCommon.Language.Equals("en")) ? "right_Arrow.png" : "left_Arrow.png"
                 };
-                OverViewArr.HeightRequest = 25;
-                OverViewArr.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.EndAndExpand : LayoutOptions.StartAndExpand;
-                OverViewArr.VerticalOptions = LayoutOptions.CenterAndExpand;
+                arrowImage.HeightRequest = 25;
+                arrowImage.HorizontalOptions = ClsCommon.Language.Equals("en") ? LayoutOptions.EndAndExpand : LayoutOptions.StartAndExpand;
+                arrowImage.VerticalOptions = LayoutOptions.CenterAndExpand;
                 var selectedLayout = new StackLayout
                 {
                     Orientation = StackOrientation.Horizontal,
@@ -359,13 +359,13 @@ namespace CyveVel
                 };
                 if (ClsCommon.Language.Equals("en"))
                 {
-                    selectedLayout.Children.Add(overView);
-                    selectedLayout.Children.Add(OverViewArr);
+                    selectedLayout.Children.Add(nameLabel);
+                    selectedLayout.Children.Add(arrowImage);
                 }
                 else
                 {
-                    selectedLayout.Children.Add(OverViewArr);
-                    selectedLayout.Children.Add(overView);
+                    selectedLayout.Children.Add(arrowImage);
+                    selectedLayout.Children.Add(nameLabel);
                 }
                 // The tap handler parses this index back to pick the category id, so it must stay
                 // a plain integer string.

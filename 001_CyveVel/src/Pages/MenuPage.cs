@@ -59,7 +59,7 @@ namespace CyveVel.Pages
                 VerticalOptions = LayoutOptions.CenterAndExpand,
             };
 
-            var ham_world = new Image
+            var menuIcon = new Image
             {
                 Source = "MenuIcon.png",
                 WidthRequest = 35,
@@ -67,7 +67,7 @@ namespace CyveVel.Pages
                 VerticalOptions = LayoutOptions.CenterAndExpand,
             };
                       
-            var stack_header1 = new StackLayout
+            var headerLayout = new StackLayout
             {
                 BackgroundColor = Color.White,
                 HeightRequest = 55,
@@ -76,12 +76,12 @@ namespace CyveVel.Pages
                 Orientation = StackOrientation.Horizontal
             };
 
-            stack_header1.Children.Add(ham_world);
-            stack_header1.Children.Add(menuLabel);
+            headerLayout.Children.Add(menuIcon);
+            headerLayout.Children.Add(menuLabel);
 
             // The gray background shows through the 1-unit spacing and padding, drawing thin
             // separator lines between the header, list, login row and language bar.
-            var LanguageInnerLayout = new StackLayout
+            var innerLayout = new StackLayout
             {
                 WidthRequest = 150,
                 Spacing = 1,
@@ -92,7 +92,7 @@ namespace CyveVel.Pages
             };
             if (Device.OS == TargetPlatform.iOS)
             {
-                LanguageInnerLayout.HeightRequest = App.screenHeight - 10;
+                innerLayout.HeightRequest = App.screenHeight - 10;
             }
 
             var loginLayout = new StackLayout
@@ -292,12 +292,12 @@ namespace CyveVel.Pages
             }
 
             masterPageLayout.Children.Add(statusBarLayout);
-            LanguageInnerLayout.Children.Add(stack_header1);
-            LanguageInnerLayout.Children.Add(menuList);
-            LanguageInnerLayout.Children.Add(loginLayout);
-            LanguageInnerLayout.Children.Add(blankLayout);
-            LanguageInnerLayout.Children.Add(languageLayout);
-            masterPageLayout.Children.Add(LanguageInnerLayout);
+            innerLayout.Children.Add(headerLayout);
+            innerLayout.Children.Add(menuList);
+            innerLayout.Children.Add(loginLayout);
+            innerLayout.Children.Add(blankLayout);
+            innerLayout.Children.Add(languageLayout);
+            masterPageLayout.Children.Add(innerLayout);
 
             Content = masterPageLayout;
 

@@ -96,41 +96,41 @@ namespace CyveVel
 			});
             // One recognizer is shared by the English and Arabic icons, as only one header is
             // visible at a time.
-            var tap = new TapGestureRecognizer();
-            tap.Tapped += (s, e) =>
+            var menuTap = new TapGestureRecognizer();
+            menuTap.Tapped += (s, e) =>
             {
                 App.myMatserDetailPage.IsPresented = true;
             };
-            var tap2 = new TapGestureRecognizer();
-			tap2.Tapped += async (s, e) =>
+            var backTap = new TapGestureRecognizer();
+			backTap.Tapped += async (s, e) =>
 			{
 				// Back returns to the root of the stack rather than one page up.
 				await Navigation.PopToRootAsync();
             };
-            menuIconAr.GestureRecognizers.Add(tap);
-            menuIconEn.GestureRecognizers.Add(tap);
-            backIconEn.GestureRecognizers.Add(tap2);
-            backIconAr.GestureRecognizers.Add(tap2);
-            var tap3 = new TapGestureRecognizer();
-            tap3.Tapped += (s, e) =>
+            menuIconAr.GestureRecognizers.Add(menuTap);
+            menuIconEn.GestureRecognizers.Add(menuTap);
+            backIconEn.GestureRecognizers.Add(backTap);
+            backIconAr.GestureRecognizers.Add(backTap);
+            var termsTap = new TapGestureRecognizer();
+            termsTap.Tapped += (s, e) =>
             {
                 SelectTermsAndCoditions(null, null);
             };
-            var tap4 = new TapGestureRecognizer();
-            tap4.Tapped += (s, e) =>
+            var popupTermsTap = new TapGestureRecognizer();
+            popupTermsTap.Tapped += (s, e) =>
             {
                 SelectPopupTermsAndCoditions(null, null);
             };
-            checkBoxImg_En.GestureRecognizers.Add(tap3);
-            checkBoxImg_Ar.GestureRecognizers.Add(tap3);
-            popupCheckBoxImg_Ar.GestureRecognizers.Add(tap4);
-            popupCheckBoxImg_En.GestureRecognizers.Add(tap4);
-            var tap5 = new TapGestureRecognizer();
-            tap5.Tapped += (s, e) =>
+            checkBoxImg_En.GestureRecognizers.Add(termsTap);
+            checkBoxImg_Ar.GestureRecognizers.Add(termsTap);
+            popupCheckBoxImg_Ar.GestureRecognizers.Add(popupTermsTap);
+            popupCheckBoxImg_En.GestureRecognizers.Add(popupTermsTap);
+            var closeTap = new TapGestureRecognizer();
+            closeTap.Tapped += (s, e) =>
             {
                 PopupCancelClicked(null, null);
             };
-            popupcloseButton.GestureRecognizers.Add(tap5);
+            popupcloseButton.GestureRecognizers.Add(closeTap);
         }
         public async void UserNameValidation(object sender, EventArgs e)
         {
@@ -245,10 +245,10 @@ namespace CyveVel
             // A null collection means loading failed, and no sheet is shown.
             if (types != null)
             {
-                var dev = ClsCommon.Language.Equals("en") ? types.Select((device) =>
-                    device.IdDisplayNameEn) : types.Select((device) => device.IdDisplayNameAr);
+                var typeNames = ClsCommon.Language.Equals("en") ? types.Select((type) =>
+                    type.IdDisplayNameEn) : types.Select((type) => type.IdDisplayNameAr);
 
-                var action = await DisplayActionSheet(null, null, null, dev.ToArray());
+                var action = await DisplayActionSheet(null, null, null, typeNames.ToArray());
                 // A dismissed sheet gives null or empty, which leaves the earlier identity type
                 // and label unchanged.
                 if (!string.IsNullOrEmpty(action))
@@ -258,9 +258,8 @@ namespace CyveVel
                     // Matches the chosen text against the name list for the current language, the
                     // same list the sheet was built from. If two types share a display name, the
                     // first one wins.
-                    var wherevalue = ClsCommon.Language.Equals("en") ? types.Where(i => i.IdDisplayNameEn == action).ToList() : types.Where(i => i.IdDisplayNameAr == action).ToList();
-                    IdentityTypeEntity c = wherevalue[0];
-                    identityTypeValue = c.IdValue;
+                    var matchingTypes = ClsCommon.Language.Equals("en") ? types.Where(i => i.IdDisplayNameEn == action).ToList() : types.Where(i => i.IdDisplayNameAr == action).ToList();
+                    identityTypeValue = matchingTypes[0].IdValue;
                 }
             }
         }

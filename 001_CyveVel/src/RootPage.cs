@@ -98,11 +98,11 @@ namespace CyveVel
             
             try
             {
-                var nav = new NavigationPage(displayPage);
+                var navigationPage = new NavigationPage(displayPage);
                    
-                this.nav.Initialize(nav);
-                dialog.Initialize(nav);
-                Detail = nav;
+                nav.Initialize(navigationPage);
+                dialog.Initialize(navigationPage);
+                Detail = navigationPage;
             }
             catch (Exception ex)
             {

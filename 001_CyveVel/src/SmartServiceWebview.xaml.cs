@@ -8,13 +8,13 @@ namespace CyveVel
 {
     public partial class SmartServiceWebview : ContentPage
     {
-        string item;
+        string serviceId;
         public SmartServiceWebview(string id)
         {
             InitializeComponent();
             // Must follow InitializeComponent, since it sets the named header views built there.
             ChangeDesign();
-            item = id;
+            serviceId = id;
             NavigationPage.SetHasNavigationBar(this, false);
 
             /***design device change*******/
@@ -106,9 +106,9 @@ namespace CyveVel
 
 
 
-            var _menuGesture = new TapGestureRecognizer();
+            var menuGesture = new TapGestureRecognizer();
             // One recognizer is shared by both language menu icons.
-            _menuGesture.Tapped += (s, e) =>
+            menuGesture.Tapped += (s, e) =>
                 {
                     App.myMatserDetailPage.IsPresented = true;
 
@@ -126,8 +126,8 @@ namespace CyveVel
 
 
 
-            menuIconAr.GestureRecognizers.Add(_menuGesture);
-            menuIconEn.GestureRecognizers.Add(_menuGesture);
+            menuIconAr.GestureRecognizers.Add(menuGesture);
+            menuIconEn.GestureRecognizers.Add(menuGesture);
             backIconEn.GestureRecognizers.Add(backGesture);
             backIconAr.GestureRecognizers.Add(backGesture);
         }
@@ -154,8 +154,8 @@ namespace CyveVel
             ClsCommon.CurrentObject = this;
 
             // Loads on every appearance, so returning to this page reloads the service from its
-            // start URL; the item set in the constructor is the only input.
-            CallWebView(item);
+            // start URL; the service id set in the constructor is the only input.
+            CallWebView(serviceId);
 
             // The indicator is turned on here, after the source is set, and only
             // webOnEndNavigating turns it off, so a page that never fires Navigated leaves it

@@ -84,21 +84,21 @@ namespace CyveVel
                 ActivityFrame.WidthRequest = App.screenWidth / 5;
                 ActivityFrame.HeightRequest = (App.screenWidth / 5) - 20;
             }
-            var tapGestureRecognizer = new TapGestureRecognizer();
-            tapGestureRecognizer.Tapped += (s, e) => {
+            var menuTapGestureRecognizer = new TapGestureRecognizer();
+            menuTapGestureRecognizer.Tapped += (s, e) => {
                 // Opens the side menu of the app's master-detail page.
                 App.myMatserDetailPage.IsPresented = true;  // Open MasterPages  
             };
-            var backprofiletapGestureRecognizer = new TapGestureRecognizer();
-            backprofiletapGestureRecognizer.Tapped += async (s, e) =>
+            var backTapGestureRecognizer = new TapGestureRecognizer();
+            backTapGestureRecognizer.Tapped += async (s, e) =>
             {
                 // Back from this page always returns to the root, not just one level.
                 await Navigation.PopToRootAsync();  // Move to root page 
             };
-            menuIconAr.GestureRecognizers.Add(tapGestureRecognizer);
-            menuIconEn.GestureRecognizers.Add(tapGestureRecognizer);
-            backIconEn.GestureRecognizers.Add(backprofiletapGestureRecognizer);
-            backIconAr.GestureRecognizers.Add(backprofiletapGestureRecognizer);
+            menuIconAr.GestureRecognizers.Add(menuTapGestureRecognizer);
+            menuIconEn.GestureRecognizers.Add(menuTapGestureRecognizer);
+            backIconEn.GestureRecognizers.Add(backTapGestureRecognizer);
+            backIconAr.GestureRecognizers.Add(backTapGestureRecognizer);
         }
         /// <summary>
         /// Change Language 

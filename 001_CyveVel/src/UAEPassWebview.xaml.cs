@@ -64,13 +64,13 @@ namespace CyveVel
                 }
                 else
                 {
-                    PersonDetailsEntity personId = await App.Locator.RegistrationPage.LoadIdentityDetailsListCommand("EMID", uaepassdetails.idn,true);
-                    if (!string.IsNullOrEmpty(personId.PersonID))
+                    PersonDetailsEntity personDetails = await App.Locator.RegistrationPage.LoadIdentityDetailsListCommand("EMID", uaepassdetails.idn,true);
+                    if (!string.IsNullOrEmpty(personDetails.PersonID))
                     {
-                        Settings.PersonId = personId.PersonID;
-                        ClsCommon.PersonId = personId.PersonID;
+                        Settings.PersonId = personDetails.PersonID;
+                        ClsCommon.PersonId = personDetails.PersonID;
                         ClsCommon.loginLabel.Text = AppResources.logout;
-                        await App.Locator.LoginScreen.getUserNameByPersonId(personId.PersonID, uaepassdetails.fullnameEN, uaepassdetails.email);
+                        await App.Locator.LoginScreen.getUserNameByPersonId(personDetails.PersonID, uaepassdetails.fullnameEN, uaepassdetails.email);
                     }
                     else
                    {

@@ -71,10 +71,10 @@ namespace CyveVel.ViewModels
                 }
 
                 IsLoading = true;
-                var returnAuth = await dataModel.GetBillDetails(accountNumber);
+                var billDetailsResult = await dataModel.GetBillDetails(accountNumber);
                 // If the response carries a non-empty Error, the deserialized object has still
                 // replaced billDetails before null is returned.
-                billDetails = JsonConvert.DeserializeObject<BillEnquiryEntity>(returnAuth);
+                billDetails = JsonConvert.DeserializeObject<BillEnquiryEntity>(billDetailsResult);
 
                 // A null response string would deserialize to null and throw here, which the catch
                 // reports as a connection failure.

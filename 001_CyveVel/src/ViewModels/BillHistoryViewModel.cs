@@ -212,8 +212,8 @@ namespace CyveVel.ViewModels
                 {
 
                     var jObject = JObject.Parse(getPayment);
-                    var returnPayment = (bool)jObject.GetValue("Status");
-                    if (returnPayment)
+                    var returnPaymentSuccess = (bool)jObject.GetValue("Status");
+                    if (returnPaymentSuccess)
                     {
                         // Payments reuse BillHistoryEntity, read from the
                         // "AccountPaymentHistoryDetails" array.

@@ -18,7 +18,7 @@ namespace CyveVel.ViewModels
     {
         private readonly GalaSoft.MvvmLight.Views.INavigationService _navigationService;
         private DialogService dialog;
-        public ComplaintDetailsEntity billDetails { get; private set; }
+        public ComplaintDetailsEntity complaintDetails { get; private set; }
         DataModel dataModel = new DataModel();
 
         /// <summary>
@@ -272,12 +272,12 @@ namespace CyveVel.ViewModels
                 {
                     IsLoading = true;
                     string result = await dataModel.GetComplaintDetails(RefNumber);
-                    // The parsed result is kept on billDetails so bound views can read it; a
+                    // The parsed result is kept on complaintDetails so bound views can read it; a
                     // failed lookup still overwrites it before the check below.
-                    billDetails = JsonConvert.DeserializeObject<ComplaintDetailsEntity>(result);
+                    complaintDetails = JsonConvert.DeserializeObject<ComplaintDetailsEntity>(result);
                     // An empty ConsumerName is taken as meaning the reference number was not
                     // found, so null is returned and no change notification is raised.
-                    if (string.IsNullOrEmpty(billDetails.ConsumerName))
+                    if (string.IsNullOrEmpty(complaintDetails.ConsumerName))
                     {
                         IsLoading = false;
                         await dialog.ShowMessageBox(AppResources.please_enter_the_valid_reference_id, "");
@@ -285,9 +285,9 @@ namespace CyveVel.ViewModels
                     }
                     else
                     {
-                        RaisePropertyChanged(() => billDetails);
+                        RaisePropertyChanged(() => complaintDetails);
                         IsLoading = false;
-                        return billDetails;
+                        return complaintDetails;
                     }
                 }
             }

@@ -11,7 +11,6 @@ using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Views;
 using Microsoft.Practices.ServiceLocation;
 using Xamarin.Forms.GoogleMaps;
-using System.Collections.ObjectModel;
 using CyveVel.Resx;
 using Plugin.Connectivity;
 using CyveVel.Entity;

@@ -171,9 +171,9 @@ namespace CyveVel.ViewModels
 
         IsLoading = true;
         var result = await dataModel.GetAreas(locationId);
-        var location = JsonConvert.DeserializeObject<ObservableCollection<LocationEntity>>(result);
+        var areaList = JsonConvert.DeserializeObject<ObservableCollection<LocationEntity>>(result);
         IsLoading = false;
-        return location;
+        return areaList;
       }
       catch (Exception ex)
       {

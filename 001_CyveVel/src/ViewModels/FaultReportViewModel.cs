@@ -46,19 +46,19 @@ namespace CyveVel.ViewModels
             FaultReportCommand = new Command<string>((parameter) => ExecuteFaultReportDetailCommand(parameter));
         }
 
-        public async Task<ObservableCollection<FaultReportEntity>> ExecuteFaultHistoryCommand(int value)
+        public async Task<ObservableCollection<FaultReportEntity>> ExecuteFaultHistoryCommand(int startRow)
         {
             try
             {
                 IsLoading = true;
-                // The second argument is value + 14, so each request spans 15 positions starting
-                // at value; for value 1 it is 1 and 15, for value 16 it is 16 and 30.
-                var returnCMSJson = await dataModel.GetFaultReportHistoryList(value, 
-                    ((value - 1) + 15));
+                // The second argument is startRow + 14, so each request spans 15 positions starting
+                // at startRow; for startRow 1 it is 1 and 15, for startRow 16 it is 16 and 30.
+                var faultHistoryResult = await dataModel.GetFaultReportHistoryList(startRow, 
+                    ((startRow - 1) + 15));
                
                 // Each call replaces faultEntityList with only the latest page rather than
                 // appending.
-                faultEntityList = JsonConvert.DeserializeObject<ObservableCollection<FaultReportEntity>>(returnCMSJson);
+                faultEntityList = JsonConvert.DeserializeObject<ObservableCollection<FaultReportEntity>>(faultHistoryResult);
                 IsLoading = false;
                 return faultEntityList;
             }
